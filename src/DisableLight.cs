@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class DisableLight : MonoBehaviour
+{
+
+	void Start ()
+	{
+		gameObject.SetActive(false);
+	}
+
+	void Update ()
+	{
+	
+	}
+}

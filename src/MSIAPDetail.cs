@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class MSIAPDetail
+{
+	public string productID;
+	public float price ;
+	public string receipt ;
+	public string transID ;
+	public string currency ;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ResetTable : MonoBehaviour {
+
+	public void OnClick()
+	{
+		cDevSpawner.ResetTable();
+	}
+}

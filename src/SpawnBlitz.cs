@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnBlitz : MonoBehaviour {
+
+	public void OnClick()
+	{
+		cDevSpawner.nextSpawn = cDevSpawner.coinRefData.coinTypeBlitz;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnComet : MonoBehaviour
+{
+	public void OnClick()
+	{
+		cDevSpawner.nextSpawn = cDevSpawner.coinRefData.coinTypeComet;
+	}
+}

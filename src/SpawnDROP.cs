@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SpawnDROP : MonoBehaviour 
+{
+
+	public void OnClick()
+	{
+		cDevSpawner.PrizeSpawn();
+	}
+}

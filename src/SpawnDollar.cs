@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnDollar : MonoBehaviour
+{
+	public void OnClick()
+	{
+		cDevSpawner.nextSpawn = cDevSpawner.coinRefData.coinTypePremium;
+	}
+}

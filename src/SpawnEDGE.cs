@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnEDGE : MonoBehaviour 
+{
+	public void OnClick()
+	{
+		cDevSpawner.EdgeSpawn();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnJoker : MonoBehaviour
+{
+	public void OnClick()
+	{
+		cDevSpawner.nextSpawn = cDevSpawner.coinRefData.coinTypeJoker;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnKarma : MonoBehaviour
+{
+	public void OnClick()
+	{
+		cDevSpawner.nextSpawn = cDevSpawner.coinRefData.coinTypeKarma;
+	}
+}

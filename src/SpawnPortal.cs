@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnPortal : MonoBehaviour 
+{
+	public void OnClick()
+	{
+		cDevSpawner.nextSpawn = cDevSpawner.coinRefData.coinTypeSidePortal;
+	}
+}

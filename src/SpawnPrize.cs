@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnPrize : MonoBehaviour 
+{
+	public void OnClick()
+	{
+		cDevSpawner.nextSpawn = cDevSpawner.coinRefData.coinTypePrize;
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SpawnRAND : MonoBehaviour 
+{
+
+	public void OnClick()
+	{
+		cDevSpawner.RandomSpawn();
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class SpawnSpinToken : MonoBehaviour
+{
+	public void OnClick()
+	{
+		cDevSpawner.nextSpawn = cDevSpawner.coinRefData.spinToken;
+	}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class SpawnXP : MonoBehaviour
+{
+
+	public void OnClick()
+	{
+		cDevSpawner.nextSpawn = cDevSpawner.coinRefData.coinTypeXP;
+	}	
+}

@@ -1,0 +1,94 @@
+using UnityEngine;
+
+public static class cFireworks
+{
+
+    static private bool doFireworks = false;
+    static private float randDelay;
+    static private float lastStamp;
+    static private float startTime;
+    static public bool isQuestFireWork = false;
+    static public bool isSlotFireWork = false;
+
+    static GameObject[] explosions = new GameObject[3];
+
+    static pFireworksReferences refs;
+
+    public static void Initialize()
+    {
+        refs = GameObject.Find("FireworksReferences").GetComponent<pFireworksReferences>();
+        explosions[0] = refs.purpleFireworks;
+        explosions[1] = refs.redFireworks;
+        explosions[2] = refs.yellowFireworks;
+    }
+
+    public static void StartFireworks()
+    {
+        if (isQuestFireWork)
+        {
+            explosions[0] = refs.purpleFireworksQuest;
+            explosions[1] = refs.redFireworksQuest;
+            explosions[2] = refs.yellowFireworksQuest;
+        }
+
+        if (isSlotFireWork)
+        {
+            explosions[0] = refs.purpleFireworksSlot;
+            explosions[1] = refs.redFireworksSlot;
+            explosions[2] = refs.yellowFireworksSlot;
+        }
+
+        doFireworks = true;
+        startTime = Time.time;
+    }
+
+    public static void StopFireworks()
+    {
+        if(isQuestFireWork || isSlotFireWork)
+        {
+            explosions[0] = refs.purpleFireworks;
+            explosions[1] = refs.redFireworks;
+            explosions[2] = refs.yellowFireworks;
+        }
+
+        isQuestFireWork = false;
+        isSlotFireWork = false;
+        doFireworks = false;
+    }
+
+    public static void TickFireWorks()
+    {
+        if (doFireworks)
+        {
+            if ((Time.time - startTime) > 12f)
+            {
+                doFireworks = false;
+                return;
+            }
+
+            if ((Time.time - lastStamp) > randDelay)
+            {
+                Vector3 pos;
+                if (isQuestFireWork)
+                {
+                    pos = new Vector3(Random.Range(-1.8f, 1.8f), Random.Range(-3.5f, 1.4f), -1.5f);
+                    GameObject newGo = GameObject.Instantiate(explosions[Random.Range(0, explosions.Length)], pos, Quaternion.Euler(0, 0, 0)) as GameObject;
+                }
+                else if (isSlotFireWork)
+                {
+                    pos = new Vector3(Random.Range(-0.5f, 0.7f), Random.Range(-0.9f, 0.5f), -1.5f);
+                    GameObject newGo = GameObject.Instantiate(explosions[Random.Range(0, explosions.Length)], pos, Quaternion.Euler(0, 0, 0)) as GameObject;
+                }
+                else
+                {
+                    pos = new Vector3(Random.Range(-16f, -5f), Random.Range(-10f, 5f), 0f);
+                    GameObject.Instantiate(explosions[Random.Range(0, explosions.Length)], pos, Quaternion.Euler(0, 0, 0));
+                }
+
+                cAudio.PlaySound(cAudio.Sound.fireWork);
+                randDelay = Random.Range(0.2f, 0.8f);
+                lastStamp = Time.time;
+            }
+        }
+    }
+}

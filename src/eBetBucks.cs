@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class eBetBucks : MonoBehaviour
+{
+    void OnClick()
+    {
+        cSlot.betBucksFactorIndex++;
+        cSlot.UpdateBetBucks();
+    }
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+public class eBuyBundle : MonoBehaviour{
+ 
+	public BundleType type=BundleType.iBundle;
+	
+	public void OnClick()
+	{	
+		cHudDialogs.CloseDialog();
+		if(type == BundleType.iBundle)
+		{
+			cShop.BuyIBundle();
+		}
+		if(type == BundleType.eBundle)
+		{
+			cShop.BuyEBundle();
+		}
+        if (type == BundleType.bBundle)
+        {
+         
+            cShop.BuyBBundle();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eBuyEventBundle : MonoBehaviour
+{
+    public void OnClick()
+    {
+        cShop.BuyEBundle();
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class eDialogOkClick : MonoBehaviour
+{
+    public eDialogOkClick()
+    {
+    }
+
+    private void OnClick()
+    {
+        cWheel.PrizeDialogClosed();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class eFreeShopDlgClose : MonoBehaviour
+{
+    public GameObject freeShopDlg;
+    public GameObject FreeShopBlocker;
+    private void OnClick()
+    {   
+        NGUITools.SetActive(freeShopDlg, false); 
+		NGUITools.SetActive(FreeShopBlocker, false);
+    }
+}

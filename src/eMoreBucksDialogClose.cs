@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eMoreBucksDialogClose : MonoBehaviour
+{
+    void OnClick()
+    {
+        cSlot.HideMorePartyBucksDialog();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eOkBtnClick : MonoBehaviour
+{ 
+    void OnClick()
+    {
+		cSlot.HideDiamonddialog();
+    }
+}	

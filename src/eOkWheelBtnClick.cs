@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eOkWheelBtnClick : MonoBehaviour
+{
+    void OnClick()
+    {
+        cWheel.HideDiamondDialog();
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eOpenOfferWall : MonoBehaviour
+{
+    private void OnClick()
+    {
+        cShop.ShowFreeShopUI();        
+    }
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ePayTable : MonoBehaviour
+{
+    void OnClick()
+    {
+        cSlot.ShowPayTableDlg();
+    }
+}

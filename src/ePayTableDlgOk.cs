@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class ePayTableDlgOk : MonoBehaviour
+{
+    void OnClick()
+    {
+        cSlot.HidePayTableDlg();
+    }
+}

@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class eSlotCloseClicked : MonoBehaviour {
+
+	public void OnClick () {
+		
+		if(!cSlot.isSpinning)
+		{
+			cSlot.OnClose();
+			cUI.SetUI(cUI.UI.mainMenu);
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eSlotSceneHelper : MonoBehaviour {
+	
+	void Start () 
+	{
+		cSlot.OnOpen();
+	}
+}

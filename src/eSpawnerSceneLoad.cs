@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eSpawnerSceneLoad : MonoBehaviour {
+
+	void Awake ()
+	{
+		cDevSpawner.OnOpen();
+	}
+}

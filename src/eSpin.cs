@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class eSpin : MonoBehaviour {
+
+	void OnClick()
+	{
+		cSlot.HighlightComingSoon();
+	}
+}

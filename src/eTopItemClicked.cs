@@ -1,0 +1,17 @@
+using UnityEngine;
+
+
+public class eTopItemClicked : MonoBehaviour
+{
+	
+	public ShopCameraSnapTabs snapToTab=ShopCameraSnapTabs.snapNone;
+	
+	private void OnClick()
+	{
+        if (!cShop.isFreeShopOpen)
+        {
+            cShop.SetCameraSnap(snapToTab);
+            cShop.SnapCameraToTab();
+        }
+    }	
+}
