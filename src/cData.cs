@@ -341,7 +341,7 @@ public static class cData
             level = 1;
         }
         gTornadoSettings.initialize();
-        int currentLevel = cUpgradesData.GetUpgradeLevel(UpgradeType.Karma, 4);
+        int currentLevel = cUpgradesData.GetUpgradeLevel(UpgradeType.Karma, 5);
 
         return gTornadoSettings.tornadoList[currentLevel + level - 1];
     }

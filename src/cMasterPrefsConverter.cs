@@ -72,7 +72,7 @@ public static class cMasterPrefsConverter
     
     public static Dictionary<int, mUpgradeState> GetConvertedUpgrades( UpgradeType upgradeType_)
     {
-        if( upgradeType_ == UpgradeType.Coin)
+        if( upgradeType_ == UpgradeType.Chip)
         {
             return GetConvertedCoinUpgrades();
         }

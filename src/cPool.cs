@@ -70,7 +70,7 @@ public static class cPool
 			{
 				q = qCard.cellsList[loop];
 				
-				if(q.type == (int)questCellType.prize && cQuestData.IsQuestCellLocked(questCardInProgress, loop))
+				if(q.type == (int)QuestCellType.PrizeItem && cQuestData.IsQuestCellLocked(questCardInProgress, loop))
 				{							
 					pizePool = new mPoolPrize ();
 					pizePool.id			= q.prizeId;

@@ -416,7 +416,7 @@ public static class cQuestData
             Debug.LogError("Error! value is invalid."+tierId);
             return 0;   
         }
-        else if( tierId < cMasterPrefs.Instance.CurrentQuestCard)
+        else if( tierId > cMasterPrefs.Instance.CurrentQuestCard)
         {
             bool[] cardData = new bool[ cQuestData.TOTAL_CELLS_PER_CARD ];
             

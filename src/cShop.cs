@@ -66,7 +66,7 @@ public static class cShop
 
 	public static void Initialize()
     {
-        if (gSimulation.platform == gSimulation.Platform.Apple)
+        if (gSimulation.platform == gSimulation.Platform.iOS)
 		{
 			MSShopManager.InitializeIOS(productIds);
 		}
@@ -497,7 +497,7 @@ public static class cShop
 
 	public static void PurchasesDisabled()
 	{
-        if (gSimulation.platform == gSimulation.Platform.Apple)
+        if (gSimulation.platform == gSimulation.Platform.iOS)
 		{
 			cHudDialogs.ShowEnableIOSPaymentsDialog();
 		}

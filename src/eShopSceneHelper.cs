@@ -6,4 +6,10 @@ public class eShopSceneHelper : MonoBehaviour
     {
         cShop.OnOpen(this.gameObject);   
     }
+
+    // sits on the shop camera (refs.dragComp's object): its snap tween reports the end here
+    void TweenFinishX()
+    {
+        cShop.TweenFinished();
+    }
 }

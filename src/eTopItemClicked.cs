@@ -4,7 +4,7 @@ using UnityEngine;
 public class eTopItemClicked : MonoBehaviour
 {
 	
-	public ShopCameraSnapTabs snapToTab=ShopCameraSnapTabs.snapNone;
+	public ShopCameraSnapTabs snapToTab=ShopCameraSnapTabs.none;
 	
 	private void OnClick()
 	{

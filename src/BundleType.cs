@@ -1,0 +1,1 @@
+public enum BundleType { iBundle, eBundle, bBundle }

@@ -1,0 +1,6 @@
+public enum PrizeColors
+{
+	Yellow,
+	Blue,
+	Red
+}

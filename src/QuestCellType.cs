@@ -1,0 +1,14 @@
+public enum QuestCellType
+{
+	BonusCoin,
+	PartyBuck,
+	PrizeItem,
+	ChipUpgradeFile,
+	StarUpgradeFile,
+	SpecialUpgradeFile,
+	NeedScore10E,
+	NeedScoreDiamond,
+	NeedWinOnSlot,
+	NeedTokenUsed,
+	NeedKarmaPortion
+}

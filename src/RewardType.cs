@@ -1,0 +1,1 @@
+public enum RewardType { Coins, GoldBars, Bucks, SpinTokens, Potions }

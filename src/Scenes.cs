@@ -1,0 +1,5 @@
+public enum Scenes
+{
+	SceneMain,
+	SceneJungle
+}

@@ -1,0 +1,5 @@
+public enum TableID
+{
+	oceans = 0,
+	jungle = 1
+}

@@ -1,0 +1,8 @@
+// Each step is a bit index in cMasterPrefs.TutorialInfo.
+public enum TutorialSteps
+{
+	tStepTapHere,
+	tStepUpcomingPrizeChange,
+	tStepMainMenu,
+	tStepKarmaPortion
+}

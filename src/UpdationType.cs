@@ -1,0 +1,1 @@
+public enum UpdationType { tAdd, tRemove }

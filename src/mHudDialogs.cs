@@ -1,0 +1,4 @@
+public static class mHudDialogs
+{
+	public enum DialogId { none, levelUp, welcomeBack, eventWelcomeBack, purchase, adsConfirmation, fb, fbRetrieve, message }
+}

@@ -1,0 +1,5 @@
+public class mNextPrize
+{
+	public int prizeId;
+	public int prizeColor;
+}

@@ -1,0 +1,6 @@
+// The old server state (XML).
+public class mPlayerJson
+{
+	public mPlayer player;
+	public mPlayerExt playerExt;
+}

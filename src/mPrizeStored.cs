@@ -1,0 +1,5 @@
+public struct mPrizeStored
+{
+	public int totalCount;
+	public int consumedCount;
+}

@@ -1,0 +1,7 @@
+using System;
+
+public struct mUpgradeSlot
+{
+	public DateTime researchStartTime;
+	public int slotState;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class pOriginalPrizeState : MonoBehaviour
+{
+	public bool ignoreTrigger = false;
+}
