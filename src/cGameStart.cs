@@ -35,6 +35,7 @@ public class cGameStart : MonoBehaviour
 		if (Application.loadedLevelName != Scenes.SceneJungle.ToString())
 			return;
 		cHud.Tick();
+		cHud.SetCounterText(cData.DecRegenTimer());
 		cCoinLab.Tick();
 		cFireworks.TickFireWorks();
 	}

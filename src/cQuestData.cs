@@ -85,10 +85,10 @@ public static class cQuestData
         // unlock next quest
         cMasterPrefs.Instance.CurrentQuestCard = (cMasterPrefs.Instance.CurrentQuestCard + 1);
 
-        cPool.InitializeNeededPool(1);
-        
         // set all state to 0
         cMasterPrefs.Instance.currentQuestCardState = ResetCardStates( cMasterPrefs.Instance.CurrentQuestCard );
+        
+        cPool.InitializeNeededPool(1);
         
         cQuest.SetQuestCardLocked( cMasterPrefs.Instance.CurrentQuestCard - 1 );
         cQuest.isQuestCompleted = true;

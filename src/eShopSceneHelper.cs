@@ -8,7 +8,7 @@ public class eShopSceneHelper : MonoBehaviour
     }
 
     // sits on the shop camera (refs.dragComp's object): its snap tween reports the end here
-    void TweenFinishX()
+    void TweenFinish()
     {
         cShop.TweenFinished();
     }

@@ -37,7 +37,7 @@ namespace Prime31
 	public static class GoogleIAB
 	{
 		// Bought and not yet consumed (what the store keeps as owned).
-		public static readonly List<GooglePurchase> owned = new List<GooglePurchase>();
+		static readonly List<GooglePurchase> owned = new List<GooglePurchase>();
 		static string nextSignature;
 		static int orders;
 
@@ -56,7 +56,7 @@ namespace Prime31
 			GoogleIABManager.queryInventorySucceededEvent?.Invoke(new List<GooglePurchase>(owned), infos);
 		}
 
-		public static void purchaseProduct(string sku, string developerPayload = "")
+		public static void purchaseProduct(string sku)
 		{
 			string signature = nextSignature;
 			nextSignature = null;
@@ -67,8 +67,7 @@ namespace Prime31
 			}
 			orders++;
 			var data = new Dictionary<string, object> { { "orderId", "GPA.STANDIN." + orders }, { "productId", sku },
-				{ "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }, { "purchaseState", 0 },
-				{ "developerPayload", developerPayload }, { "purchaseToken", "token." + orders } };
+				{ "purchaseTime", DateTimeOffset.UtcNow.ToUnixTimeMilliseconds() }, { "purchaseState", 0 }, { "purchaseToken", "token." + orders } };
 			var purchase = new GooglePurchase(data);
 			owned.Add(purchase);
 			GoogleIABManager.purchaseCompleteAwaitingVerificationEvent?.Invoke(JsonConvert.SerializeObject(data), signature);

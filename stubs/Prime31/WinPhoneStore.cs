@@ -15,7 +15,23 @@ namespace Prime31.WinPhoneStore
 
 	public class LicenseInformation
 	{
-		public Dictionary<string, ProductLicense> productLicenses = new Dictionary<string, ProductLicense>();
+		public ProductLicenses productLicenses = new ProductLicenses();
+	}
+
+	// Every product of the app's listing has a licence: one never bought is inactive.
+	public class ProductLicenses
+	{
+		readonly Dictionary<string, ProductLicense> all = new Dictionary<string, ProductLicense>();
+
+		public ProductLicense this[string productId]
+		{
+			get
+			{
+				if (!all.ContainsKey(productId))
+					all[productId] = new ProductLicense { productId = productId };
+				return all[productId];
+			}
+		}
 	}
 
 	public static class Store
@@ -26,12 +42,7 @@ namespace Prime31.WinPhoneStore
 		// Test hook: the next purchase succeeds with this receipt.
 		public static void PayNextPurchase(string receipt) { nextReceipt = receipt; }
 
-		static ProductLicense License(string productId)
-		{
-			if (!info.productLicenses.ContainsKey(productId))
-				info.productLicenses[productId] = new ProductLicense { productId = productId };
-			return info.productLicenses[productId];
-		}
+		static ProductLicense License(string productId) { return info.productLicenses[productId]; }
 
 		// The testing listings: one licence per ProductListing (active when Purchased="true").
 		public static void loadTestingLicenseXml(string xml)

@@ -87,7 +87,7 @@ namespace UnityEngine {
 			PlayerPrefs.Save();
 		}
 		/// <summary>A new app run: every object gone (no messages), placeholders and loaded prefabs forgotten,
-		/// time 0, no coroutines/invokes/destroys/requests pending, PlayerPrefs to be read again from the file,
+		/// no coroutines/invokes/destroys/requests pending, PlayerPrefs to be read again from the file,
 		/// Application/Handheld/Social records cleared and log callbacks removed.</summary>
 		public static void Reset() {
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
@@ -98,7 +98,7 @@ namespace UnityEngine {
 			Placeholders.byName.Clear();
 			levels.Clear();
 			Resources.prefabs.Clear();
-			now = 0;
+			// Time.time runs on (the process's clock): what the game's statics keep from an earlier run stays in the past
 			Time.deltaTime = 0;
 			Time.frameCount = 0;
 			WWW.pending.Clear();
