@@ -1,13 +1,7 @@
 // A chip at one upgrade level: its effect values, its quality (the joker chip's draw) and the recipe to raise it.
-public class mUpgradeChip
+public class mUpgradeChip : mRecipe
 {
 	public float value1;
 	public float value2;
 	public int quality;
-	public int prize1;
-	public int prize1Count;
-	public int prize2;
-	public int prize2Count;
-	public int prize3;
-	public int prize3Count;
 }

@@ -1,11 +1,6 @@
-public class mUpgradeSpecial
+// A special upgrade at one level: its effect values and (as every upgrade) the recipe to raise it.
+public class mUpgradeSpecial : mRecipe
 {
 	public float value1;
 	public float value2;
-	public int prize1;
-	public int prize1Count;
-	public int prize2;
-	public int prize2Count;
-	public int prize3;
-	public int prize3Count;
 }
