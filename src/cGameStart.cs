@@ -28,6 +28,7 @@ public class cGameStart : MonoBehaviour
 		cFireworks.Initialize();
 		cSpawner.SpawnDefaultTable();
 		cUI.SetUI(cUI.UI.mainMenu);
+		Singleton<cRateUs>.Instance.CheckStatus();
 	}
 
 	void Update()

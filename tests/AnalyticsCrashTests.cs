@@ -9,23 +9,6 @@ using Xunit;
 // Analytics events written to the log, and the crash handler the start registers (issue 9).
 public class AnalyticsCrashTests
 {
-	static GameServer.StudioServer server;
-	static List<string> log = new List<string>();
-
-	// A new app run of a new player as the game starts it, with the log recorded.
-	static void Boot()
-	{
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Directory.CreateTempSubdirectory("fd_crash_").FullName);
-		server?.Stop();
-		server = new GameServer.StudioServer();
-		Environment.SetEnvironmentVariable("UNITY_WWW_BASE", server.Start());
-		AppstateHelper.gameCrshed = false;
-		log.Clear();
-		Application.logMessageReceived += (text, stack, type) => log.Add(text);
-		new GameObject("Boot").AddComponent<cGameStart>();
-		FrameLoop.Run(3);
-	}
 
 	static AppstateHelper CrashKit()
 	{
@@ -34,54 +17,54 @@ public class AnalyticsCrashTests
 
 	static string ReportType()
 	{
-		return JsonConvert.DeserializeObject<Dictionary<string, string>>(server.ErrorLog.Last())["type"];
+		return JsonConvert.DeserializeObject<Dictionary<string, string>>(TestGame.server.ErrorLog.Last())["type"];
 	}
 
 	[Fact]
 	public void EventsTheGameSendsReachTheLogWithTheirParameters()
 	{
-		Boot();
-		Assert.Contains("UA custom event: Platform {platform=Google}", log);
-		Assert.Contains(log, l => l.StartsWith("UA custom event: Game Open {Game_Level=1, quest_Level="));
+		TestGame.Boot();
+		Assert.Contains("UA custom event: Platform {platform=Google}", TestGame.log);
+		Assert.Contains(TestGame.log, l => l.StartsWith("UA custom event: Game Open {Game_Level=1, quest_Level="));
 		cUI.SetUI(cUI.UI.options);
-		Assert.Contains("UA custom event: Settings UI Open {}", log);
+		Assert.Contains("UA custom event: Settings UI Open {}", TestGame.log);
 		FrameLoop.Pause(true);
-		Assert.Contains("UA custom event: 0 Coins Dropped {Coins_Count=0}", log);
+		Assert.Contains("UA custom event: 0 Coins Dropped {Coins_Count=0}", TestGame.log);
 	}
 
 	[Fact]
 	public void EveryKindOfEventKeepsItsValues()
 	{
-		Boot();
+		TestGame.Boot();
 		cAnalyticsInterface.BankIAPSuccess("coins_1", 1.99f, 100, "receipt1", "sig1");
-		Assert.Contains(log, l => l.StartsWith("Analytics event: BankIAPSuccess {IAP_Item=coins_1, IAP_Item_Price=1.99, Sender="));
-		Assert.Contains("GA business event: BankIAPSuccess coins_1, 199 USD, receipt receipt1, signature sig1", log);
+		Assert.Contains(TestGame.log, l => l.StartsWith("Analytics event: BankIAPSuccess {IAP_Item=coins_1, IAP_Item_Price=1.99, Sender="));
+		Assert.Contains("GA business event: BankIAPSuccess coins_1, 199 USD, receipt receipt1, signature sig1", TestGame.log);
 		cAnalyticsInterface.PlayAreaNextPrizeOpen();
-		Assert.Contains("Analytics event: PlayArea:NextPrize:Open", log);
-		Assert.Contains("GA design event: PlayArea:NextPrize:Open ", log);
+		Assert.Contains("Analytics event: PlayArea:NextPrize:Open", TestGame.log);
+		Assert.Contains("GA design event: PlayArea:NextPrize:Open ", TestGame.log);
 		cAnalyticsInterface.UserPaid();
-		Assert.Contains("GA design event: User:Paid Level, 1", log);
+		Assert.Contains("GA design event: User:Paid Level, 1", TestGame.log);
 		cAnalyticsInterface.RateUs("Later");
-		Assert.Contains("Unity Analytics event: ReviewRequest {Status=Later}", log);
+		Assert.Contains("Unity Analytics event: ReviewRequest {Status=Later}", TestGame.log);
 	}
 
 	[Fact]
 	public void AnExceptionShowsTheCrashDialogAndIsReported()
 	{
-		Boot();
+		TestGame.Boot();
 		Debug.LogException(new InvalidOperationException("boom"));
 		FrameLoop.Run(2);
 		Assert.True(AppstateHelper.gameCrshed);
 		Assert.True(CrashKit().crashDialogue.activeSelf);
 		Assert.Equal("An unexpected error occured! Please restart your game", CrashKit().crashLabel.text);
 		Assert.Equal(((int)gConstants.ErrorCodes.NullReferenceCrash).ToString(), ReportType());
-		Assert.Contains("InvalidOperationException: boom", server.ErrorLog.Last());
+		Assert.Contains("InvalidOperationException: boom", TestGame.server.ErrorLog.Last());
 	}
 
 	[Fact]
 	public void DiskFullGetsItsOwnMessage()
 	{
-		Boot();
+		TestGame.Boot();
 		cCrashController.HandleLog("IOException: Disk full", "at Save()", LogType.Exception);
 		Assert.Equal("Disk full. Please free up some disk space and try again", CrashKit().crashLabel.text);
 	}
@@ -89,7 +72,7 @@ public class AnalyticsCrashTests
 	[Fact]
 	public void AKnownIssueIsOnlyReported()
 	{
-		Boot();
+		TestGame.Boot();
 		cCrashController.HandleLog("Exception: bad token", "at MiniJSON.Json.Parse()", LogType.Exception);
 		FrameLoop.Run(2);
 		Assert.False(AppstateHelper.gameCrshed);
@@ -99,17 +82,17 @@ public class AnalyticsCrashTests
 	[Fact]
 	public void ErrorsThatAreNotExceptionsAreLeftAlone()
 	{
-		Boot();
+		TestGame.Boot();
 		Debug.LogError("something odd");
 		FrameLoop.Run(2);
 		Assert.False(AppstateHelper.gameCrshed);
-		Assert.Empty(server.ErrorLog);
+		Assert.Empty(TestGame.server.ErrorLog);
 	}
 
 	[Fact]
 	public void SubmitOpensTheCrashMailAndQuits()
 	{
-		Boot();
+		TestGame.Boot();
 		cCrashController.HandleLog("Exception: boom", "at Frame()", LogType.Exception);
 		cCrashController.HandleSubmitClick("Crash");
 		string mail = Application.openedURLs.Last();
@@ -124,7 +107,7 @@ public class AnalyticsCrashTests
 	[Fact]
 	public void CancelOnlyQuits()
 	{
-		Boot();
+		TestGame.Boot();
 		cCrashController.HandleCancelClick();
 		Assert.Empty(Application.openedURLs);
 		Assert.True(Application.quitRequested);

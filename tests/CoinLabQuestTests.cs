@@ -9,20 +9,6 @@ using Xunit;
 // Coin lab research, quest cards and achievements, through the game's own code booted as the game boots.
 public class CoinLabQuestTests
 {
-	static void Boot(gSimulation.Platform platform = gSimulation.Platform.Google)
-	{
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", Path.Combine(Path.GetTempPath(), "fd_lab_" + Guid.NewGuid().ToString("N")));
-		gPlayer.data = null;
-		gPlayer.dataExt = null;
-		gPlayer.dataExt2 = null;
-		gPlayer.storedPrizes = new mStoredPrizes();
-		gSimulation.platform = platform;
-		cQuest.refs = null;
-		new GameObject("Boot").AddComponent<cGameStart>();
-		FrameLoop.Run(3);
-	}
-
 	static cMasterPrefs Prefs { get { return cMasterPrefs.Instance; } }
 
 	static pUICoinLabReferences OpenLab()
@@ -49,7 +35,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void LabOpensOnTheAskedTabAndSwitchesTabs()
 	{
-		Boot();
+		TestGame.Boot();
 		cCoinLab.SetTabToOpen(UpgradeType.Karma, 7);
 		pUICoinLabReferences refs = OpenLab();
 		Assert.True(refs.tab_karma.activeSelf);
@@ -68,7 +54,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void ResearchConsumesTheRecipeOrAsksForIt()
 	{
-		Boot();
+		TestGame.Boot();
 		pUICoinLabReferences refs = OpenLab();
 		refs.camScroller.eventReceiverMask = -1;
 		cCoinLab.StartResearch(1);
@@ -92,7 +78,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void TickCompletesResearchOnlyWhenItsTimeIsUp()
 	{
-		Boot();
+		TestGame.Boot();
 		pUICoinLabReferences refs = OpenLab();
 		GiveRecipe(UpgradeType.Chip, 2);
 		cCoinLab.StartResearch(2);
@@ -120,7 +106,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void SpeedUpAndInstantUpgradeSpendBucksOrAskForThem()
 	{
-		Boot();
+		TestGame.Boot();
 		pUICoinLabReferences refs = OpenLab();
 		Prefs.Dollars = 1;
 		cCoinLab.DoInstantUpgrade(3);
@@ -147,7 +133,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void InfoDialogExplainsTheUpgrade()
 	{
-		Boot();
+		TestGame.Boot();
 		pUICoinLabReferences refs = OpenLab();
 		cCoinLab.ShowInfoDialog(13);
 		Assert.True(refs.infoDialog.activeSelf);
@@ -158,7 +144,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void UpgradeRulesCapTheLevelAndNeedAnIdleSlotWithTheRecipe()
 	{
-		Boot();
+		TestGame.Boot();
 		Assert.False(cUpgradesData.IsUpgradeReady(UpgradeType.Karma, 1));
 		GiveRecipe(UpgradeType.Karma, 1);
 		Assert.True(cUpgradesData.IsUpgradeReady(UpgradeType.Karma, 1));
@@ -186,7 +172,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void SlotsShowTheRecipeCountsTheQuestLocksAndSkipTheSpecialSpacer()
 	{
-		Boot();
+		TestGame.Boot();
 		cUpgradesData.IncrementUpgradeLevel(UpgradeType.Special, 4);
 		cUpgradesData.IncrementUpgradeLevel(UpgradeType.Special, 4);
 		mRecipe r = cData.GetRecipeForUpgrade(UpgradeType.Chip, 1, 1);
@@ -209,7 +195,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void UnlockingTheLastCellPaysTheCardAndMovesToTheNext()
 	{
-		Boot();
+		TestGame.Boot();
 		cQuest.refs = GameObject.Find("QuestReferences").GetComponent<pQuestCardReferences>();
 		int coins = Prefs.Coins;
 		cQuestData.UnlockQuestCell(1, 0);
@@ -232,7 +218,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void TheLastQuestCardHidesTheCrownAndStopsTheLastIsland()
 	{
-		Boot();
+		TestGame.Boot();
 		cQuest.refs = GameObject.Find("QuestReferences").GetComponent<pQuestCardReferences>();
 		TweenScale pulse = cQuest.refs.questIslands[6].GetComponent<TweenScale>();
 		Prefs.CurrentQuestCard = 70;
@@ -249,7 +235,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void QuestQueriesTellDoneCurrentAndLockedCards()
 	{
-		Boot();
+		TestGame.Boot();
 		Prefs.CurrentQuestCard = 5;
 		Prefs.currentQuestCardState = 5;
 		Assert.True(cQuestData.IsQuestCardRevealed(5));
@@ -273,7 +259,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void CardBuilderShowsCellsRewardAndLock()
 	{
-		Boot();
+		TestGame.Boot();
 		cQuestCardBuilder builder = GameObject.Find("QuestCardDialog").GetComponent<cQuestCardBuilder>();
 		builder.SetQuestCard(5);
 		Assert.True(builder.questCellRefs.cellsList[2].activeSelf);
@@ -293,7 +279,7 @@ public class CoinLabQuestTests
 	[Fact]
 	public void QuestMapHidesRevealedLocksAndSnapsToTheCurrentWorld()
 	{
-		Boot();
+		TestGame.Boot();
 		Prefs.CurrentQuestCard = 25;
 		cQuestCardLocked done = GameObject.Find("Tier20").GetComponent<cQuestCardLocked>();
 		cQuestCardLocked locked = GameObject.Find("Tier30").GetComponent<cQuestCardLocked>();
@@ -318,7 +304,7 @@ public class CoinLabQuestTests
 	public void GoogleSendsEarnedAchievementsOnceSignedInAndKeepsThem()
 	{
 		PlayGamesPlatform.signInAvailable = false;
-		Boot();
+		TestGame.Boot();
 		cGameServiceGoogle google = GameObject.Find("GameService").GetComponent<cGameServiceGoogle>();
 		Prefs.Level = 5;
 		cData.AddCoinScore(1000);
@@ -355,18 +341,18 @@ public class CoinLabQuestTests
 		try
 		{
 			AGSClient.serviceAvailable = true;
-			Boot(gSimulation.Platform.Amazon);
+			TestGame.Boot(gSimulation.Platform.Amazon);
 			cData.AddDiamond(1);
 			Assert.Contains(new KeyValuePair<string, float>(gConstants.achievementIdIOS[39], 100f), AGSAchievementsClient.updated);
 			Assert.Equal(1, Prefs.GetAchievement(39));
 
 			AGSClient.serviceAvailable = false;
-			Boot(gSimulation.Platform.Amazon);
+			TestGame.Boot(gSimulation.Platform.Amazon);
 			Assert.Equal(mHudDialogs.DialogId.message, cHudDialogs.currentDialogId);
 			cData.AddDiamond(1);
 			Assert.Equal(0, Prefs.GetAchievement(39));
 
-			Boot(gSimulation.Platform.iOS);
+			TestGame.Boot(gSimulation.Platform.iOS);
 			cGameServiceIOS ios = GameObject.Find("GameService").GetComponent<cGameServiceIOS>();
 			ios.unlockAchievementFailedEvent("offline");
 			ios.unlockAchievementSucceededEvent(gConstants.achievementIdIOS[7]);

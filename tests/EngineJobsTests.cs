@@ -18,9 +18,9 @@ public class EngineJobsTests
 		boxes.parent = new GameObject("boxes");
 		FrameLoop.Run(5);
 		Assert.True(boxes.parent.activeSelf);
-		FrameLoop.Run(2);
+		FrameLoop.Run(3);
 		Assert.False(boxes.parent.activeSelf);
-		FrameLoop.Run(6);
+		FrameLoop.Run(7);
 		Assert.True(boxes.parent.activeSelf);
 	}
 

@@ -17,73 +17,44 @@ public class ScreensTests
 		return path;
 	}
 
-	// The game's boot (cGameStart) on the install at path: launched, the jungle scene loaded, the HUD opened.
-	static void Boot(string path = null)
-	{
-		FrameLoop.Reset();
-		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", path ?? NewFolder());
-		gPlayer.data = null;
-		gPlayer.dataExt = null;
-		gPlayer.dataExt2 = null;
-		gPlayer.storedPrizes = new mStoredPrizes();
-		foreach (string f in new[] { "tickStamp", "timePassed" })
-			typeof(cHud).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, 0f);
-		cHud.karmaShine1 = cHud.karmaShine2 = cHud.karmaShine3 = false;
-		cUI.activeId = cUI.UI.mainMenu;
-		cUI.redirectOnCloseUI = cUI.UI.mainMenu;
-		new GameObject("GameStart").AddComponent<cGameStart>();
-		FrameLoop.Run(1);
-		Assert.Equal("SceneJungle", Application.loadedLevelName);
-	}
-
 	// The game's loop: cGameStart ticks the HUD every frame (cHud.Tick keeps to once a second).
 	static void Play(float seconds)
 	{
 		FrameLoop.Run((int)(seconds * 30));
 	}
 
-	static void Click(MonoBehaviour handler)
-	{
-		handler.gameObject.SendMessage("OnClick");
-	}
-
-	static T Handler<T>() where T : MonoBehaviour
-	{
-		return new GameObject(typeof(T).Name).AddComponent<T>();
-	}
-
 	[Fact]
 	public void HandlersSwitchScreensAndTheShopGoesBackToTheSlot()
 	{
-		Boot();
+		TestGame.Boot();
 		cUI.SetUI(cUI.UI.slotMachine);
 		Assert.False(cUI.refs.uiMainHud.activeSelf);
 		Assert.True(cUI.refs.uiSlotMachine.activeSelf);
 
-		eMoreCurrencyOk more = Handler<eMoreCurrencyOk>();
+		eMoreCurrencyOk more = TestGame.Handler<eMoreCurrencyOk>();
 		more.currentScene = eMoreCurrencyOk.CurrentScene.Slot;
 		more.navigateTo = eMoreCurrencyOk.NavigateTo.GoldbarsTab;
-		Click(more);
+		TestGame.Click(more);
 		Assert.Equal(cUI.UI.shop, cUI.activeId);
 		Assert.Equal(cUI.UI.slotMachine, cUI.sender);
 		Assert.True(cUI.refs.uiShop.activeSelf);
 		Assert.False(cUI.refs.uiSlotMachine.activeSelf);
 		Assert.NotNull(cUI.refs.uiShop.transform.FindChild("UIShopReferences").gameObject.GetComponent<pUIShopReferences>());
 
-		Click(Handler<eShopCloseClicked>());
+		TestGame.Click(TestGame.Handler<eShopCloseClicked>());
 		Assert.Equal(cUI.UI.slotMachine, cUI.activeId);
 		Assert.Equal(cUI.UI.mainMenu, cUI.redirectOnCloseUI);
 		Assert.False(cUI.refs.uiShop.activeSelf);
 
 		cData.AddCoins(7);
-		Click(Handler<eSlotCloseClicked>());
+		TestGame.Click(TestGame.Handler<eSlotCloseClicked>());
 		Assert.Equal(cUI.UI.mainMenu, cUI.activeId);
 		Assert.True(cUI.refs.uiMainHud.activeSelf);
 		Assert.Equal(cMasterPrefs.Instance.Coins.ToString(), Hud.coinText.text);
 
 		// without a redirect the shop closes to the main menu
 		cUI.SetUI(cUI.UI.shop);
-		Click(Handler<eShopCloseClicked>());
+		TestGame.Click(TestGame.Handler<eShopCloseClicked>());
 		Assert.Equal(cUI.UI.mainMenu, cUI.activeId);
 	}
 
@@ -91,7 +62,7 @@ public class ScreensTests
 	public void HudShowsTheSavedCoinsLevelXpRegenAndKarma()
 	{
 		string path = NewFolder();
-		Boot(path);
+		TestGame.Boot(folder: path);
 		cMasterPrefs.Instance.Coins = 321;
 		cMasterPrefs.Instance.Level = 5;
 		cMasterPrefs.Instance.XP = 134;
@@ -99,7 +70,7 @@ public class ScreensTests
 		cMasterPrefs.Instance.WriteToDisk();
 		gSimulation.regenTimer = 7;
 
-		Boot(path);
+		TestGame.Boot(folder: path);
 		Assert.Equal("321", Hud.coinText.text);
 		Assert.Equal("5", Hud.levelText.text);
 		Assert.Equal(0.5f, Hud.xpFill.fillAmount, 3);
@@ -112,7 +83,7 @@ public class ScreensTests
 	[Fact]
 	public void TickCountsTheStarterPackTimerAndRunsTheFlyingBoxAtItsTime()
 	{
-		Boot();
+		TestGame.Boot();
 		cMasterPrefs.Instance.StarterPackFirstTimeStamp = cUtils.ConvertFromTimeToUnix(DateTime.Now) - 604800 + 3599;
 		cUI.SetUI(cUI.UI.mainMenu);
 		TweenPosition drift = Hud.flyingBoxImage.GetComponent<TweenPosition>();
@@ -135,7 +106,7 @@ public class ScreensTests
 	[Fact]
 	public void StarterPackButtonGoesAfterItsWeek()
 	{
-		Boot();
+		TestGame.Boot();
 		cMasterPrefs.Instance.StarterPackFirstTimeStamp = cUtils.ConvertFromTimeToUnix(DateTime.Now) - 604800 - 5;
 		cUI.SetUI(cUI.UI.mainMenu);
 		Assert.False(Hud.starterPackBtn.activeSelf);
@@ -144,7 +115,7 @@ public class ScreensTests
 	[Fact]
 	public void HudUpdatersShowTheSaves()
 	{
-		Boot();
+		TestGame.Boot();
 		cHud.UpdateLimiterIcons(3);
 		Assert.True(cHud.limiters[2].activeSelf);
 		Assert.False(cHud.limiters[3].activeSelf);
@@ -180,7 +151,7 @@ public class ScreensTests
 	[Fact]
 	public void PrizeBarFillsGlowsAndDropsAPrizeWhenFull()
 	{
-		Boot();
+		TestGame.Boot();
 		int rate = gEconomy.levels[cMasterPrefs.Instance.Level].PrizeDropRate;
 		cMasterPrefs.Instance.PrizeDropperCoins = rate / 2;
 		cHud.UpdatePrizeDropperBar();
@@ -197,7 +168,7 @@ public class ScreensTests
 	[Fact]
 	public void LevelUpShowsTheLevelThenTheLevelUpDialog()
 	{
-		Boot();
+		TestGame.Boot();
 		cMasterPrefs.Instance.Level = 3;
 		cHud.LevelUp("");
 		Assert.Equal("3", Hud.levelText.text);
@@ -216,7 +187,7 @@ public class ScreensTests
 	[Fact]
 	public void KarmaSwitchesItsButtonOnAtTheFirstStepAndNeonAtTheLast()
 	{
-		Boot();
+		TestGame.Boot();
 		cTableCurrentKarmas.SetKarmaFillForCurrentTable(gEconomy.generalSettings.minKarma - 1);
 		cHud.SetKarma();
 		Assert.False(Hud.karmaBtn.activeSelf);
@@ -234,15 +205,15 @@ public class ScreensTests
 	[Fact]
 	public void SpawnEventAwardShowsTheEventButtonOnlyDuringAnEvent()
 	{
-		Boot();
+		TestGame.Boot();
 		Assert.False(Hud.freeCupidBtn.activeSelf);
-		Click(Handler<SpawnEventAward>());
+		TestGame.Click(TestGame.Handler<SpawnEventAward>());
 		Assert.False(Hud.freeCupidBtn.activeSelf);
 
 		int now = cUtils.ConvertFromTimeToUnix(DateTime.Now);
 		cMasterPrefs.Instance.EventsServerDates = "1," + (now - 60) + "," + (now + 3600);
 		cEventsManager.InitializeEvents();
-		Click(Handler<SpawnEventAward>());
+		TestGame.Click(TestGame.Handler<SpawnEventAward>());
 		Assert.True(Hud.freeCupidBtn.activeSelf);
 		Assert.False(Hud.specialOfferBtn.activeSelf);
 	}
@@ -250,7 +221,7 @@ public class ScreensTests
 	[Fact]
 	public void FlyingBoxFirstTapGivesCoinsThenDrawsARewardOrTheAdsDialog()
 	{
-		Boot();
+		TestGame.Boot();
 		RewardType? got = null;
 		cFlyingBox.OnFlyingBoxRewardReceived = r => got = r;
 		cFlyingBox box = new cFlyingBox();
@@ -278,7 +249,7 @@ public class ScreensTests
 	public void OptionsShowTheVersionAndSwitchesThatAreSaved()
 	{
 		string path = NewFolder();
-		Boot(path);
+		TestGame.Boot(folder: path);
 		cUI.SetUI(cUI.UI.options);
 		pUIOptionReferences opt = cUI.refs.uiOptions.transform.FindChild("UIOptionReferences").gameObject.GetComponent<pUIOptionReferences>();
 		Assert.Equal("V " + gSimulation.releaseVersion, opt.lblVersion.text);
@@ -296,7 +267,7 @@ public class ScreensTests
 		bool vibration = cMasterPrefs.Instance.VibrationOn;
 		cMasterPrefs.Instance.WriteToDisk();
 
-		Boot(path);
+		TestGame.Boot(folder: path);
 		Assert.False(cMasterPrefs.Instance.AfxSoundOn);
 		Assert.False(cMasterPrefs.Instance.MusicSoundOn);
 		Assert.False(cMasterPrefs.Instance.NotificationsOn);
@@ -313,7 +284,7 @@ public class ScreensTests
 	[Fact]
 	public void OptionsOpenFeedbackHelpStatsAndWhatsNew()
 	{
-		Boot();
+		TestGame.Boot();
 		cUI.SetUI(cUI.UI.options);
 		pUIOptionReferences opt = cUI.refs.uiOptions.transform.FindChild("UIOptionReferences").gameObject.GetComponent<pUIOptionReferences>();
 		cOptions.SendFeedback("Bug");
@@ -342,7 +313,7 @@ public class ScreensTests
 	[Fact]
 	public void PlayerEditorSetsTheLevelAndShowsTheSaves()
 	{
-		Boot();
+		TestGame.Boot();
 		cPlayerEditor.OnOpen();
 		Assert.Equal("Dollars = " + gEconomy.generalSettings.defaultDollars, cPlayerEditor.refs.dollars.text);
 		Assert.Equal("Level = 1", cPlayerEditor.refs.level.text);
@@ -361,8 +332,8 @@ public class ScreensTests
 	[Fact]
 	public void EventRewardBankGivesCoinsOrGoldBarsAndCloses()
 	{
-		Boot();
-		cEventRewardBankDlg dlg = Handler<cEventRewardBankDlg>();
+		TestGame.Boot();
+		cEventRewardBankDlg dlg = TestGame.Handler<cEventRewardBankDlg>();
 		dlg.okBtn = new GameObject("ok");
 		dlg.rewardSelectUI = new GameObject("select");
 		dlg.rewardTitle = new GameObject("title");
@@ -394,7 +365,7 @@ public class ScreensTests
 	[Fact]
 	public void WelcomeBackAwardsTheDailyTokensAndTheEventDialogShowsThem()
 	{
-		Boot();
+		TestGame.Boot();
 		int tokens = cMasterPrefs.Instance.SpinTokens;
 		mWelcomeBackDialogInfo info = new mWelcomeBackDialogInfo();
 		info.earnedCoins = 40;
@@ -425,11 +396,11 @@ public class ScreensTests
 	[Fact]
 	public void DialogsShowOneAtATimeWithTheirTextAndClose()
 	{
-		Boot();
-		eWatchVideoClick watch = Handler<eWatchVideoClick>();
+		TestGame.Boot();
+		eWatchVideoClick watch = TestGame.Handler<eWatchVideoClick>();
 		watch.placement = AdPlacement.GetMore;
 		watch.rewardType = RewardType.Coins;
-		Click(watch);
+		TestGame.Click(watch);
 		Assert.Equal(mHudDialogs.DialogId.message, cHudDialogs.currentDialogId);
 		Assert.True(Dlg.messageDialog.activeSelf);
 		Assert.Contains("video", Dlg.messageText.text);
@@ -445,7 +416,7 @@ public class ScreensTests
 
 		cHudDialogs.ShowNetworkDialog();
 		Assert.True(Dlg.purchaseDialog.activeSelf);
-		Click(Handler<eShopDlgClosed>());
+		TestGame.Click(TestGame.Handler<eShopDlgClosed>());
 		Assert.False(Dlg.purchaseDialog.activeSelf);
 		Assert.Equal(mHudDialogs.DialogId.none, cHudDialogs.currentDialogId);
 	}

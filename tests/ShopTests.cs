@@ -7,45 +7,9 @@ using Prime31.WinPhoneStore;
 using UnityEngine;
 using Xunit;
 
-// A new app run as the game starts it: server stand-in up, the boot script, the table scene and its main screen.
+// The shop's kit, its buttons and dialogs as the scene holds them.
 static class ShopGame
 {
-	public static GameServer.StudioServer server;
-
-	// paid: receipts or signatures the server stand-in knows as paid from the start
-	public static string Boot(gSimulation.Platform platform = gSimulation.Platform.Google, string folder = null, params string[] paid)
-	{
-		FrameLoop.Reset();
-		folder = folder ?? Path.Combine(Path.GetTempPath(), "fd_shop_" + Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(folder);
-		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", folder);
-		server?.Stop();
-		server = new GameServer.StudioServer();
-		Environment.SetEnvironmentVariable("UNITY_WWW_BASE", server.Start());
-		foreach (string receipt in paid) server.MarkPaid(receipt);
-		// the last run's store listener and shop handlers are gone with it
-		foreach (FieldInfo f in typeof(GoogleIABManager).GetFields().Concat(typeof(MSShopManager).GetFields()))
-			if (typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(null, null);
-		gPlayer.data = null;
-		gPlayer.dataExt = null;
-		gPlayer.dataExt2 = null;
-		gPlayer.storedPrizes = new mStoredPrizes();
-		gSimulation.platform = platform;
-		new GameObject("Boot").AddComponent<cGameStart>();
-		FrameLoop.Run(3);
-		return folder;
-	}
-
-	public static void Click(MonoBehaviour handler)
-	{
-		handler.gameObject.SendMessage("OnClick");
-	}
-
-	public static T Button<T>() where T : MonoBehaviour
-	{
-		return new GameObject(typeof(T).Name).AddComponent<T>();
-	}
-
 	public static pUIHudDialogReferences Dialogs()
 	{
 		return GameObject.Find("UIHudDialogReferences").GetComponent<pUIHudDialogReferences>();
@@ -76,10 +40,10 @@ static class ShopGame
 
 	public static void Buy(eBuyShopItem.ItemTypes type, int amount)
 	{
-		eBuyShopItem buy = Button<eBuyShopItem>();
+		eBuyShopItem buy = TestGame.Handler<eBuyShopItem>();
 		buy.itemType = type;
 		buy.amount = amount;
-		Click(buy);
+		TestGame.Click(buy);
 	}
 }
 
@@ -100,7 +64,7 @@ public class ShopTests
 	[Fact]
 	public void ShopSceneOpensWithCurrencyLabelsPricesAndSalePrices()
 	{
-		ShopGame.Boot();
+		TestGame.Boot();
 		Prefs.GoldBars = 42;
 		pUIShopReferences refs = ShopGame.ShopKit();
 		refs.coinsTabs[1].price = 4.99f;
@@ -122,17 +86,17 @@ public class ShopTests
 	[Fact]
 	public void TopItemSnapsTheShopCameraToItsTab()
 	{
-		ShopGame.Boot();
+		TestGame.Boot();
 		pUIShopReferences refs = ShopGame.OpenShop();
 		TweenPosition tween = refs.dragComp.GetComponent<TweenPosition>();
-		eTopItemClicked item = ShopGame.Button<eTopItemClicked>();
+		eTopItemClicked item = TestGame.Handler<eTopItemClicked>();
 		item.snapToTab = ShopCameraSnapTabs.snapGoldBar;
-		ShopGame.Click(item);
+		TestGame.Click(item);
 		FrameLoop.Run(20);
 		float offset = cShop.isBundleEnabled ? -0.56f : -0.72f;
 		Assert.Equal(-4f + offset, refs.dragComp.transform.position.y, 3);
 
-		ShopGame.Click(item);
+		TestGame.Click(item);
 		FrameLoop.Run(5);
 		Assert.True(tween.enabled);
 		tween.eventReceiver.SendMessage(tween.callWhenFinished, tween); // the tween's end message reaches cShop
@@ -142,58 +106,58 @@ public class ShopTests
 	[Fact]
 	public void FreeShopOpensClosesAndOffersNoVideo()
 	{
-		ShopGame.Boot();
+		TestGame.Boot();
 		pUIShopReferences refs = ShopGame.OpenShop();
-		ShopGame.Click(ShopGame.Button<eOpenOfferWall>());
+		TestGame.Click(TestGame.Handler<eOpenOfferWall>());
 		Assert.True(cShop.isFreeShopOpen && refs.offerWallUI.activeSelf);
 		Assert.False(refs.scrollUI.activeSelf);
 
-		eFreeShopDlgClose dlgClose = ShopGame.Button<eFreeShopDlgClose>();
+		eFreeShopDlgClose dlgClose = TestGame.Handler<eFreeShopDlgClose>();
 		dlgClose.freeShopDlg = new GameObject("freeShopDlg");
 		dlgClose.FreeShopBlocker = new GameObject("blocker");
-		ShopGame.Click(dlgClose);
+		TestGame.Click(dlgClose);
 		Assert.False(dlgClose.freeShopDlg.activeSelf || dlgClose.FreeShopBlocker.activeSelf);
 
-		eWatchVideoClick video = ShopGame.Button<eWatchVideoClick>();
-		ShopGame.Click(video); // coins video: cAdsManager has none
+		eWatchVideoClick video = TestGame.Handler<eWatchVideoClick>();
+		TestGame.Click(video); // coins video: cAdsManager has none
 		Assert.Equal(mHudDialogs.DialogId.message, cHudDialogs.currentDialogId);
 		cHudDialogs.CloseDialog();
 		video.rewardType = RewardType.Potions;
 		Prefs.VideoForPotionTimeStamp = cUtils.ConvertFromTimeToUnix(DateTime.Now); // within the 48 h wait
-		ShopGame.Click(video);
+		TestGame.Click(video);
 		Assert.Equal(mHudDialogs.DialogId.message, cHudDialogs.currentDialogId);
 
-		eShopCloseClicked close = ShopGame.Button<eShopCloseClicked>();
-		ShopGame.Click(close); // back to the paid shop
+		eShopCloseClicked close = TestGame.Handler<eShopCloseClicked>();
+		TestGame.Click(close); // back to the paid shop
 		Assert.Equal(cUI.UI.shop, cUI.activeId);
 		Assert.True(refs.scrollUI.activeSelf && !cShop.isFreeShopOpen);
-		ShopGame.Click(close);
+		TestGame.Click(close);
 		Assert.Equal(cUI.UI.mainMenu, cUI.activeId);
 
 		cShop.isFreeShopRedirect = true; // "get coins": the free shop alone, closing goes home
 		cUI.SetUI(cUI.UI.shop);
 		Assert.True(cShop.isFreeShopOpen);
-		ShopGame.Click(close);
+		TestGame.Click(close);
 		Assert.Equal(cUI.UI.mainMenu, cUI.activeId);
 	}
 
 	[Fact]
 	public void UnpaidPurchaseIsCancelledAndAwardsNothing()
 	{
-		ShopGame.Boot();
+		TestGame.Boot();
 		int coins = Prefs.Coins;
 		ShopGame.Buy(eBuyShopItem.ItemTypes.coins, 300);
 		FrameLoop.Run(3);
 		Assert.False(ShopGame.Dialogs().waiter.activeSelf);
 		Assert.Equal(coins, Prefs.Coins);
 		Assert.Empty(Prefs.NonAwardedIAPS);
-		Assert.DoesNotContain(ShopGame.server.Iaps, f => f["path"] == "iap/ins_iap");
+		Assert.DoesNotContain(TestGame.server.Iaps, f => f["path"] == "iap/ins_iap");
 	}
 
 	[Fact]
 	public void PaidPurchaseIsAwardedOnceTheServerVerifiesItsReceipt()
 	{
-		string folder = ShopGame.Boot(paid: "sig-500");
+		string folder = TestGame.Boot(paid: "sig-500");
 		int bars = Prefs.GoldBars, coins = Prefs.Coins, owned = Owned(Sku + "gbars_d0_v500");
 		GoogleIAB.PayNextPurchase("sig-500");
 		ShopGame.Buy(eBuyShopItem.ItemTypes.GoldBars, 500);
@@ -205,20 +169,20 @@ public class ShopTests
 		Assert.Equal(coins, Prefs.Coins);
 		Assert.Empty(Prefs.NonAwardedIAPS);
 		Assert.Equal(owned, Owned(Sku + "gbars_d0_v500")); // consumed
-		Assert.Equal(Sku + "gbars_d0_v500", ShopGame.server.Iaps.Last(f => f["path"] == "iap/ins_iap")["pid"]);
-		ShopGame.Boot(folder: folder);
+		Assert.Equal(Sku + "gbars_d0_v500", TestGame.server.Iaps.Last(f => f["path"] == "iap/ins_iap")["pid"]);
+		TestGame.Boot(folder: folder);
 		Assert.Equal(bars + 500, Prefs.GoldBars);
 	}
 
 	[Fact]
 	public void InvalidReceiptAwardsNothing()
 	{
-		ShopGame.Boot();
+		TestGame.Boot();
 		int coins = Prefs.Coins, bars = Prefs.GoldBars;
 		GoogleIAB.PayNextPurchase("sig-forged");
-		eBuyBundle bundle = ShopGame.Button<eBuyBundle>();
+		eBuyBundle bundle = TestGame.Handler<eBuyBundle>();
 		bundle.type = BundleType.bBundle;
-		ShopGame.Click(bundle);
+		TestGame.Click(bundle);
 		FrameLoop.Run(3);
 		Assert.Equal(coins, Prefs.Coins);
 		Assert.Equal(bars, Prefs.GoldBars);
@@ -229,24 +193,24 @@ public class ShopTests
 	[Fact]
 	public void BundleButtonsBuyTheirPacks()
 	{
-		ShopGame.Boot(paid: new[] { "sig-i", "sig-e", "sig-b", "sig-ev" });
+		TestGame.Boot(paid: new[] { "sig-i", "sig-e", "sig-b", "sig-ev" });
 		cShop.bundleItems = cShop.GetBundleType(); // what the shop offers this player
 		string[] signatures = { "sig-i", "sig-e", "sig-b" };
 		for (int i = 0; i < 3; i++)
 		{
 			GoogleIAB.PayNextPurchase(signatures[i]);
-			eBuyBundle bundle = ShopGame.Button<eBuyBundle>();
+			eBuyBundle bundle = TestGame.Handler<eBuyBundle>();
 			bundle.type = (BundleType)i;
-			ShopGame.Click(bundle);
+			TestGame.Click(bundle);
 			FrameLoop.Run(3);
 		}
 		int coins = Prefs.Coins, bucks = Prefs.Dollars, potions = Prefs.InstantKarmaCount, tokens = Prefs.SpinTokens;
 		GoogleIAB.PayNextPurchase("sig-ev");
-		ShopGame.Click(ShopGame.Button<eBuyEventBundle>());
+		TestGame.Click(TestGame.Handler<eBuyEventBundle>());
 		FrameLoop.Run(3);
 
 		Assert.Equal(new[] { "ibundle", "ebundle", "bbundle", "ebundle" }.Select(p => Sku + p),
-			ShopGame.server.Iaps.Where(f => f["path"] == "iap/ins_iap").Select(f => f["pid"]));
+			TestGame.server.Iaps.Where(f => f["path"] == "iap/ins_iap").Select(f => f["pid"]));
 		Assert.Equal(new[] { coins + 300, bucks + 30, potions + 6, tokens + 15 },
 			new[] { Prefs.Coins, Prefs.Dollars, Prefs.InstantKarmaCount, Prefs.SpinTokens });
 	}
@@ -254,7 +218,7 @@ public class ShopTests
 	[Fact]
 	public void KeptReceiptsAreCheckedAgainAtStart()
 	{
-		string folder = ShopGame.Boot();
+		string folder = TestGame.Boot();
 		int bars = Prefs.GoldBars;
 		Environment.SetEnvironmentVariable("UNITY_WWW_BASE", "http://127.0.0.1:1/"); // the server out of reach
 		GoogleIAB.PayNextPurchase("sig-k1");
@@ -266,7 +230,7 @@ public class ShopTests
 		Assert.Equal(2, Prefs.NonAwardedIAPS.Count);
 		Assert.Equal(bars, Prefs.GoldBars);
 
-		ShopGame.Boot(folder: folder, paid: new[] { "sig-k1", "sig-k2" }); // one check at a time, both answered
+		TestGame.Boot(folder: folder, paid: new[] { "sig-k1", "sig-k2" }); // one check at a time, both answered
 		FrameLoop.Run(6);
 		Assert.Equal(bars + 700, Prefs.GoldBars);
 		Assert.Empty(Prefs.NonAwardedIAPS);
@@ -275,18 +239,18 @@ public class ShopTests
 	[Fact]
 	public void StoreTroublesReachTheirDialogs()
 	{
-		ShopGame.Boot();
+		TestGame.Boot();
 		GoogleIABManager.queryInventoryFailedEvent("no network");
 		ShopGame.Buy(eBuyShopItem.ItemTypes.coins, 50);
 		Assert.Equal("No Connection", ShopGame.Dialogs().purchaseTitle.text);
-		ShopGame.Click(ShopGame.Button<eShopDlgClosed>());
+		TestGame.Click(TestGame.Handler<eShopDlgClosed>());
 		Assert.False(ShopGame.Dialogs().purchaseDialog.activeSelf);
 
 		GoogleIABManager.billingNotSupportedEvent("no account");
 		ShopGame.Buy(eBuyShopItem.ItemTypes.coins, 50);
 		Assert.Equal("Sign In Required", ShopGame.Dialogs().purchaseTitle.text);
 
-		ShopGame.Boot(gSimulation.Platform.iOS);
+		TestGame.Boot(gSimulation.Platform.iOS);
 		ShopGame.Buy(eBuyShopItem.ItemTypes.coins, 50);
 		Assert.Equal("Purchases Disabled", ShopGame.Dialogs().purchaseTitle.text);
 		gSimulation.platform = gSimulation.Platform.Google;
@@ -297,10 +261,10 @@ public class ShopTests
 	{
 		LicenseInformation store = Prime31.WinPhoneStore.Store.getLicenseInformation();
 		store.productLicenses[Sku + "coins_d0_v50"].isActive = true;
-		ShopGame.Boot(gSimulation.Platform.WP8, null, "wp8-receipt"); // coins_d0_v50 was paid, never fulfilled
+		TestGame.Boot(gSimulation.Platform.WP8, null, "wp8-receipt"); // coins_d0_v50 was paid, never fulfilled
 		FrameLoop.Run(3);
 		Assert.False(store.productLicenses[Sku + "coins_d0_v50"].isActive);
-		Assert.Equal(Sku + "coins_d0_v50", ShopGame.server.Iaps.Single(f => f["path"] == "iap/ins_iap")["pid"]);
+		Assert.Equal(Sku + "coins_d0_v50", TestGame.server.Iaps.Single(f => f["path"] == "iap/ins_iap")["pid"]);
 
 		int coins = Prefs.Coins;
 		Prime31.WinPhoneStore.Store.PayNextPurchase("wp8-receipt");
@@ -314,7 +278,7 @@ public class ShopTests
 	[Fact]
 	public void BronzeKeyRevealsTheChosenQuestCell()
 	{
-		ShopGame.Boot(paid: "sig-key");
+		TestGame.Boot(paid: "sig-key");
 		cQuestCard.cardsTableId = 2;
 		GoogleIAB.PayNextPurchase("sig-key");
 		cShop.BuyBronzeKey();
@@ -327,7 +291,7 @@ public class ShopTests
 	[Fact]
 	public void ReceiptServerAndAnalyticsRequestsReachTheServer()
 	{
-		ShopGame.Boot();
+		TestGame.Boot();
 		MSRVS.Initialize(MSShopManager.Mode.Google);
 		MSRVS.VerifyGoogleReceipt("{\"productId\":\"p1\"}", "sig-rvs");
 		FrameLoop.Run(2);
@@ -343,7 +307,7 @@ public class ShopTests
 		web.SendReportValueRequest("http://203.0.113.10/cp_v3/cp_gs/index.php/iap/?v=2", MSAnalyticsWebHelper.RequestType.ReportInAppValue, 2f, true);
 		FrameLoop.Run(2);
 
-		var iaps = ShopGame.server.Iaps;
+		var iaps = TestGame.server.Iaps;
 		Assert.Equal("sig-rvs", iaps.Single(f => f["path"] == "rvs-google")["signature"]);
 		Assert.Equal("t-1", iaps.Single(f => f["path"] == "rvs-ios")["transaction_id"]);
 		Assert.Equal("amazon-user", iaps.Single(f => f["path"] == "rvs-amazon")["user_id"]);

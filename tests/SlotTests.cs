@@ -10,7 +10,7 @@ public class SlotTests
 
 	static pUISlotReferences OpenSlot(int goldBars, int bucks)
 	{
-		ShopGame.Boot();
+		TestGame.Boot();
 		cSlot.betGoldFactorIndex = cSlot.betBucksFactorIndex = 0;
 		cUI.SetUI(cUI.UI.slotMachine);
 		Prefs.GoldBars = goldBars;
@@ -22,7 +22,7 @@ public class SlotTests
 
 	static eSpinSlotMachineClick SpinButton(eSpinSlotMachineClick.Type type)
 	{
-		eSpinSlotMachineClick spin = ShopGame.Button<eSpinSlotMachineClick>();
+		eSpinSlotMachineClick spin = TestGame.Handler<eSpinSlotMachineClick>();
 		spin.type = type;
 		return spin;
 	}
@@ -40,13 +40,13 @@ public class SlotTests
 		Assert.True(cSlot.isSpinning);
 		Assert.Equal("95", refs.lblGoldBars.text);
 
-		eSlotCloseClicked close = ShopGame.Button<eSlotCloseClicked>();
-		ShopGame.Click(close);
+		eSlotCloseClicked close = TestGame.Handler<eSlotCloseClicked>();
+		TestGame.Click(close);
 		Assert.Equal(cUI.UI.slotMachine, cUI.activeId);
 		FrameLoop.Run(40);
 		Assert.False(cSlot.isSpinning);
 		Assert.Equal("handle_up", refs.handle.spriteName);
-		ShopGame.Click(close);
+		TestGame.Click(close);
 		Assert.Equal(cUI.UI.mainMenu, cUI.activeId);
 	}
 
@@ -54,14 +54,14 @@ public class SlotTests
 	public void BetButtonsStepThroughTheBetsAndWrap()
 	{
 		pUISlotReferences refs = OpenSlot(0, 0);
-		eBet bet = ShopGame.Button<eBet>();
-		eBetBucks betBucks = ShopGame.Button<eBetBucks>();
+		eBet bet = TestGame.Handler<eBet>();
+		eBetBucks betBucks = TestGame.Handler<eBetBucks>();
 		var gold = new List<string>();
 		var bucks = new List<string>();
 		for (int i = 0; i < 4; i++)
 		{
-			ShopGame.Click(bet);
-			ShopGame.Click(betBucks);
+			TestGame.Click(bet);
+			TestGame.Click(betBucks);
 			gold.Add(refs.lblBet.text);
 			bucks.Add(refs.lblBetBucks.text);
 		}
@@ -73,7 +73,7 @@ public class SlotTests
 	public void SpinsTakeTheBetsAndPayThreeOfAKindByThePayTable()
 	{
 		pUISlotReferences refs = OpenSlot(1000000, 100000);
-		ShopGame.Click(ShopGame.Button<eBetBucks>()); // bets: 5 gold bars, 1 party buck
+		TestGame.Click(TestGame.Handler<eBetBucks>()); // bets: 5 gold bars, 1 party buck
 		var pays = new Dictionary<string, int> { { "cherry", 2 }, { "bell", 4 }, { "bar", 8 }, { "seven", 20 }, { "diamond", 0 } };
 		eSpinSlotMachineClick spin = SpinButton(eSpinSlotMachineClick.Type.btn);
 		Random.InitState(7);
@@ -81,7 +81,7 @@ public class SlotTests
 		for (int n = 0; n < 3000 && !(won && diamond); n++)
 		{
 			int bars = Prefs.GoldBars, bucks = Prefs.Dollars, wins = Prefs.SlotWinUsedCount, diamonds = Prefs.Diamonds;
-			ShopGame.Click(spin);
+			TestGame.Click(spin);
 			Assert.Equal(new[] { bars - 5, bucks - 1 }, new[] { Prefs.GoldBars, Prefs.Dollars });
 			FrameLoop.Run(30);
 			Assert.True(cSlot.isSpinning); // the last reel still turns
@@ -96,7 +96,7 @@ public class SlotTests
 			bool diamondWin = three && reels[0] == "diamond";
 			Assert.Equal(diamonds + (diamondWin ? 1 : 0), Prefs.Diamonds);
 			Assert.Equal(diamondWin, refs.diamondDlg.activeSelf);
-			ShopGame.Click(ShopGame.Button<eOkBtnClick>());
+			TestGame.Click(TestGame.Handler<eOkBtnClick>());
 			Assert.False(refs.diamondDlg.activeSelf);
 			won |= three && !diamondWin;
 			diamond |= diamondWin;
@@ -109,19 +109,19 @@ public class SlotTests
 	{
 		pUISlotReferences refs = OpenSlot(4, 0);
 		eSpinSlotMachineClick spin = SpinButton(eSpinSlotMachineClick.Type.btn);
-		ShopGame.Click(spin);
+		TestGame.Click(spin);
 		Assert.True(refs.moreGoldBarsDlg.activeSelf);
 		Assert.False(cSlot.isSpinning);
 		Assert.Equal(4, Prefs.GoldBars);
-		ShopGame.Click(ShopGame.Button<eMoreGoldBarsDialogClose>());
+		TestGame.Click(TestGame.Handler<eMoreGoldBarsDialogClose>());
 		Assert.False(refs.moreGoldBarsDlg.activeSelf);
 
 		Prefs.GoldBars = 50;
-		ShopGame.Click(ShopGame.Button<eBetBucks>());
-		ShopGame.Click(spin);
+		TestGame.Click(TestGame.Handler<eBetBucks>());
+		TestGame.Click(spin);
 		Assert.True(refs.morePartyBucksDlg.activeSelf);
 		Assert.Equal(50, Prefs.GoldBars);
-		ShopGame.Click(ShopGame.Button<eMoreBucksDialogClose>());
+		TestGame.Click(TestGame.Handler<eMoreBucksDialogClose>());
 		Assert.False(refs.morePartyBucksDlg.activeSelf);
 	}
 
@@ -129,13 +129,13 @@ public class SlotTests
 	public void PayTableAndComingSoonShowAndHide()
 	{
 		pUISlotReferences refs = OpenSlot(0, 0);
-		ShopGame.Click(ShopGame.Button<ePayTable>());
+		TestGame.Click(TestGame.Handler<ePayTable>());
 		Assert.True(refs.payTableDlg.activeSelf);
 		Assert.Contains("3 x seven = bets x 20", refs.lblPayTable.text);
-		ShopGame.Click(ShopGame.Button<ePayTableDlgOk>());
+		TestGame.Click(TestGame.Handler<ePayTableDlgOk>());
 		Assert.False(refs.payTableDlg.activeSelf);
 
-		ShopGame.Click(ShopGame.Button<eSpin>());
+		TestGame.Click(TestGame.Handler<eSpin>());
 		Assert.True(refs.comingSoon.activeSelf);
 		FrameLoop.Run(50);
 		Assert.False(refs.comingSoon.activeSelf);
@@ -146,44 +146,44 @@ public class SlotTests
 	{
 		OpenSlot(0, 0);
 		pUIShopReferences shop = ShopGame.ShopKit();
-		eMoreGoldBarsOk barsOk = ShopGame.Button<eMoreGoldBarsOk>();
-		eMoreGoldBarsOk bucksOk = ShopGame.Button<eMoreGoldBarsOk>();
+		eMoreGoldBarsOk barsOk = TestGame.Handler<eMoreGoldBarsOk>();
+		eMoreGoldBarsOk bucksOk = TestGame.Handler<eMoreGoldBarsOk>();
 		bucksOk.type = 1;
 		var buttons = new Dictionary<MonoBehaviour, int> { { barsOk, 2 }, { bucksOk, 1 },
-			{ ShopGame.Button<eMoreGoldBarDialogOKClick>(), 2 }, { ShopGame.Button<eMorePartyBucksDialogOKClick>(), 1 } };
+			{ TestGame.Handler<eMoreGoldBarDialogOKClick>(), 2 }, { TestGame.Handler<eMorePartyBucksDialogOKClick>(), 1 } };
 		foreach (var button in buttons)
 		{
 			cUI.SetUI(cUI.UI.slotMachine);
-			ShopGame.Click(button.Key);
+			TestGame.Click(button.Key);
 			Assert.Equal(cUI.UI.shop, cUI.activeId);
 			float offset = cShop.isBundleEnabled ? -0.56f : -0.72f;
 			Assert.Equal(-2f * button.Value + offset, shop.dragComp.GetComponent<TweenPosition>().to.y, 3);
-			ShopGame.Click(ShopGame.Button<eShopCloseClicked>());
+			TestGame.Click(TestGame.Handler<eShopCloseClicked>());
 			Assert.Equal(cUI.UI.slotMachine, cUI.activeId); // the shop goes back to the slots
 		}
 
 		Prefs.GoldBars = 5;
-		ShopGame.Click(SpinButton(eSpinSlotMachineClick.Type.btn));
-		ShopGame.Click(barsOk); // not while the reels turn
+		TestGame.Click(SpinButton(eSpinSlotMachineClick.Type.btn));
+		TestGame.Click(barsOk); // not while the reels turn
 		Assert.Equal(cUI.UI.slotMachine, cUI.activeId);
 	}
 
 	[Fact]
 	public void WheelDialogsCloseAndASpinningWheelKeepsThePlayer()
 	{
-		ShopGame.Boot();
+		TestGame.Boot();
 		GameObject prize = GameObject.Find("WheelPrizeDialog"), diamond = GameObject.Find("WheelDiamondDialog");
-		ShopGame.Click(ShopGame.Button<eDialogOkClick>());
-		ShopGame.Click(ShopGame.Button<eOkWheelBtnClick>());
+		TestGame.Click(TestGame.Handler<eDialogOkClick>());
+		TestGame.Click(TestGame.Handler<eOkWheelBtnClick>());
 		Assert.False(prize.activeSelf || diamond.activeSelf);
 
-		eMoreCurrencyOk more = ShopGame.Button<eMoreCurrencyOk>();
+		eMoreCurrencyOk more = TestGame.Handler<eMoreCurrencyOk>();
 		more.currentScene = eMoreCurrencyOk.CurrentScene.Wheel;
 		cWheel.spinOn = true;
-		ShopGame.Click(more);
+		TestGame.Click(more);
 		Assert.Equal(cUI.UI.mainMenu, cUI.activeId);
 		cWheel.spinOn = false;
-		ShopGame.Click(more);
+		TestGame.Click(more);
 		Assert.Equal(cUI.UI.shop, cUI.activeId);
 		Assert.Equal(cUI.UI.grandWheel, cUI.redirectOnCloseUI);
 	}

@@ -22,7 +22,7 @@ public class StartTests
 		FrameLoop.Pause(true);
 		FrameLoop.Quit();
 
-		TestGame.Boot(folder);
+		TestGame.Boot(folder: folder);
 		Assert.Equal(2, cMasterPrefs.Instance.SessionNumber);
 		Assert.Equal("321", cHud.coinText.text);
 		Assert.Equal(items, gSimulation.tableItems_Jungle.Count);

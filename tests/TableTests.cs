@@ -8,24 +8,6 @@ using Xunit;
 // The table (issue 8): dev spawner, prize bar, dead zone, save and restore, fireworks and the table's animations.
 public class TableTests
 {
-	// A run of the game as it starts on a device: the boot object launches it and SceneJungle opens the main screen.
-	static string Boot(string path = null)
-	{
-		FrameLoop.Reset();
-		path = path ?? Directory.CreateTempSubdirectory("fd_table_").FullName;
-		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", path);
-		server?.Stop();
-		server = new GameServer.StudioServer();
-		Environment.SetEnvironmentVariable("UNITY_WWW_BASE", server.Start());
-		gSimulation.tableItems_Ocean.Clear();
-		gSimulation.tableItems_Jungle.Clear();
-		new GameObject("Boot").AddComponent<cGameStart>();
-		FrameLoop.Run(3);
-		return path;
-	}
-
-	static GameServer.StudioServer server;
-
 	// Counts the clones of the prefabs it is put on (engine data: a prefab's own script).
 	class Spark : MonoBehaviour
 	{
@@ -56,7 +38,7 @@ public class TableTests
 	[Fact]
 	public void SpawnerSceneOpensTheDevSpawner()
 	{
-		Boot();
+		TestGame.Boot();
 		new GameObject("SpawnerScene").AddComponent<eSpawnerSceneLoad>();
 		Assert.Same(GameObject.Find("InactiveReferences").GetComponent<pInactiveReferences>(), cDevSpawner.coinRefData);
 	}
@@ -64,7 +46,7 @@ public class TableTests
 	[Fact]
 	public void SpawnButtonsChooseTheirItem()
 	{
-		Boot();
+		TestGame.Boot();
 		new GameObject("SpawnerScene").AddComponent<eSpawnerSceneLoad>();
 		pInactiveReferences r = cDevSpawner.coinRefData;
 		Clicked<SpawnBlitz>();
@@ -87,7 +69,7 @@ public class TableTests
 	[Fact]
 	public void RandEdgeAndDropPutTheChosenItemOnTheTable()
 	{
-		Boot();
+		TestGame.Boot();
 		new GameObject("SpawnerScene").AddComponent<eSpawnerSceneLoad>();
 		int before = Live(gSimulation.tableItems_Jungle).Length;
 		cDevSpawner.nextSpawn = null;
@@ -111,7 +93,7 @@ public class TableTests
 	[Fact]
 	public void SpawnMagnetMorphsASmallCoin()
 	{
-		Boot();
+		TestGame.Boot();
 		new GameObject("SpawnerScene").AddComponent<eSpawnerSceneLoad>();
 		Refs.coinSmall.tag = "smallCoin";
 		Refs.coinTypeMagnet.tag = "magnetCoin";
@@ -136,7 +118,7 @@ public class TableTests
 	[Fact]
 	public void ResetTableClearsTheOceanTableAndSpawnsTheDefaultOne()
 	{
-		Boot();
+		TestGame.Boot();
 		cMasterPrefs.Instance.TableId = gConstants.oceanTableId;
 		new GameObject("SpawnerScene").AddComponent<eSpawnerSceneLoad>();
 		cSpawner.TableSpawn(Refs.coinTypeBonus);
@@ -152,7 +134,7 @@ public class TableTests
 	[Fact]
 	public void FullPrizeBarDropsTheNextPrizeAndDrawsAnother()
 	{
-		Boot();
+		TestGame.Boot();
 		mNextPrize next = cNextBarPrize.GetNextPrize();
 		GameObject prefab = new[] { Refs.prizeOne, Refs.prizeTwo, Refs.prizeThree, Refs.prizeFour, Refs.prizeFive, Refs.prizeSix,
 			Refs.prizeSeven, Refs.prizeEight, Refs.prizeNine, Refs.prizeTen }[next.prizeId - 1][next.prizeColor];
@@ -170,7 +152,7 @@ public class TableTests
 	[Fact]
 	public void LevelUpRewardsDropOnTheTable()
 	{
-		Boot();
+		TestGame.Boot();
 		gSimulation.levelupRewards = new[] {
 			new mlevelupReward { rewardType = mlevelupReward.RewardType.token },
 			new mlevelupReward { rewardType = mlevelupReward.RewardType.chips, chipId = 5 } };
@@ -186,7 +168,7 @@ public class TableTests
 	[Fact]
 	public void DeadZoneCountsWhatFallsInAndDestroysIt()
 	{
-		Boot();
+		TestGame.Boot();
 		GameObject zone = new GameObject("DeadZone");
 		zone.AddComponent<cDeadZone>();
 
@@ -223,7 +205,7 @@ public class TableTests
 	[Fact]
 	public void PrizeIsCaughtOnlyOnce()
 	{
-		Boot();
+		TestGame.Boot();
 		GameObject zone = new GameObject("DeadZone");
 		zone.AddComponent<cDeadZone>();
 		GameObject prize = new GameObject("prize") { tag = "prize" };
@@ -236,12 +218,12 @@ public class TableTests
 	[Fact]
 	public void TableIsSavedOnPauseAndPutBackAtTheNextStart()
 	{
-		string path = Boot();
+		string path = TestGame.Boot();
 		Assert.Equal(24, Live(gSimulation.tableItems_Jungle).Length);
 		cSpawner.DoSpawn(Refs.coinTypeJoker, new Vector3(-1f, 0.6f, -0.5f), Quaternion.Euler(0, 90, 0), false);
 		FrameLoop.Pause(true);
 
-		Boot(path);
+		TestGame.Boot(folder: path);
 		GameObject[] items = Live(gSimulation.tableItems_Jungle);
 		Assert.Equal(25, items.Length);
 		Assert.Equal("coinTypeJoker(Clone)", items[24].name);
@@ -252,7 +234,7 @@ public class TableTests
 	[Fact]
 	public void FireworksRunTwelveSecondsWithTheirSet()
 	{
-		Boot();
+		TestGame.Boot();
 		pFireworksReferences refs = GameObject.Find("FireworksReferences").GetComponent<pFireworksReferences>();
 		foreach (GameObject prefab in new[] { refs.purpleFireworks, refs.redFireworks, refs.yellowFireworks, refs.purpleFireworksQuest,
 			refs.redFireworksQuest, refs.yellowFireworksQuest })
@@ -279,7 +261,7 @@ public class TableTests
 	[Fact]
 	public void TableAnimationsRunOnTheFrameLoop()
 	{
-		Boot();
+		TestGame.Boot();
 		GameObject prize = new GameObject("prize");
 		prize.SetActive(false);
 		prize.AddComponent<Rigidbody>();
