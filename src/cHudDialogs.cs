@@ -7,7 +7,7 @@ public static class cHudDialogs
 	private static GameObject currentDialog;
 	private static pUIHudDialogReferences _refs;
 
-	private static pUIHudDialogReferences refs
+	public static pUIHudDialogReferences refs
 	{
 		get
 		{

@@ -5,17 +5,8 @@ public static class cMainMenu
 {
 	public static bool shouldShowRetrieveBtn = false;
 	public static int usersServerLevel = 0;
-	private static pUIHudDialogReferences _refs;
 
-	private static pUIHudDialogReferences refs
-	{
-		get
-		{
-			if (_refs == null)
-				_refs = GameObject.Find("UIHudDialogReferences").GetComponent<pUIHudDialogReferences>();
-			return _refs;
-		}
-	}
+	private static pUIHudDialogReferences refs { get { return cHudDialogs.refs; } }
 
 	public static void ShowMenuDialog()
 	{

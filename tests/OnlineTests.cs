@@ -20,15 +20,10 @@ public class OnlineTests
 	{
 		folder = newServer ? TestGame.Boot(folder: folder) : TestGame.BootOnSameServer(folder);
 		// the scene holds these hidden
-		pUIHudDialogReferences d = Dialogs();
+		pUIHudDialogReferences d = cHudDialogs.refs;
 		foreach (GameObject hidden in new[] { d.fbDialog, d.fbRetrieveDialog, d.retrieveBtn, cHud.refs.rateUsFairy })
 			hidden.SetActive(false);
 		return folder;
-	}
-
-	static pUIHudDialogReferences Dialogs()
-	{
-		return GameObject.Find("UIHudDialogReferences").GetComponent<pUIHudDialogReferences>();
 	}
 
 	// The player taps the Facebook button (Retrieve) as the Facebook user id; the server answers.
@@ -46,10 +41,10 @@ public class OnlineTests
 
 	static void AssertFbError(string message)
 	{
-		Assert.True(Dialogs().fbDialog.activeSelf);
-		Assert.Equal("Error!", Dialogs().fbTitle.text);
-		Assert.Equal(message, Dialogs().fbMessage.text);
-		Assert.False(Dialogs().fbLoading.activeSelf);
+		Assert.True(cHudDialogs.refs.fbDialog.activeSelf);
+		Assert.Equal("Error!", cHudDialogs.refs.fbTitle.text);
+		Assert.Equal(message, cHudDialogs.refs.fbMessage.text);
+		Assert.False(cHudDialogs.refs.fbLoading.activeSelf);
 	}
 
 	static void AssertLoggedOut()
@@ -67,7 +62,7 @@ public class OnlineTests
 		SignIn("1001");
 		Assert.Equal("1001", cMasterPrefs.Instance.UserFbId);
 		Assert.Equal("Ann Lee", gSimulation.fbUserName);
-		Assert.False(Dialogs().fbDialog.activeSelf);
+		Assert.False(cHudDialogs.refs.fbDialog.activeSelf);
 		Dictionary<string, string> user = server.Users["1001"];
 		Assert.Equal("Ann Lee", user["username"]);
 		Assert.Equal("ann@example.com", user["email"]);
@@ -75,7 +70,7 @@ public class OnlineTests
 		Assert.Equal(cMasterPrefs.Instance.XP.ToString(), user["xp"]);
 		Assert.Equal("1001", ServerState("1001")["MPK_USER_FB_ID"]);
 		Assert.Equal(cMasterPrefs.Instance.XP, cFBStateManager.UserXpOnServer);
-		Assert.False(Dialogs().fbRetrieveDialog.activeSelf);
+		Assert.False(cHudDialogs.refs.fbRetrieveDialog.activeSelf);
 		Assert.Empty(exceptions);
 	}
 
@@ -109,8 +104,8 @@ public class OnlineTests
 
 		string install = Boot(null, false);
 		SignIn("1001");
-		Assert.True(Dialogs().fbRetrieveDialog.activeSelf);
-		Assert.Equal("6", Dialogs().fbRetrieveLevel.text);
+		Assert.True(cHudDialogs.refs.fbRetrieveDialog.activeSelf);
+		Assert.Equal("6", cHudDialogs.refs.fbRetrieveLevel.text);
 		Assert.NotEqual(4321, cMasterPrefs.Instance.Coins);
 		cFBStateManager.Retrieve();
 		Assert.True(GameObject.Find("LoadingView").activeSelf);
@@ -147,7 +142,7 @@ public class OnlineTests
 		server.Stop();
 		SignIn("1001");
 		Assert.Equal("1001", cMasterPrefs.Instance.UserFbId); // no answer to get_xp: the game goes on quietly
-		Assert.False(Dialogs().fbDialog.activeSelf);
+		Assert.False(cHudDialogs.refs.fbDialog.activeSelf);
 		cFBStateManager.CreateUserOnServer();
 		FrameLoop.Run(2);
 		AssertFbError("Internal server error occurred while saving your state. Try again later.");
@@ -179,7 +174,7 @@ public class OnlineTests
 		cMasterPrefs.Instance.Coins = 777;
 		cMasterPrefs.Instance.XP = 500;
 		SignIn("1001");
-		Assert.False(Dialogs().fbRetrieveDialog.activeSelf);
+		Assert.False(cHudDialogs.refs.fbRetrieveDialog.activeSelf);
 		Assert.Equal("500", server.Users["1001"]["xp"]);
 		Assert.Equal(777L, ServerState("1001")["MPK_COINS_COUNT"]);
 		cMasterPrefs.Instance.XP = 600;
@@ -187,7 +182,7 @@ public class OnlineTests
 		cMainMenu.UpdateRetrieveBtn();
 		cFBStateManager.Retrieve();
 		FrameLoop.Run(2);
-		Assert.False(Dialogs().retrieveBtn.activeSelf);
+		Assert.False(cHudDialogs.refs.retrieveBtn.activeSelf);
 		Assert.Equal(600, cMasterPrefs.Instance.XP);
 		Assert.False(GameObject.Find("LoadingView").activeSelf);
 	}

@@ -8,7 +8,6 @@ using Xunit;
 public class ScreensTests
 {
 	static pUIMainHudReferences Hud { get { return cHud.refs; } }
-	static pUIHudDialogReferences Dlg { get { return GameObject.Find("UIHudDialogReferences").GetComponent<pUIHudDialogReferences>(); } }
 
 	static string NewFolder()
 	{
@@ -93,7 +92,7 @@ public class ScreensTests
 		Hud.starterPackTimer.text = "";
 		Play(2);
 		Assert.StartsWith(" 0h:59m:", Hud.starterPackTimer.text);
-		Assert.Equal(Hud.starterPackTimer.text, Dlg.starterPackTimer.text);
+		Assert.Equal(Hud.starterPackTimer.text, cHudDialogs.refs.starterPackTimer.text);
 
 		Play(170);
 		Assert.True(drift.enabled);
@@ -176,11 +175,11 @@ public class ScreensTests
 		Assert.NotEqual(mHudDialogs.DialogId.levelUp, cHudDialogs.currentDialogId);
 		FrameLoop.Run(20);
 		Assert.Equal(mHudDialogs.DialogId.levelUp, cHudDialogs.currentDialogId);
-		Assert.True(Dlg.levelUpDialog.activeSelf);
-		Assert.Equal("3", Dlg.levelUpLevel.text);
+		Assert.True(cHudDialogs.refs.levelUpDialog.activeSelf);
+		Assert.Equal("3", cHudDialogs.refs.levelUpLevel.text);
 
 		cHudDialogs.CloseDialog();
-		Assert.False(Dlg.levelUpDialog.activeSelf);
+		Assert.False(cHudDialogs.refs.levelUpDialog.activeSelf);
 		Assert.Equal(mHudDialogs.DialogId.none, cHudDialogs.currentDialogId);
 	}
 
@@ -373,7 +372,7 @@ public class ScreensTests
 		cHudDialogs.ShowWelcomeBackDialog(info);
 		Assert.Equal(tokens + 3, cMasterPrefs.Instance.SpinTokens);
 		Assert.Equal(mHudDialogs.DialogId.welcomeBack, cHudDialogs.currentDialogId);
-		Assert.Equal("40", Dlg.welcomeBackCoins.text);
+		Assert.Equal("40", cHudDialogs.refs.welcomeBackCoins.text);
 
 		GameObject go = new GameObject("eventWelcome");
 		go.SetActive(false);
@@ -402,22 +401,22 @@ public class ScreensTests
 		watch.rewardType = RewardType.Coins;
 		TestGame.Click(watch);
 		Assert.Equal(mHudDialogs.DialogId.message, cHudDialogs.currentDialogId);
-		Assert.True(Dlg.messageDialog.activeSelf);
-		Assert.Contains("video", Dlg.messageText.text);
+		Assert.True(cHudDialogs.refs.messageDialog.activeSelf);
+		Assert.Contains("video", cHudDialogs.refs.messageText.text);
 
 		cHudDialogs.ShowFBErrorDialog("Unable to connect facebook!", "Error!");
-		Assert.False(Dlg.messageDialog.activeSelf);
-		Assert.True(Dlg.fbDialog.activeSelf);
-		Assert.Equal("Error!", Dlg.fbTitle.text);
-		Assert.Equal("Unable to connect facebook!", Dlg.fbMessage.text);
+		Assert.False(cHudDialogs.refs.messageDialog.activeSelf);
+		Assert.True(cHudDialogs.refs.fbDialog.activeSelf);
+		Assert.Equal("Error!", cHudDialogs.refs.fbTitle.text);
+		Assert.Equal("Unable to connect facebook!", cHudDialogs.refs.fbMessage.text);
 		cHudDialogs.CloseFBDlg();
-		Assert.False(Dlg.fbDialog.activeSelf);
+		Assert.False(cHudDialogs.refs.fbDialog.activeSelf);
 		Assert.Equal(mHudDialogs.DialogId.none, cHudDialogs.currentDialogId);
 
 		cHudDialogs.ShowNetworkDialog();
-		Assert.True(Dlg.purchaseDialog.activeSelf);
+		Assert.True(cHudDialogs.refs.purchaseDialog.activeSelf);
 		TestGame.Click(TestGame.Handler<eShopDlgClosed>());
-		Assert.False(Dlg.purchaseDialog.activeSelf);
+		Assert.False(cHudDialogs.refs.purchaseDialog.activeSelf);
 		Assert.Equal(mHudDialogs.DialogId.none, cHudDialogs.currentDialogId);
 	}
 }

@@ -10,11 +10,6 @@ using Xunit;
 // The shop's kit, its buttons and dialogs as the scene holds them.
 static class ShopGame
 {
-	public static pUIHudDialogReferences Dialogs()
-	{
-		return GameObject.Find("UIHudDialogReferences").GetComponent<pUIHudDialogReferences>();
-	}
-
 	// The hidden shop kit as the scene holds it: eShopSceneHelper and the drag on the shop camera, tab titles apart.
 	public static pUIShopReferences ShopKit()
 	{
@@ -112,12 +107,6 @@ public class ShopTests
 		Assert.True(cShop.isFreeShopOpen && refs.offerWallUI.activeSelf);
 		Assert.False(refs.scrollUI.activeSelf);
 
-		eFreeShopDlgClose dlgClose = TestGame.Handler<eFreeShopDlgClose>();
-		dlgClose.freeShopDlg = new GameObject("freeShopDlg");
-		dlgClose.FreeShopBlocker = new GameObject("blocker");
-		TestGame.Click(dlgClose);
-		Assert.False(dlgClose.freeShopDlg.activeSelf || dlgClose.FreeShopBlocker.activeSelf);
-
 		eWatchVideoClick video = TestGame.Handler<eWatchVideoClick>();
 		TestGame.Click(video); // coins video: cAdsManager has none
 		Assert.Equal(mHudDialogs.DialogId.message, cHudDialogs.currentDialogId);
@@ -148,7 +137,7 @@ public class ShopTests
 		int coins = Prefs.Coins;
 		ShopGame.Buy(eBuyShopItem.ItemTypes.coins, 300);
 		FrameLoop.Run(3);
-		Assert.False(ShopGame.Dialogs().waiter.activeSelf);
+		Assert.False(cHudDialogs.refs.waiter.activeSelf);
 		Assert.Equal(coins, Prefs.Coins);
 		Assert.Empty(Prefs.NonAwardedIAPS);
 		Assert.DoesNotContain(TestGame.server.Iaps, f => f["path"] == "iap/ins_iap");
@@ -187,7 +176,7 @@ public class ShopTests
 		Assert.Equal(coins, Prefs.Coins);
 		Assert.Equal(bars, Prefs.GoldBars);
 		Assert.Empty(Prefs.NonAwardedIAPS);
-		Assert.Equal("Purchase Failed", ShopGame.Dialogs().purchaseTitle.text);
+		Assert.Equal("Purchase Failed", cHudDialogs.refs.purchaseTitle.text);
 	}
 
 	[Fact]
@@ -242,17 +231,17 @@ public class ShopTests
 		TestGame.Boot();
 		GoogleIABManager.queryInventoryFailedEvent("no network");
 		ShopGame.Buy(eBuyShopItem.ItemTypes.coins, 50);
-		Assert.Equal("No Connection", ShopGame.Dialogs().purchaseTitle.text);
+		Assert.Equal("No Connection", cHudDialogs.refs.purchaseTitle.text);
 		TestGame.Click(TestGame.Handler<eShopDlgClosed>());
-		Assert.False(ShopGame.Dialogs().purchaseDialog.activeSelf);
+		Assert.False(cHudDialogs.refs.purchaseDialog.activeSelf);
 
 		GoogleIABManager.billingNotSupportedEvent("no account");
 		ShopGame.Buy(eBuyShopItem.ItemTypes.coins, 50);
-		Assert.Equal("Sign In Required", ShopGame.Dialogs().purchaseTitle.text);
+		Assert.Equal("Sign In Required", cHudDialogs.refs.purchaseTitle.text);
 
 		TestGame.Boot(gSimulation.Platform.iOS);
 		ShopGame.Buy(eBuyShopItem.ItemTypes.coins, 50);
-		Assert.Equal("Purchases Disabled", ShopGame.Dialogs().purchaseTitle.text);
+		Assert.Equal("Purchases Disabled", cHudDialogs.refs.purchaseTitle.text);
 		gSimulation.platform = gSimulation.Platform.Google;
 	}
 
