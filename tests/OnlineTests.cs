@@ -240,6 +240,30 @@ public class OnlineTests
 	}
 
 	[Fact]
+	public void TheTimeOutDropsARequestThatDoesNotAnswer()
+	{
+		Boot();
+		SignIn("1004");
+		server.Users["1004"]["xp"] = "77";
+		foreach (bool timeOut in new[] { false, true })
+		{
+			cFBStateManager.UserXpOnServer = 1;
+			server.Hold = true;
+			cServerController.Instance.GetServerXp("1004");
+			FrameLoop.Run(2);
+			if (timeOut)
+			{
+				FrameLoop.step = 1000f;
+				try { FrameLoop.Run(11); } finally { FrameLoop.step = 1f / 30f; }
+			}
+			server.Release();
+			System.Threading.Thread.Sleep(200); // the late answer reaches the game
+			FrameLoop.Run(3);
+			Assert.Equal(timeOut ? 1 : 77, cFBStateManager.UserXpOnServer);
+		}
+	}
+
+	[Fact]
 	public void RateUsFairyComesAfterTheLevelCount()
 	{
 		Boot();

@@ -57,10 +57,31 @@ namespace GameServer
 				string reply;
 				lock (this) reply = Answer(c.Request.Url.AbsolutePath.Trim('/').Split('/'), form);
 				if (reply == null) c.Response.StatusCode = 404;
-				byte[] bytes = Encoding.UTF8.GetBytes(reply ?? "not found");
-				c.Response.OutputStream.Write(bytes, 0, bytes.Length);
-				c.Response.Close();
+				lock (this)
+					if (Hold) held.Add(new KeyValuePair<HttpListenerContext, string>(c, reply));
+					else Send(c, reply);
 			}
+		}
+
+		// Test hook: while Hold is true the server keeps its answers (a server that does not answer); Release sends them.
+		public bool Hold;
+		readonly List<KeyValuePair<HttpListenerContext, string>> held = new List<KeyValuePair<HttpListenerContext, string>>();
+
+		public void Release()
+		{
+			lock (this)
+			{
+				Hold = false;
+				foreach (var h in held) Send(h.Key, h.Value);
+				held.Clear();
+			}
+		}
+
+		static void Send(HttpListenerContext c, string reply)
+		{
+			byte[] bytes = Encoding.UTF8.GetBytes(reply ?? "not found");
+			c.Response.OutputStream.Write(bytes, 0, bytes.Length);
+			c.Response.Close();
 		}
 
 		static string Reply(string error, object data = null)

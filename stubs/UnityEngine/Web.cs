@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine (UnityEngine): WWW and WWWForm over real HTTP (HttpClient). Every URL
 // goes to the base address in UNITY_WWW_BASE (path and query kept); nothing is sent to a host that is
 // not this machine ("network disabled"). A request starts in the constructor and runs in the background;
-// it is seen done (isDone) from the next frame of the FrameLoop on, which waits for it.
+// it is seen done (isDone) from the next frame of the FrameLoop on, which waits a second for it.
 using System;
 using System.Collections.Generic;
 using System.Net;
@@ -50,15 +50,19 @@ namespace UnityEngine {
 				catch (Exception e) { return new KeyValuePair<string, byte[]>(e.Message, new byte[0]); }
 			});
 		}
+		// A request gets up to a second to answer on the frame after it was sent (runs stay repeatable);
+		// one still unanswered then is done on the first frame that finds its answer.
 		internal static void CompletePending() {
 			foreach (WWW w in pending.ToArray()) {
+				if (!w.task.Wait(w.waited ? 0 : 1000)) { w.waited = true; continue; }
 				KeyValuePair<string, byte[]> r = w.task.Result;
 				w.error = r.Key;
 				w.bytes = r.Value;
 				w.isDone = true;
+				pending.Remove(w);
 			}
-			pending.Clear();
 		}
+		bool waited;
 
 		public static string EscapeURL(string s) { return WebUtility.UrlEncode(s); }
 	}

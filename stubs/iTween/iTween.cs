@@ -12,7 +12,7 @@ public class iTween : MonoBehaviour
 
 	string tweenName;
 	float from, to, time = 1f, delay, elapsed;
-	bool started, forward = true;
+	bool fading, forward = true;
 	LoopType loopType;
 
 	public static Hashtable Hash(params object[] args)
@@ -47,11 +47,11 @@ public class iTween : MonoBehaviour
 	void Update()
 	{
 		Renderer r = GetComponent<Renderer>();
-		if (!started)
+		if (!fading)
 		{
 			delay -= Time.deltaTime;
 			if (delay > 0f) return;
-			started = true;
+			fading = true;
 			if (r != null) from = r.material.color.a;
 		}
 		elapsed += Time.deltaTime;
