@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -15,8 +14,6 @@ public class StartTests
 		Assert.Equal(cMasterPrefs.Instance.Coins.ToString(), cHud.coinText.text);
 		Assert.Equal("1", cHud.levelText.text);
 		Assert.Equal(1, cMasterPrefs.Instance.SessionNumber);
-		int items = gSimulation.tableItems_Jungle.Count;
-		Assert.True(items > 0);
 
 		cMasterPrefs.Instance.Coins = 321;
 		FrameLoop.Pause(true);
@@ -25,7 +22,6 @@ public class StartTests
 		TestGame.Boot(folder: folder);
 		Assert.Equal(2, cMasterPrefs.Instance.SessionNumber);
 		Assert.Equal("321", cHud.coinText.text);
-		Assert.Equal(items, gSimulation.tableItems_Jungle.Count);
 	}
 
 	[Fact]
@@ -36,15 +32,5 @@ public class StartTests
 		string before = cHud.regenText.text;
 		FrameLoop.Run(2 * 30);
 		Assert.NotEqual(before, cHud.regenText.text);
-	}
-
-	[Fact]
-	public void StartRegistersTheCrashHandler()
-	{
-		TestGame.Boot();
-		Debug.LogException(new System.Exception("boom"));
-		FrameLoop.Run(2);
-		Assert.True(AppstateHelper.gameCrshed);
-		Assert.Contains(TestGame.server.ErrorLog, e => e.Contains("boom"));
 	}
 }

@@ -20,6 +20,7 @@ class Program
 		FrameLoop.Quit();
 
 		Console.WriteLine("Scene: " + Application.loadedLevelName);
+		Console.WriteLine("Session: " + cMasterPrefs.Instance.SessionNumber);
 		Console.WriteLine("Coins: " + cHud.coinText.text);
 		Console.WriteLine("Level: " + cHud.levelText.text);
 		Console.WriteLine("Regen: " + cHud.regenText.text);
