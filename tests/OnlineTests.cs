@@ -257,7 +257,6 @@ public class OnlineTests
 				try { FrameLoop.Run(11); } finally { FrameLoop.step = 1f / 30f; }
 			}
 			server.Release();
-			System.Threading.Thread.Sleep(200); // the late answer reaches the game
 			FrameLoop.Run(3);
 			Assert.Equal(timeOut ? 1 : 77, cFBStateManager.UserXpOnServer);
 		}

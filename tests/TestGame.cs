@@ -39,7 +39,10 @@ static class TestGame
 				exceptions.Add(text);
 		};
 		// the last run's subscribers and timers are gone with its process
-		foreach (Type t in new[] { typeof(Prime31.GoogleIABManager), typeof(Prime31.FacebookManager), typeof(MSShopManager) })
+		Prime31.GoogleIAB.PayNextPurchase(null);
+		Prime31.WinPhoneStore.Store.PayNextPurchase(null);
+		foreach (Type t in new[] { typeof(Prime31.GoogleIABManager), typeof(Prime31.FacebookManager), typeof(MSShopManager), typeof(AGSClient),
+			typeof(AGSLeaderboardsClient), typeof(AGSAchievementsClient) })
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
 				if (typeof(Delegate).IsAssignableFrom(f.FieldType))
 					f.SetValue(null, null);

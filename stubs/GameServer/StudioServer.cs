@@ -51,16 +51,21 @@ namespace GameServer
 			{
 				HttpListenerContext c;
 				try { c = listener.GetContext(); } catch { return; }
-				var form = new Dictionary<string, string>();
-				var fields = HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd());
-				foreach (string k in fields) if (k != null) form[k] = fields[k];
-				string reply;
-				lock (this) reply = Answer(c.Request.Url.AbsolutePath.Trim('/').Split('/'), form);
-				if (reply == null) c.Response.StatusCode = 404;
-				lock (this)
-					if (Hold) held.Add(new KeyValuePair<HttpListenerContext, string>(c, reply));
-					else Send(c, reply);
+				try { Handle(c); } catch (Exception) { } // stopped while answering
 			}
+		}
+
+		void Handle(HttpListenerContext c)
+		{
+			var form = new Dictionary<string, string>();
+			var fields = HttpUtility.ParseQueryString(new StreamReader(c.Request.InputStream).ReadToEnd());
+			foreach (string k in fields) if (k != null) form[k] = fields[k];
+			string reply;
+			lock (this) reply = Answer(c.Request.Url.AbsolutePath.Trim('/').Split('/'), form);
+			if (reply == null) c.Response.StatusCode = 404;
+			lock (this)
+				if (Hold) held.Add(new KeyValuePair<HttpListenerContext, string>(c, reply));
+				else Send(c, reply);
 		}
 
 		// Test hook: while Hold is true the server keeps its answers (a server that does not answer); Release sends them.

@@ -39,7 +39,7 @@ public class UITexture : UIWidget
 	public Texture mainTexture;
 }
 
-// Cycles the sprite frames whose names start with namePrefix (no atlas here: the prefix is kept).
+// A sprite animation over the frames whose names start with namePrefix (no atlas here: only the prefix is kept).
 public class UISpriteAnimation : MonoBehaviour
 {
 	public string namePrefix = "";

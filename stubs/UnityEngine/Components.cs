@@ -39,11 +39,7 @@ namespace UnityEngine {
 		public void SetTrigger(string name) { triggers.Add(name); }
 	}
 
-	public class AudioSource : Behaviour {
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
-	}
+	public class AudioSource : Behaviour {}
 
 	public class Texture : Object {}
 	public class Texture2D : Texture {}

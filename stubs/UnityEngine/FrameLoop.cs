@@ -88,7 +88,7 @@ namespace UnityEngine {
 		}
 		/// <summary>A new app run: every object gone (no messages), placeholders and loaded prefabs forgotten,
 		/// no coroutines/invokes/destroys/requests pending, PlayerPrefs to be read again from the file,
-		/// Application/Handheld/Social records cleared and log callbacks removed.</summary>
+		/// Application records and Social's platform cleared, Random seeded with 0 and log callbacks removed.</summary>
 		public static void Reset() {
 			foreach (GameObject g in objects) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			objects.Clear();
@@ -104,8 +104,8 @@ namespace UnityEngine {
 			WWW.pending.Clear();
 			PlayerPrefs.store = null;
 			Application.Reset();
-			Handheld.vibrateCount = 0;
-			Social.Active = new Social.LocalPlatform();
+			Social.Active = null;
+			Random.InitState(0);
 		}
 
 		// Messages by name, public or private, declared anywhere in the class chain.

@@ -11,7 +11,7 @@ using UnityEngine.SocialPlatforms;
 namespace UnityEngine {
 	public enum LogType { Error, Assert, Warning, Log, Exception }
 	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, WP8Player = 15, WSAPlayerX86 = 18 }
-	public enum SystemLanguage { Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English, Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian, Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian, SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese, ChineseSimplified, ChineseTraditional, Unknown }
+	public enum SystemLanguage { English }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute {}
 
 	public static class Application {
@@ -77,7 +77,6 @@ namespace UnityEngine {
 		public static string GetString(string key, string defaultValue = "") { return S.strings.TryGetValue(key, out string v) ? v : defaultValue; }
 		public static bool HasKey(string key) { return S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key); }
 		public static void DeleteKey(string key) { Drop(key); }
-		public static void DeleteAll() { store = new Store(); }
 		public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(S, Formatting.Indented)); }
 	}
 
@@ -132,29 +131,15 @@ namespace UnityEngine {
 	}
 
 	public static class Handheld {
-		/// <summary>How many times the game asked to vibrate.</summary>
-		public static int vibrateCount;
-		public static void Vibrate() { vibrateCount++; }
+		public static void Vibrate() {}
 	}
 
 	public static class Social {
-		/// <summary>The platform behind Social (a plug-in may put its own); by default a local one whose
-		/// user is not authenticated unless a test sets LocalUser.authenticated.</summary>
-		public static ISocialPlatform Active = new LocalPlatform();
+		/// <summary>The platform behind Social: the one a plug-in activates (none before).</summary>
+		public static ISocialPlatform Active;
 		public static ILocalUser localUser { get { return Active.localUser; } }
 		public static void ReportScore(long score, string board, Action<bool> callback) { Active.ReportScore(score, board, callback); }
 		public static void ReportProgress(string achievementID, double progress, Action<bool> callback) { Active.ReportProgress(achievementID, progress, callback); }
-
-		public class LocalPlatform : ISocialPlatform {
-			readonly LocalUser user = new LocalUser();
-			public ILocalUser localUser { get { return user; } }
-			public void ReportScore(long score, string board, Action<bool> callback) { callback?.Invoke(user.authenticated); }
-			public void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback?.Invoke(user.authenticated); }
-		}
-		public class LocalUser : ILocalUser {
-			public bool authenticated { get; set; }
-			public void Authenticate(Action<bool> callback) { callback?.Invoke(authenticated); }
-		}
 	}
 }
 

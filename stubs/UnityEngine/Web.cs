@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine {
 	public sealed class WWW {
-		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
+		static readonly HttpClient http = new HttpClient(new HttpClientHandler { UseProxy = false, AllowAutoRedirect = false }) { Timeout = TimeSpan.FromSeconds(30) };
 		internal static readonly List<WWW> pending = new List<WWW>();
 		readonly Task<KeyValuePair<string, byte[]>> task;
 
@@ -51,10 +51,10 @@ namespace UnityEngine {
 			});
 		}
 		// A request gets up to a second to answer on the frame after it was sent (runs stay repeatable);
-		// one still unanswered then is done on the first frame that finds its answer.
+		// one still unanswered then gets a tenth of a second on each later frame.
 		internal static void CompletePending() {
 			foreach (WWW w in pending.ToArray()) {
-				if (!w.task.Wait(w.waited ? 0 : 1000)) { w.waited = true; continue; }
+				if (!w.task.Wait(w.waited ? 100 : 1000)) { w.waited = true; continue; }
 				KeyValuePair<string, byte[]> r = w.task.Result;
 				w.error = r.Key;
 				w.bytes = r.Value;
@@ -70,7 +70,6 @@ namespace UnityEngine {
 	public sealed class WWWForm {
 		readonly List<string> fields = new List<string>();
 		public void AddField(string fieldName, string value) { fields.Add(WWW.EscapeURL(fieldName) + "=" + WWW.EscapeURL(value)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 		public byte[] data { get { return Encoding.UTF8.GetBytes(string.Join("&", fields)); } }
 	}
 }

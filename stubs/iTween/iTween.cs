@@ -44,6 +44,11 @@ public class iTween : MonoBehaviour
 		}
 	}
 
+	void OnDestroy()
+	{
+		running.Remove(this);
+	}
+
 	void Update()
 	{
 		Renderer r = GetComponent<Renderer>();
