@@ -7,7 +7,7 @@ public static class cAudio
 
 	public static void Initialize()
 	{
-		cOptions.audioRefs = GameObject.Find("AudioReferences").GetComponent<pAudioReferences>();
+		cOptions.Initialize();
 	}
 
 	private static pAudioReferences refs

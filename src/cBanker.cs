@@ -1,5 +1,3 @@
-using UnityEngine;
-
 public static class cBanker
 {
 	// A small coin pushed off the side of the table is guttered: it fills the table's karma a little.

@@ -1,24 +1,19 @@
 using UnityEngine;
 
+// The coin lab's notice (scene object "LabNotification"), kept over scene loads: shown, then it fades out.
 public static class cLabNotification
 {
 	private static UILabel label = null;
 
 	public static void Initialize()
 	{
-		GameObject notification = new GameObject("LabNotification");
-		Object.DontDestroyOnLoad(notification);
-		label = notification.AddComponent<UILabel>();
-		notification.AddComponent<TweenAlpha>();
-		NGUITools.SetActive(notification, false);
+		label = GameObject.Find("LabNotification").GetComponent<UILabel>();
+		Object.DontDestroyOnLoad(label.gameObject);
+		NGUITools.SetActive(label.gameObject, false);
 	}
 
 	public static void ShowNotification(UpgradeType type, int id, int level, bool researchStarted, bool boughtWithBucks = false)
 	{
-		if(label == null)
-		{
-			return;
-		}
 		string name = cData.GetNameStringForId(id - 1, type);
 		if(researchStarted)
 		{

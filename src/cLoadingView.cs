@@ -13,15 +13,11 @@ public static class cLoadingView
 
 	public static void Show()
 	{
-		if (view == null)
-			Init();
 		NGUITools.SetActive(view, true);
 	}
 
 	public static void Hide()
 	{
-		if (view == null)
-			Init();
 		NGUITools.SetActive(view, false);
 	}
 }

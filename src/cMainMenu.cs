@@ -1,5 +1,3 @@
-using UnityEngine;
-
 // The main menu overlay of the HUD, with its bottom banner: connect to facebook, or retrieve the progress kept on the server.
 public static class cMainMenu
 {

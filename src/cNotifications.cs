@@ -11,6 +11,6 @@ public static class cNotifications
 
 	public static double ConvertToUnixTimestamp(DateTime date)
 	{
-		return (date - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+		return cUtils.ConvertFromTimeToUnix(date);
 	}
 }

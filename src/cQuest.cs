@@ -1,17 +1,23 @@
-using UnityEngine;
-
+// The quest map and its card dialog (scene object "QuestReferences").
 public static class cQuest
 {
-	// Set by the quest scene while it is shown.
-	public static pQuestCardReferences refs = null;
+	private static pQuestCardReferences _refs;
 	public static bool isQuestCompleted = false;
+
+	public static pQuestCardReferences refs
+	{
+		get
+		{
+			if(_refs == null)
+			{
+				_refs = UnityEngine.GameObject.Find("QuestReferences").GetComponent<pQuestCardReferences>();
+			}
+			return _refs;
+		}
+	}
 
 	public static void OpenCard(int cardId)
 	{
-		if(refs == null)
-		{
-			return;
-		}
 		NGUITools.SetActive(refs.cardBuilder.questCardDialog, true);
 		refs.cardBuilder.SetQuestCard(cardId);
 		RefresCellUnLockedLabel(cardId);
@@ -19,10 +25,6 @@ public static class cQuest
 
 	public static void RefresCellUnLockedLabel(int tierId)
 	{
-		if(refs == null)
-		{
-			return;
-		}
 		for(int cellId = 0; cellId < refs.cellUnlockedLabels.Length; cellId++)
 		{
 			NGUITools.SetActive(refs.cellUnlockedLabels[cellId], cQuestData.IsQuestCellUnLocked(tierId, cellId));
@@ -32,10 +34,6 @@ public static class cQuest
 	// The card tierId is done: its reward is swapped for the next card's.
 	public static void SetQuestCardLocked(int tierId)
 	{
-		if(refs == null)
-		{
-			return;
-		}
 		refs.cardBuilder.AnimateReward();
 	}
 }

@@ -7,6 +7,7 @@ public static class cSpawner
 	static pInactiveReferences refs;
 	public static bool zombieWarningShown = false;
 
+	// the special coins' tags (the prefabs are engine data: these names are assumed)
 	static string[] specialCoinTags = new string[] { "bonusCoin", "xpCoin", "magnetCoin", "karmaCoin", "blitzCoin",
 		"cometCoin", "portalCoin", "prizeCoin", "premiumCoin", "jokerCoin" };
 
@@ -22,7 +23,7 @@ public static class cSpawner
 
 	static List<mTableInstance> TableItems()
 	{
-		if (cMasterPrefs.Instance.TableId == gConstants.oceanTableId)
+		if (cTable.IsOceanTable())
 			return gSimulation.tableItems_Ocean;
 		return gSimulation.tableItems_Jungle;
 	}
@@ -110,7 +111,7 @@ public static class cSpawner
 	// Puts back the items of the table played, as saved (a new player gets the default table).
 	public static void SpawnDefaultTable()
 	{
-		List<mTableItemState> states = cMasterPrefs.Instance.TableId == gConstants.oceanTableId
+		List<mTableItemState> states = cTable.IsOceanTable()
 			? cMasterPrefs.Instance.OceanTableItems : cMasterPrefs.Instance.JungleTableItems;
 		if (states == null)
 			return;

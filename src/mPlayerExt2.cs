@@ -27,7 +27,7 @@ public class mPlayerExt2
 	// The ocean table keeps the karma of the old player, the jungle one starts empty.
 	public void SetDefaultData()
 	{
-		karmaTypes = new int[] { gPlayer.data.karmaType, (int)KarmaTypeId.dozer };
+		karmaTypes = new int[] { gPlayer.data.karmaType, 6 }; // 6: the jungle table's first karma type
 		karmaFills = new float[] { gPlayer.data.karma, 0f };
 	}
 

@@ -196,7 +196,6 @@ public class CoinLabQuestTests
 	public void UnlockingTheLastCellPaysTheCardAndMovesToTheNext()
 	{
 		TestGame.Boot();
-		cQuest.refs = GameObject.Find("QuestReferences").GetComponent<pQuestCardReferences>();
 		int coins = Prefs.Coins;
 		cQuestData.UnlockQuestCell(1, 0);
 		Assert.Equal(1, Prefs.currentQuestCardState);
@@ -219,7 +218,6 @@ public class CoinLabQuestTests
 	public void TheLastQuestCardHidesTheCrownAndStopsTheLastIsland()
 	{
 		TestGame.Boot();
-		cQuest.refs = GameObject.Find("QuestReferences").GetComponent<pQuestCardReferences>();
 		TweenScale pulse = cQuest.refs.questIslands[6].GetComponent<TweenScale>();
 		Prefs.CurrentQuestCard = 70;
 		Prefs.currentQuestCardState = 0;

@@ -127,7 +127,7 @@ public class TableTests
 		FrameLoop.Run(1);
 		GameObject[] items = Live(gSimulation.tableItems_Ocean);
 		Assert.Equal(24, items.Length);
-		Assert.All(items, i => Assert.Equal("coin(Clone)", i.name));
+		Assert.All(items, i => Assert.Equal("coinSmall(Clone)", i.name));
 		Assert.Equal(new Vector3(-5.1f, 0.6f, -1.6f), items[0].transform.position);
 	}
 

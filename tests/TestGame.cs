@@ -61,7 +61,6 @@ static class TestGame
 		gSimulation.platform = platform;
 		gSimulation.tableItems_Ocean.Clear();
 		gSimulation.tableItems_Jungle.Clear();
-		cQuest.refs = null;
 		gSimulation.isMenuOpened = false;
 		// nobody signed in to Facebook yet
 		Prime31.Facebook.namedUser = null;
