@@ -1,7 +1,7 @@
 // Stand-in for Amazon GameCircle's Unity plug-in (AGSClient, AGSLeaderboardsClient, AGSAchievementsClient).
 // The service is not ready (Init raises ServiceNotReadyEvent) unless the host or a test set AGSClient.serviceAvailable.
-// Scores and achievement progress sent are kept in the public lists and answered with the succeeded event
-// (the failed one while not ready).
+// Scores are answered with the succeeded event (the failed one while not ready); achievement progress sent is kept
+// in AGSAchievementsClient.updated and answered the same way. No overlay is shown.
 using System;
 using System.Collections.Generic;
 
@@ -28,26 +28,21 @@ public static class AGSClient
 
 public static class AGSLeaderboardsClient
 {
-	public static readonly List<KeyValuePair<string, long>> submitted = new List<KeyValuePair<string, long>>();
-	public static int overlaysShown;
-
 	public static Action<string> SubmitScoreSucceededEvent;
 	public static Action<string, string> SubmitScoreFailedEvent;
 
 	public static void SubmitScore(string leaderboardId, long score)
 	{
-		submitted.Add(new KeyValuePair<string, long>(leaderboardId, score));
 		if (AGSClient.IsServiceReady()) SubmitScoreSucceededEvent?.Invoke(leaderboardId);
 		else SubmitScoreFailedEvent?.Invoke(leaderboardId, "GameCircle is not ready.");
 	}
 
-	public static void ShowLeaderboardsOverlay() { overlaysShown++; }
+	public static void ShowLeaderboardsOverlay() {}
 }
 
 public static class AGSAchievementsClient
 {
 	public static readonly List<KeyValuePair<string, float>> updated = new List<KeyValuePair<string, float>>();
-	public static int overlaysShown;
 
 	public static Action<string> UpdateAchievementSucceededEvent;
 	public static Action<string, string> UpdateAchievementFailedEvent;
@@ -59,5 +54,5 @@ public static class AGSAchievementsClient
 		else UpdateAchievementFailedEvent?.Invoke(achievementId, "GameCircle is not ready.");
 	}
 
-	public static void ShowAchievementsOverlay() { overlaysShown++; }
+	public static void ShowAchievementsOverlay() {}
 }
