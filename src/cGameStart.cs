@@ -5,6 +5,8 @@ using UnityEngine;
 public class cGameStart : MonoBehaviour
 {
 	public const string economyResource = "economy";
+	// the moment the game last paused or quit (unix seconds), kept with the saves
+	public const string awayStampKey = "kAwayTimeStamp";
 
 	void Awake()
 	{
@@ -28,6 +30,7 @@ public class cGameStart : MonoBehaviour
 		cFireworks.Initialize();
 		cSpawner.SpawnDefaultTable();
 		cUI.SetUI(cUI.UI.mainMenu);
+		ComeBack();
 		Singleton<cRateUs>.Instance.CheckStatus();
 	}
 
@@ -36,19 +39,62 @@ public class cGameStart : MonoBehaviour
 		if (Application.loadedLevelName != Scenes.SceneJungle.ToString())
 			return;
 		cHud.Tick();
+		int regenTimer = gSimulation.regenTimer;
 		cHud.SetCounterText(cData.DecRegenTimer());
+		if (gSimulation.regenTimer > regenTimer)
+			RegenCoin();
 		cCoinLab.Tick();
 		cFireworks.TickFireWorks();
 	}
 
 	void OnApplicationPause(bool paused)
 	{
-		if (paused)
-			cAppManager.GamePaused();
+		if (!paused)
+		{
+			ComeBack();
+			return;
+		}
+		KeepAwayStamp();
+		cAppManager.GamePaused();
 	}
 
 	void OnApplicationQuit()
 	{
+		KeepAwayStamp();
 		cAppManager.GameQuit();
+	}
+
+	// the regen timer wrapped: a coin comes back while the coins are under the most
+	static void RegenCoin()
+	{
+		if (cMasterPrefs.Instance.Coins >= cData.GetRegenMax())
+		{
+			cHud.PlayRegenAnimationMax();
+			return;
+		}
+		cHud.SetCoinText(cData.AddCoins(1).ToString());
+		cHud.PlayRegenAnimation();
+	}
+
+	static void KeepAwayStamp()
+	{
+		PlayPrefs.SetInt(awayStampKey, cUtils.ConvertFromTimeToUnix(System.DateTime.Now));
+	}
+
+	// back from a pause or a quit: a coin for each offline regen time away, up to the most, and the welcome back
+	static void ComeBack()
+	{
+		int awayStamp = PlayPrefs.GetInt(awayStampKey, 0);
+		if (awayStamp == 0)
+			return;
+		PlayerPrefs.DeleteKey(awayStampKey);
+		gSimulation.difLastTimeStamp = cUtils.ConvertFromTimeToUnix(System.DateTime.Now) - awayStamp;
+		int coins = System.Math.Min((int)gSimulation.difLastTimeStamp / cData.GetOfflineRegenRate(), cData.GetRegenMax() - cMasterPrefs.Instance.Coins);
+		if (coins > 0)
+		{
+			cHud.SetCoinText(cData.AddCoins(coins).ToString());
+			gSimulation.regenCoins += coins;
+		}
+		cData.SetWelcomeBackDialogInfo();
 	}
 }
