@@ -44,6 +44,13 @@ public class cGameStart : MonoBehaviour
 		if (gSimulation.regenTimer > regenTimer)
 			RegenCoin();
 		cCoinLab.Tick();
+		if (cQuest.isQuestCompleted)
+		{
+			cQuest.isQuestCompleted = false;
+			cFireworks.StopFireworks();
+			cFireworks.isQuestFireWork = true;
+			cFireworks.StartFireworks();
+		}
 		cFireworks.TickFireWorks();
 	}
 

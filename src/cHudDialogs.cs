@@ -57,6 +57,17 @@ public static class cHudDialogs
 	{
 		refs.levelUpLevel.text = level.ToString();
 		Show(mHudDialogs.DialogId.levelUp, refs.levelUpDialog);
+		cFireworks.StopFireworks();
+		cFireworks.StartFireworks();
+
+		// two rewards drawn at random drop on the table
+		for (int i = 0; i < gSimulation.levelupRewards.Length; i++)
+		{
+			gSimulation.levelupRewards[i] = new mlevelupReward();
+			gSimulation.levelupRewards[i].rewardType = (mlevelupReward.RewardType)Random.Range(0, 4);
+			gSimulation.levelupRewards[i].chipId = Random.Range(1, 11);
+		}
+		cData.SpawnLevelupReward();
 	}
 
 	public static void ShowWelcomeBackDialog(mWelcomeBackDialogInfo info)

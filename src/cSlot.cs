@@ -121,6 +121,9 @@ public static class cSlot
 		if (threeOfAKind)
 		{
 			cMasterPrefs.Instance.SlotWinUsedCount++;
+			cFireworks.StopFireworks();
+			cFireworks.isSlotFireWork = true;
+			cFireworks.StartFireworks();
 			if (stops[0] == kDiamond)
 			{
 				cData.AddDiamond(1);

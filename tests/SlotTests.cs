@@ -96,6 +96,8 @@ public class SlotTests
 			bool diamondWin = three && reels[0] == "diamond";
 			Assert.Equal(diamonds + (diamondWin ? 1 : 0), Prefs.Diamonds);
 			Assert.Equal(diamondWin, refs.diamondDlg.activeSelf);
+			Assert.Equal(three, cFireworks.isSlotFireWork);
+			cFireworks.StopFireworks();
 			TestGame.Click(TestGame.Handler<eOkBtnClick>());
 			Assert.False(refs.diamondDlg.activeSelf);
 			won |= three && !diamondWin;

@@ -259,6 +259,45 @@ public class TableTests
 	}
 
 	[Fact]
+	public void ACompletedQuestCardAndALevelUpStartTheirFireworks()
+	{
+		TestGame.Boot();
+		pFireworksReferences refs = GameObject.Find("FireworksReferences").GetComponent<pFireworksReferences>();
+		foreach (GameObject prefab in new[] { refs.purpleFireworks, refs.redFireworks, refs.yellowFireworks, refs.purpleFireworksQuest,
+			refs.redFireworksQuest, refs.yellowFireworksQuest })
+			prefab.AddComponent<Spark>();
+		Spark.made.Clear();
+		for (int cell = 0; cell < gEconomy.questCardsList[1].questCells; cell++)
+			cQuestData.UnlockQuestCell(1, cell);
+		FrameLoop.Run(30 * 2);
+		Assert.False(cQuest.isQuestCompleted);
+		Assert.True(cFireworks.isQuestFireWork);
+		Assert.True(Spark.made.Count > 0);
+		Assert.All(Spark.made, n => Assert.EndsWith("Quest(Clone)", n));
+
+		Spark.made.Clear();
+		cHudDialogs.ShowLevelUpDialog(2);
+		FrameLoop.Run(30 * 2);
+		Assert.False(cFireworks.isQuestFireWork);
+		Assert.True(Spark.made.Count > 0);
+		Assert.All(Spark.made, n => Assert.EndsWith("Fireworks(Clone)", n));
+	}
+
+	[Fact]
+	public void ALevelUpDropsItsTwoRewardsOnTheTable()
+	{
+		TestGame.Boot();
+		var prefabs = new[] { Refs.spinToken, Refs.coin25, Refs.potion, Refs.coinTypeBonus, Refs.coinTypeXP, Refs.coinTypeKarma, Refs.coinTypeBlitz,
+			Refs.coinTypeComet, Refs.coinTypeSidePortal, Refs.coinTypePrize, Refs.coinTypePremium, Refs.coinTypeJoker }.Select(p => p.name + "(Clone)");
+		int before = gSimulation.tableItems_Jungle.Count;
+		cHudDialogs.ShowLevelUpDialog(2);
+		Assert.Equal(before + 2, gSimulation.tableItems_Jungle.Count);
+		foreach (mTableInstance item in gSimulation.tableItems_Jungle.Skip(before))
+			Assert.Contains(item.instance.name, prefabs);
+		Assert.All(gSimulation.levelupRewards, r => Assert.InRange(r.chipId, 1, 10));
+	}
+
+	[Fact]
 	public void TableAnimationsRunOnTheFrameLoop()
 	{
 		TestGame.Boot();
