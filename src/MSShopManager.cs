@@ -28,7 +28,8 @@ public static class MSShopManager
 	static bool googleBillingSupported;
 	static string currentPid = string.Empty;
 
-	// No StoreKit or Amazon store in this build (MSStoreKitEventListener hears nothing): purchases stay disabled.
+	// No StoreKit or Amazon store in this build (MSStoreKitEventListener hears nothing): iOS purchases stay disabled,
+	// Amazon's store is out of reach.
 	public static void InitializeIOS(string[] productIds)
 	{
 		Setup(Mode.IOS, null);
@@ -75,6 +76,12 @@ public static class MSShopManager
 		if (mode == Mode.Google && !googleBillingSupported)
 		{
 			PurchaseFailed(pid, kBillingUnavailable);
+		}
+		else if (mode == Mode.Amazon)
+		{
+			// no Amazon store in this build: it can't be reached
+			if (networkUnavailableListeners != null)
+				networkUnavailableListeners();
 		}
 		else if (mode != Mode.Google && (proc == null || !proc.ArePurchasesEnabled()))
 		{

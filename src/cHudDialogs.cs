@@ -94,8 +94,10 @@ public static class cHudDialogs
 
 	// purchase messages
 
+	// the message ends the purchase: the waiter goes
 	private static void ShowPurchaseDialog(string title, string message)
 	{
+		DisableWaiter();
 		refs.purchaseTitle.text = title;
 		refs.purchaseMessage.text = message;
 		Show(mHudDialogs.DialogId.purchase, refs.purchaseDialog);

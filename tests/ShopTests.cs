@@ -226,12 +226,13 @@ public class ShopTests
 	}
 
 	[Fact]
-	public void StoreTroublesReachTheirDialogs()
+	public void StoreTroublesReachTheirDialogsThatEndThePurchase()
 	{
 		TestGame.Boot();
 		GoogleIABManager.queryInventoryFailedEvent("no network");
 		ShopGame.Buy(eBuyShopItem.ItemTypes.coins, 50);
 		Assert.Equal("No Connection", cHudDialogs.refs.purchaseTitle.text);
+		Assert.False(cHudDialogs.refs.waiter.activeSelf);
 		TestGame.Click(TestGame.Handler<eShopDlgClosed>());
 		Assert.False(cHudDialogs.refs.purchaseDialog.activeSelf);
 
@@ -242,6 +243,11 @@ public class ShopTests
 		TestGame.Boot(gSimulation.Platform.iOS);
 		ShopGame.Buy(eBuyShopItem.ItemTypes.coins, 50);
 		Assert.Equal("Purchases Disabled", cHudDialogs.refs.purchaseTitle.text);
+
+		TestGame.Boot(gSimulation.Platform.Amazon);
+		ShopGame.Buy(eBuyShopItem.ItemTypes.coins, 50);
+		Assert.Equal("No Connection", cHudDialogs.refs.purchaseTitle.text);
+		Assert.False(cHudDialogs.refs.waiter.activeSelf);
 		gSimulation.platform = gSimulation.Platform.Google;
 	}
 
