@@ -197,21 +197,47 @@ public class CoinLabQuestTests
 	{
 		TestGame.Boot();
 		int coins = Prefs.Coins;
-		cQuestData.UnlockQuestCell(1, 0);
+		Prefs.CurrentQuestCard = 4;
+		cPool.InitializeNeededPool(gConstants.jungleTableId);
+		cQuestData.UnlockQuestCell(4, 0);
 		Assert.Equal(1, Prefs.currentQuestCardState);
 		Assert.True(cQuest.refs.cellUnlockedLabels[0].activeSelf);
 		Assert.False(cQuest.refs.cellUnlockedLabels[1].activeSelf);
-		cQuestData.UnlockQuestCell(1, 1);
-		mQuestCell last = gEconomy.questCardsList[1].cellsList[2];
+		mQuestCell last = gEconomy.questCardsList[4].cellsList[1];
 		Func<bool> lastNeeded = () => cPool.neededPoolJungle.Any(p => p.id == last.prizeId && p.color == last.prizeColor);
 		Assert.True(lastNeeded());
-		cQuestData.UnlockQuestCell(1, 2);
+		cQuestData.UnlockQuestCell(4, 1);
+		cQuestData.UnlockQuestCell(4, 2);
 
-		Assert.Equal(coins + gEconomy.questCardsList[1].rewardQuantity, Prefs.Coins);
-		Assert.Equal(2, Prefs.CurrentQuestCard);
+		Assert.Equal(coins + gEconomy.questCardsList[4].rewardQuantity, Prefs.Coins);
+		Assert.Equal(5, Prefs.CurrentQuestCard);
 		Assert.Equal(0, Prefs.currentQuestCardState);
 		Assert.True(cQuest.isQuestCompleted);
 		Assert.False(lastNeeded());
+	}
+
+	[Fact]
+	public void TheFirstCardsAndTheDiamondCardsAskForWhatTheySay()
+	{
+		TestGame.Boot();
+		Func<int, int> ready = card =>
+		{
+			Prefs.CurrentQuestCard = card;
+			return cQuestData.GetReadyToUnlockQuestCellsOfCurrentQuest();
+		};
+		Assert.Equal(0, ready(1));
+		Prefs.CoinScore = 100;
+		Assert.Equal(1, ready(1)); // bank 100 coins
+		Assert.Equal(0, ready(2));
+		Prefs.SlotWinUsedCount = 1;
+		Assert.Equal(1, ready(2)); // win once on Party Slots
+		cPrizeData.AddPrize(Prefs.TableId, gEconomy.questCardsList[3].cellsList[0].prizeId, (int)PrizeColors.Yellow);
+		Assert.Equal(0, ready(3));
+		cPrizeData.AddPrize(Prefs.TableId, gEconomy.questCardsList[3].cellsList[0].prizeId, (int)PrizeColors.Red);
+		Assert.Equal(1, ready(3)); // one red prize
+		foreach (int card in new[] { 11, 21, 31, 41, 51, 61 })
+			Assert.Contains(gEconomy.questCardsList[card].cellsList, c => c.type == (int)QuestCellType.NeedScoreDiamond);
+		Assert.Equal(new[] { 1, 1, 1 }, new[] { 1, 2, 3 }.Select(c => gEconomy.questCardsList[c].questCells));
 	}
 
 	[Fact]

@@ -290,7 +290,8 @@ public class SavesAndEconomyTests
 	public void NeededPoolHoldsTheLockedPrizeCellsOfTheCurrentCard()
 	{
 		cMasterPrefs prefs = NewPlayer();
-		mQuestCard card = gEconomy.questCardsList[1];
+		prefs.CurrentQuestCard = 4;
+		mQuestCard card = gEconomy.questCardsList[4];
 		cPool.InitializeNeededPool(gConstants.jungleTableId);
 		Assert.Equal(card.cellsList.Count(c => c.type == (int)QuestCellType.PrizeItem), cPool.neededPoolJungle.Count);
 		mQuestCell cell = card.cellsList[0];

@@ -274,6 +274,7 @@ public class ShopTests
 	public void BronzeKeyRevealsTheChosenQuestCell()
 	{
 		TestGame.Boot(paid: "sig-key");
+		Prefs.CurrentQuestCard = 4;
 		cQuestCard.cardsTableId = 2;
 		GoogleIAB.PayNextPurchase("sig-key");
 		cShop.BuyBronzeKey();
