@@ -123,6 +123,31 @@ public class OnlineTests
 	}
 
 	[Fact]
+	public void AFacebookLoginLastsOnTheInstallUntilLogout()
+	{
+		string install = Boot();
+		SignIn("1001");
+		cMasterPrefs.Instance.XP = 300;
+		cFBStateManager.SaveStatOnServer();
+		FrameLoop.Run(2);
+		FrameLoop.Quit();
+
+		Boot(install, false);
+		Assert.True(cFBStateManager.IsUserLoggedIn());
+		Assert.Equal("1001", cFBStateManager.fbId);
+		Assert.Equal(300, cFBStateManager.UserXpOnServer); // the start asked the server
+		cMasterPrefs.Instance.XP = 400;
+		cFBStateManager.SaveStatOnServer();
+		FrameLoop.Run(2);
+		Assert.Equal("400", server.Users["1001"]["xp"]);
+
+		cFBStateManager.LogoutUserOnError();
+		Boot(install, false);
+		Assert.False(cFBStateManager.IsUserLoggedIn());
+		Assert.Empty(exceptions);
+	}
+
+	[Fact]
 	public void AnotherFacebookAccountOnARegisteredInstallIsLoggedOut()
 	{
 		string install = Boot();

@@ -28,6 +28,9 @@ static class TestGame
 	public static string BootOnSameServer(string folder = null, gSimulation.Platform platform = gSimulation.Platform.Google)
 	{
 		FrameLoop.Reset();
+		// nobody signed in to Facebook yet on a new install
+		if (folder == null)
+			Prime31.Facebook.namedUser = null;
 		folder = folder ?? Directory.CreateTempSubdirectory("fd_test_").FullName;
 		Environment.SetEnvironmentVariable("UNITY_DATA_PATH", folder);
 		log.Clear();
@@ -42,9 +45,10 @@ static class TestGame
 		Prime31.GoogleIAB.PayNextPurchase(null);
 		Prime31.WinPhoneStore.Store.PayNextPurchase(null);
 		foreach (Type t in new[] { typeof(Prime31.GoogleIABManager), typeof(Prime31.FacebookManager), typeof(MSShopManager), typeof(AGSClient),
-			typeof(AGSLeaderboardsClient), typeof(AGSAchievementsClient) })
+			typeof(AGSLeaderboardsClient), typeof(AGSAchievementsClient), typeof(Prime31.FacebookAndroid) })
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
-				if (typeof(Delegate).IsAssignableFrom(f.FieldType))
+				// the Facebook plug-in keeps nothing in memory across runs
+				if (typeof(Delegate).IsAssignableFrom(f.FieldType) || t == typeof(Prime31.FacebookAndroid))
 					f.SetValue(null, null);
 		foreach (string f in new[] { "timePassed", "tickStamp", "isFlyingBoxVisible", "isRateUsFairyVisible" })
 		{
@@ -62,9 +66,6 @@ static class TestGame
 		gSimulation.tableItems_Ocean.Clear();
 		gSimulation.tableItems_Jungle.Clear();
 		gSimulation.isMenuOpened = false;
-		// nobody signed in to Facebook yet
-		Prime31.Facebook.namedUser = null;
-		Prime31.FacebookAndroid.logout();
 		cFBStateManager.fbId = "";
 		cFBStateManager.UserXpOnServer = 1;
 		cFBStateManager.UserLoggedInThisSession = false;

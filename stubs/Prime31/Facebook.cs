@@ -1,8 +1,10 @@
 // Stand-in for Prime31's Facebook plug-in (Facebook, FacebookAndroid, FacebookManager, FacebookMeResult, P31Error).
 // No Facebook is reached: login fails (loginFailedEvent) unless the host or a test named a user in Facebook.namedUser;
 // then login opens a session (sessionOpenedEvent) and the Graph "me" call answers that user. No profile pictures.
+// The session is kept on the install (a file under Application.persistentDataPath) from a login until logout.
 // Events are raised at once, inside the call.
 using System;
+using System.IO;
 using UnityEngine;
 
 namespace Prime31
@@ -49,21 +51,27 @@ namespace Prime31
 
 	public static class FacebookAndroid
 	{
-		static bool sessionOpen;
+		// the signed-in user's id
+		static string SessionFile { get { return Path.Combine(Application.persistentDataPath, "facebook_session"); } }
 
 		public static void init(bool printKeyHash) {}
 
-		public static bool isSessionValid() { return sessionOpen && Facebook.namedUser != null; }
+		public static bool isSessionValid()
+		{
+			return Facebook.namedUser != null && File.Exists(SessionFile) && File.ReadAllText(SessionFile) == Facebook.namedUser.id;
+		}
 
 		public static void loginWithReadPermissions(string[] permissions)
 		{
-			sessionOpen = Facebook.namedUser != null;
-			if (sessionOpen)
+			if (Facebook.namedUser != null)
+			{
+				File.WriteAllText(SessionFile, Facebook.namedUser.id);
 				FacebookManager.sessionOpenedEvent?.Invoke();
+			}
 			else
 				FacebookManager.loginFailedEvent?.Invoke(new P31Error { message = "No Facebook user on this device." });
 		}
 
-		public static void logout() { sessionOpen = false; }
+		public static void logout() { File.Delete(SessionFile); }
 	}
 }
