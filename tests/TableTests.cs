@@ -231,8 +231,8 @@ public class TableTests
 		Assert.Equal(90f, items[24].transform.eulerAngles.y, 2);
 	}
 
-	[Fact]
-	public void FireworksRunTwelveSecondsWithTheirSet()
+	// a new run whose plain and quest fireworks count their clones
+	static void BootWithSparks()
 	{
 		TestGame.Boot();
 		pFireworksReferences refs = GameObject.Find("FireworksReferences").GetComponent<pFireworksReferences>();
@@ -240,6 +240,12 @@ public class TableTests
 			refs.redFireworksQuest, refs.yellowFireworksQuest })
 			prefab.AddComponent<Spark>();
 		Spark.made.Clear();
+	}
+
+	[Fact]
+	public void FireworksRunTwelveSecondsWithTheirSet()
+	{
+		BootWithSparks();
 		Func<string, int> count = name => Spark.made.Count(n => n == name + "(Clone)");
 		cFireworks.isQuestFireWork = true;
 		cFireworks.StartFireworks();
@@ -261,12 +267,7 @@ public class TableTests
 	[Fact]
 	public void ACompletedQuestCardAndALevelUpStartTheirFireworks()
 	{
-		TestGame.Boot();
-		pFireworksReferences refs = GameObject.Find("FireworksReferences").GetComponent<pFireworksReferences>();
-		foreach (GameObject prefab in new[] { refs.purpleFireworks, refs.redFireworks, refs.yellowFireworks, refs.purpleFireworksQuest,
-			refs.redFireworksQuest, refs.yellowFireworksQuest })
-			prefab.AddComponent<Spark>();
-		Spark.made.Clear();
+		BootWithSparks();
 		for (int cell = 0; cell < gEconomy.questCardsList[1].questCells; cell++)
 			cQuestData.UnlockQuestCell(1, cell);
 		FrameLoop.Run(30 * 2);
