@@ -12,7 +12,7 @@ public class CoinFloatAway : MonoBehaviour
 		Vector3 pfxPosition = new Vector3(transform.position.x,transform.position.y,transform.position.z);
 		GameObject mGameObject = (GameObject)Instantiate(cSpawner.coinRefData.pfx_prizeCollect, pfxPosition, tempRotation);
 		mGameObject.transform.parent = transform;
-		transform.rotation = new Quaternion(90,0,0,0);
+		transform.rotation = Quaternion.Euler(90,0,0);
 		transform.GetChild(0).transform.rotation = Quaternion.identity;
 		
 		if(transform.position.x > 0)

@@ -323,17 +323,19 @@ public static class cCoinLab
 		
 		coinTickStamp = tempTimeStamp;
 
-		TickSlots();
+		TickSlots(UpgradeType.Chip);
+		TickSlots(UpgradeType.Karma);
+		TickSlots(UpgradeType.Special);
 	}
 	
-	private static void TickSlots()
+	private static void TickSlots(UpgradeType tab)
 	{
-		int totalSlotCount = GetTotalCellsForTab();
-		List<GameObject> currentCells = GetSlotCellsForTab();
+		int totalSlotCount = GetTotalCellsForTab(tab);
+		List<GameObject> currentCells = tab == currentTab ? GetSlotCellsForTab() : null;
 
 		for(int slotId = 1; slotId <= totalSlotCount; slotId++)
 		{
-			mUpgradeState state = cUpgradesData.GetUpgrade(currentTab, slotId);
+			mUpgradeState state = cUpgradesData.GetUpgrade(tab, slotId);
 			int upgradeLevel = state.upgradelevel;
 
 			if(state.slotState == 1)
@@ -348,13 +350,13 @@ public static class cCoinLab
 				double timeLeft = researchPeriod - elapsedTime.TotalSeconds;
 
 				int index = slotId - 1;
-				if(currentTab == UpgradeType.Chip)
+				if(tab == UpgradeType.Chip)
 				{
 					UpdateNotificationInfo(slotId,timeLeft);
 				}
 				else
 				{
-					if(currentTab == UpgradeType.Special)
+					if(tab == UpgradeType.Special)
 					{
 						index = slotId >= 4 ? slotId - 2 : slotId -1;
 					}
@@ -365,7 +367,7 @@ public static class cCoinLab
 					}
 				}
 
-				if(cUI.activeId == cUI.UI.coinLab && uiInitialized)
+				if(cUI.activeId == cUI.UI.coinLab && uiInitialized && tab == currentTab)
 				{
 					pSlotReferences slotRefs = currentCells[index].GetComponent<pSlotReferences>();
 					UpdateResearchBar(slotRefs, elapsedTime, researchPeriod, timeLeft);
@@ -373,18 +375,18 @@ public static class cCoinLab
 				
 				if(timeLeft < 1)
 				{
-					cUpgradesData.IncrementUpgradeLevel(currentTab, slotId);
+					cUpgradesData.IncrementUpgradeLevel(tab, slotId);
 					upgradeLevel++;
-					cLabNotification.ShowNotification(currentTab, slotId, upgradeLevel, false);
-					cAnalyticsInterface.UpgradCompleted(currentTab, slotId);
+					cLabNotification.ShowNotification(tab, slotId, upgradeLevel, false);
+					cAnalyticsInterface.UpgradCompleted(tab, slotId);
 
-					if(refs != null)
+					if(currentCells != null)
 					{
 						// Turn off the bgNeon indicating a completed upgrade
 						NGUITools.SetActive(currentCells[index].GetComponent<pSlotReferences>().bgNeon, false);
 					}
 
-					if(cUI.activeId == cUI.UI.coinLab && uiInitialized)
+					if(cUI.activeId == cUI.UI.coinLab && uiInitialized && tab == currentTab)
 					{
 						LoadSlots(currentTab);
 					}
@@ -414,13 +416,13 @@ public static class cCoinLab
 		return null;
 	}
 
-	private static int GetTotalCellsForTab()
+	private static int GetTotalCellsForTab(UpgradeType tab)
 	{
-		if(currentTab == UpgradeType.Chip)
+		if(tab == UpgradeType.Chip)
 		{
 			return 10;
 		}
-		else if (currentTab == UpgradeType.Karma)
+		else if (tab == UpgradeType.Karma)
 		{
 			return 10;
 		}
@@ -762,7 +764,7 @@ public static class cCoinLab
 			}
 
 			LoadSlots(currentTab);
-			TickSlots();
+			TickSlots(currentTab);
 			cLabNotification.ShowNotification(currentTab, upgradedId, currentUpgradeLevel + 1, true);
 		}
 	}

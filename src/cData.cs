@@ -221,7 +221,7 @@ public static class cData
         int level = cUpgradesData.GetUpgradeLevel(UpgradeType.Chip, 9);
         string key = "9_" + level;
                 
-        int rate = (int)gEconomy.upgradesChip[key].value1;
+        float rate = gEconomy.upgradesChip[key].value1;
         float cond = (float)rate;
         float value = UnityEngine.Random.value;
         int earnedBucks = 0;
@@ -643,7 +643,7 @@ public static class cData
         if (cMasterPrefs.Instance.CoinScore >= int.MaxValue) {
             return;
         }
-        cMasterPrefs.Instance.CoinScore += coinScore;
+        cMasterPrefs.Instance.CoinScore = (int)Math.Min((long)cMasterPrefs.Instance.CoinScore + coinScore, int.MaxValue);
 
         // Check coinscore tiers
         cLeaderboards.ValidateCoinsAchievement();

@@ -1059,8 +1059,6 @@ public static class cHud
 	{
 		if (isFlyingBoxVisible)
 		{
-			NGUITools.SetActive(refs.flyingBox, false);
-			
 			// Update the TweenAlpha
 			TweenAlpha tAlpha = refs.flyingBox.GetComponent<TweenAlpha>();
 			tAlpha.ResetToBeginning();
@@ -1125,7 +1123,7 @@ public static class cHud
 
     private static void ShowRateUsFairy()
     {
-        DisableTweenPosition();
+        DisableRateUsFairyTweenPosition();
 
         NGUITools.SetActive(refs.rateUsFairy, true);
         refs.rateUsFairy.GetComponent<BoxCollider>().enabled = true;
@@ -1147,8 +1145,6 @@ public static class cHud
     {
         if (isRateUsFairyVisible)
         {
-            NGUITools.SetActive(refs.rateUsFairy, false);
-
             // Update the TweenAlpha
             TweenAlpha tAlpha = refs.rateUsFairy.GetComponent<TweenAlpha>();
             tAlpha.ResetToBeginning();

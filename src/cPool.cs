@@ -35,11 +35,13 @@ public static class cPool
 
 	public static void InitializeNotNeededPools()
 	{
+		InitializeNotNeededPoolOcean();
 		InitializeNotNeededPoolJungle();
 	}
 
 	public static void InitializeAllQuestPools()
 	{
+		InitializeAllQuestPoolOcean();
 		InitializeAllQuestPoolJungle();
 	}
 	

@@ -19,6 +19,10 @@ public static class cPrizeData
     public static int GetCountForPrizeWithColor( int tableId, int prizeId, int color)
     {
         mPrizeSet prizeSet = GetPrizeForTable( tableId, prizeId);
+        if( prizeSet == null)
+        {
+            return 0;
+        }
         switch( color)
         {
         case (int)PrizeColors.Yellow:

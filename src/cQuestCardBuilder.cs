@@ -62,6 +62,10 @@ public class cQuestCardBuilder : MonoBehaviour
 			{
 				NGUITools.SetActive(tutorialArrow, true);
 			}
+			else
+			{
+				NGUITools.SetActive(tutorialArrow, false);
+			}
 		}
 		else
 		{

@@ -101,6 +101,13 @@ public class CoinLabQuestTests
 		Assert.Equal("XP Chip research complete: Level 2", Notice());
 		Assert.Contains(log, m => m.Contains("Chip Upgraded") && m.Contains("Chip_ID=2"));
 		Assert.True(Slot(refs.coin_slot_set, 1).btnResearch.activeSelf);
+
+		// research on another tab completes with the lab closed
+		cUpgradesData.StartUpgradeResearch(UpgradeType.Karma, 1);
+		cUI.SetUI(cUI.UI.mainMenu);
+		cUpgradesData.GetUpgrade(UpgradeType.Karma, 1).SetResearchTime(DateTime.Now.AddSeconds(-gEconomy.researchSpeedups[2].researchTime));
+		FrameLoop.Run(40);
+		Assert.Equal(2, cUpgradesData.GetUpgradeLevel(UpgradeType.Karma, 1));
 	}
 
 	[Fact]

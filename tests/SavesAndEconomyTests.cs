@@ -255,6 +255,8 @@ public class SavesAndEconomyTests
 		cPrizeData.ConsumePrizeWithRecipe(jungle, recipe);
 		Assert.Equal(1, cPrizeData.GetCountForPrizeWithColor(jungle, recipe.prize2, (int)PrizeColors.Blue));
 		Assert.False(cPrizeData.HasEnoughPrize(jungle, recipe.prize1, (int)PrizeColors.Yellow, 1));
+		// a prize the table does not hold counts none
+		Assert.False(cPrizeData.HasEnoughPrize(jungle, 11, (int)PrizeColors.Red, 1));
 	}
 
 	[Fact]
@@ -262,7 +264,13 @@ public class SavesAndEconomyTests
 	{
 		NewPlayer();
 		Assert.Equal(1, cData.GetDollarsForPremiumCoin());
-		for (int i = 0; i < 9; i++)
+		for (int i = 0; i < 4; i++)
+			cUpgradesData.IncrementUpgradeLevel(UpgradeType.Chip, 9);
+		// level 5: half the premium coins give two bucks
+		List<int> bucks = Enumerable.Range(0, 100).Select(i => cData.GetDollarsForPremiumCoin()).ToList();
+		Assert.Contains(1, bucks);
+		Assert.Contains(2, bucks);
+		for (int i = 0; i < 5; i++)
 			cUpgradesData.IncrementUpgradeLevel(UpgradeType.Chip, 9);
 		Assert.Equal(2, cData.GetDollarsForPremiumCoin());
 
@@ -300,5 +308,11 @@ public class SavesAndEconomyTests
 		prefs.currentQuestCardState = 1;
 		cPool.InitializeNeededPool(gConstants.jungleTableId);
 		Assert.DoesNotContain(cPool.neededPoolJungle, p => p.id == cell.prizeId && p.color == cell.prizeColor);
+
+		// the ocean table draws from its own pools
+		prefs.TableId = gConstants.oceanTableId;
+		cPool.Initialize();
+		for (int i = 0; i < 100; i++)
+			Assert.InRange(cPool.GetPrizeFromAllThreePools().id, 1, 10);
 	}
 }
