@@ -13,11 +13,11 @@ public class cServerController : Singleton<cServerController>
 {
     private string GET_RELEASE_VERSION;
     private string GET_APP_ID;
-	private const float TIME_OUT_GET_XP = 10000.0f;
-	private const float TIME_OUT_GET_STATE = 20000.0f;
-	private const float TIME_OUT_SET_STATE = 10000.0f;
-	private const float TIME_OUT_SET_IADATA = 10000.0f;
-	private const float TIME_OUT_ERROR_LOG = 10000.0f;
+	private const float TIME_OUT_GET_XP = 10.0f;
+	private const float TIME_OUT_GET_STATE = 20.0f;
+	private const float TIME_OUT_SET_STATE = 10.0f;
+	private const float TIME_OUT_SET_IADATA = 10.0f;
+	private const float TIME_OUT_ERROR_LOG = 10.0f;
 	private const string REQUEST_SIGNING_SALT = "REQUEST_SIGNING_SALT_PLACEHOLDER";
 	
 	private bool isSetServerStateInProgress = false;
@@ -26,6 +26,7 @@ public class cServerController : Singleton<cServerController>
 	private bool isIAPSubmissionInProgress = false;
 
 	private WWW currentRequest;
+	private List<WWW> timedOutRequests = new List<WWW>();
 	private float startTime;
 	private float timeOutTime;
 	private float startTimeErroLog;
@@ -53,10 +54,11 @@ public class cServerController : Singleton<cServerController>
 	{
 		currentRequest = www;
 		yield return www;
-		if(currentRequest == null)
+		if(timedOutRequests.Remove(www))
 			yield break;
 		
-		currentRequest = null;
+		if(currentRequest == www)
+			currentRequest = null;
 		if (www.error == null)
 		{
 			GetXpCallbackSuccess(www);
@@ -84,10 +86,11 @@ public class cServerController : Singleton<cServerController>
 	{
 		currentRequest = www;
 		yield return www;
-		if(currentRequest == null)
+		if(timedOutRequests.Remove(www))
 			yield break;
 		
-		currentRequest = null;
+		if(currentRequest == www)
+			currentRequest = null;
 		if (www.error == null)
 		{
 			GetServerStateCallbackSuccess(www);
@@ -130,11 +133,12 @@ public class cServerController : Singleton<cServerController>
 	{
 		currentRequest = www;
 		yield return www;
-		if(currentRequest == null)
+		isSetServerStateInProgress = false;
+		if(timedOutRequests.Remove(www))
 			yield break;
 		
-		currentRequest = null;
-		isSetServerStateInProgress = false;
+		if(currentRequest == www)
+			currentRequest = null;
 		
 		if (www.error == null) 
 		{
@@ -214,10 +218,11 @@ public class cServerController : Singleton<cServerController>
     {
         currentRequest = www;
         yield return www;
-        if (currentRequest == null)
+        if (timedOutRequests.Remove(www))
             yield break;
 
-        currentRequest = null;
+        if (currentRequest == www)
+            currentRequest = null;
 
         if (www.error == null)
         {
@@ -233,6 +238,7 @@ public class cServerController : Singleton<cServerController>
     {
 		if(currentRequest != null && !currentRequest.isDone && (Time.time - startTime) > timeOutTime)
 		{
+			timedOutRequests.Add(currentRequest);
 			currentRequest = null;
 		}
 	}
@@ -484,11 +490,12 @@ public class cServerController : Singleton<cServerController>
 	{
 		currentRequest = www;
 		yield return www;
-		if(currentRequest == null)
+		isSetDeviceTokenInProgress = false;
+		if(timedOutRequests.Remove(www))
 			yield break;
 		
-		currentRequest = null;
-		isSetDeviceTokenInProgress = false;
+		if(currentRequest == www)
+			currentRequest = null;
 		
 		if (www.error == null) 
 		{
@@ -585,11 +592,12 @@ public class cServerController : Singleton<cServerController>
 	{
 		currentRequest = www;
 		yield return www;
-		if(currentRequest == null)
+		isIAPVerficationInProgress = false;
+		if(timedOutRequests.Remove(www))
 			yield break;
 		
-		currentRequest = null;
-		isIAPVerficationInProgress = false;
+		if(currentRequest == www)
+			currentRequest = null;
 		if (www.error == null) 
 		{
 			IAPVerifyCallbackSuccess(www, iapDetail);
@@ -686,11 +694,12 @@ public class cServerController : Singleton<cServerController>
 	{
 		currentRequest = www;
 		yield return www;
-		if(currentRequest == null)
+		isIAPSubmissionInProgress = false;
+		if(timedOutRequests.Remove(www))
 			yield break;
 		
-		currentRequest = null;
-		isIAPSubmissionInProgress = false;
+		if(currentRequest == www)
+			currentRequest = null;
 		
 		if (www.error == null) 
 		{

@@ -277,14 +277,37 @@ public class OnlineTests
 			cServerController.Instance.GetServerXp("1004");
 			FrameLoop.Run(2);
 			if (timeOut)
-			{
-				FrameLoop.step = 1000f;
-				try { FrameLoop.Run(11); } finally { FrameLoop.step = 1f / 30f; }
-			}
+				TenSecondsGo();
 			server.Release();
 			FrameLoop.Run(3);
 			Assert.Equal(timeOut ? 1 : 77, cFBStateManager.UserXpOnServer);
 		}
+
+		// a state save that timed out does not refuse the next one
+		server.Hold = true;
+		cMasterPrefs.Instance.XP = 300;
+		cServerController.Instance.SetCurrentStateOnServer("1004", "", "", 1, "");
+		TenSecondsGo();
+		server.Release();
+		FrameLoop.Run(3);
+		cMasterPrefs.Instance.XP = 400;
+		cServerController.Instance.SetCurrentStateOnServer("1004", "", "", 1, "");
+		FrameLoop.Run(2);
+		Assert.Equal("400", server.Users["1004"]["xp"]);
+
+		// two requests at once: each gets its answer
+		cFBStateManager.UserXpOnServer = 1;
+		cServerController.Instance.GetServerXp("1004");
+		cServerController.Instance.SetDeviceTokenToServer("tok1", "13.3.0", "1004", "Google", "0");
+		FrameLoop.Run(3);
+		Assert.Equal(400, cFBStateManager.UserXpOnServer);
+		Assert.Equal("tok1", cMasterPrefs.Instance.OldUserDeviceToken);
+	}
+
+	static void TenSecondsGo()
+	{
+		FrameLoop.step = 1f;
+		try { FrameLoop.Run(11); } finally { FrameLoop.step = 1f / 30f; }
 	}
 
 	[Fact]
