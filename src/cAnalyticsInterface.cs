@@ -107,7 +107,7 @@ public static class cAnalyticsInterface
 		
 		cAnalytics.LogEventWithParameters("Bank:Free", parameters );
 		
-		cAnalytics.LogGADesignEvent("Bank:Free" ,cUI.redirectOnCloseUI.ToString());
+		cAnalytics.LogGADesignEvent("Bank:Free" ,"HUD_Special_Free");
 	}
 	
 	public static void BankFreeEarned(string option, string CurrencyType, int count) 
@@ -127,7 +127,7 @@ public static class cAnalyticsInterface
 	{
 		Dictionary<string, object> parameters = new Dictionary<string, object>();
 		parameters.Add( "Level", cMasterPrefs.Instance.Level.ToString() );
-		cAnalytics.LogEvent ("PlayArea:Start" );
+		cAnalytics.LogEventWithParameters ("PlayArea:Start", parameters );
 		cAnalytics.LogGADesignEvent ("PlayArea:Start" , "Level" , cMasterPrefs.Instance.Level);
 	}
 	
@@ -287,7 +287,7 @@ public static class cAnalyticsInterface
 		parameters.Add("Level" , cMasterPrefs.Instance.Level.ToString());
 		cAnalytics.LogEventWithParameters("Quest:Cell:Purchase:Try" , parameters );
 		
-		cAnalytics.LogGADesignEvent("QQuest:Cell:Purchase:Try" , cellId.ToString() , cMasterPrefs.Instance.Level );
+		cAnalytics.LogGADesignEvent("Quest:Cell:Purchase:Try" , cellId.ToString() , cMasterPrefs.Instance.Level );
 	}
 
 	public static void PUUpgrade(string chipId, int chipLevel)

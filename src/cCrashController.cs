@@ -74,7 +74,7 @@ static string wholeCrashLog = string.Empty;
         string levelString = "Level%3A%20" + cMasterPrefs.Instance.Level.ToString() + "%0A";
         string appRatedString = "Rated:%20" + cMasterPrefs.Instance.AppReviewed + "%0A";
         string facebookName = "Facebook%20Name:%20" + WWW.EscapeURL(gSimulation.fbUserName).Replace("+","%20") + "%0A";
-        string callStack = wholeCrashLog;
+        string callStack = WWW.EscapeURL(wholeCrashLog).Replace("+", "%20");
         
         callStack = callStack.Replace(" ","%20");
         callStack = callStack.Replace("\n", "%20");

@@ -104,6 +104,8 @@ public class cFBStateManager : MonoBehaviour
         else
         {
             Debug.Log("Error");
+            LogoutUserOnError();
+            cHudDialogs.ShowFBErrorDialog("Unable to connect facebook!" + error, "Error!");
 
         }
     }

@@ -15,6 +15,8 @@ public class cGameServiceAmazon : MonoBehaviour
 
     public void Initialize()
     {
+        AGSClient.ServiceReadyEvent -= serviceReadyHandler;
+        AGSClient.ServiceNotReadyEvent -= serviceNotReadyHandler;
         AGSClient.ServiceReadyEvent += serviceReadyHandler;
         AGSClient.ServiceNotReadyEvent += serviceNotReadyHandler;
         ClientInit();
@@ -37,6 +39,10 @@ public class cGameServiceAmazon : MonoBehaviour
 
     void serviceReadyHandler()
     {
+        AGSLeaderboardsClient.SubmitScoreSucceededEvent -= submitScoreSucceeded;
+        AGSLeaderboardsClient.SubmitScoreFailedEvent -= submitScoreFailed;
+        AGSAchievementsClient.UpdateAchievementFailedEvent -= updateAchievementsFailed;
+        AGSAchievementsClient.UpdateAchievementSucceededEvent -= updateAchievementsSucceeded;
         AGSLeaderboardsClient.SubmitScoreSucceededEvent += submitScoreSucceeded;
         AGSLeaderboardsClient.SubmitScoreFailedEvent += submitScoreFailed;
         AGSAchievementsClient.UpdateAchievementFailedEvent += updateAchievementsFailed;

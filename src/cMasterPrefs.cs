@@ -654,7 +654,7 @@ public class cMasterPrefs : MonoBehaviour
                 else
                 {
                     PlayerPrefs.DeleteKey(MPK_DIAMONDS_COUNT);
-                    Diamonds = INT_NOT_INITIALIZED;
+                    _diamonds = INT_NOT_INITIALIZED;
                 }
 
                 if (dict.ContainsKey(MPK_IAP_COINS_COUNT))
@@ -664,7 +664,7 @@ public class cMasterPrefs : MonoBehaviour
                 else
                 {
                     PlayerPrefs.DeleteKey(MPK_IAP_COINS_COUNT);
-                    IapCoinsCount = INT_NOT_INITIALIZED;
+                    _iapCoinsCount = INT_NOT_INITIALIZED;
                 }
 
                 if (dict.ContainsKey(MPK_IAP_COINS_PRICE))
@@ -674,7 +674,7 @@ public class cMasterPrefs : MonoBehaviour
                 else
                 {
                     PlayerPrefs.DeleteKey(MPK_IAP_COINS_PRICE);
-                    IapCoinsPrice = INT_NOT_INITIALIZED;
+                    _iapCoinsPrice = INT_NOT_INITIALIZED;
                 }
 
                 if (dict.ContainsKey(MPK_IAP_BUCKS_COUNT))
@@ -684,7 +684,7 @@ public class cMasterPrefs : MonoBehaviour
                 else
                 {
                     PlayerPrefs.DeleteKey(MPK_IAP_BUCKS_COUNT);
-                    IapBucksCount = INT_NOT_INITIALIZED;
+                    _iapBucksCount = INT_NOT_INITIALIZED;
                 }
 
                 if (dict.ContainsKey(MPK_IAP_BUCKS_PRICE))
@@ -694,7 +694,7 @@ public class cMasterPrefs : MonoBehaviour
                 else
                 {
                     PlayerPrefs.DeleteKey(MPK_IAP_BUCKS_PRICE);
-                    IapBucksPrice = INT_NOT_INITIALIZED;
+                    _iapBucksPrice = INT_NOT_INITIALIZED;
                 }
 
                 if (dict.ContainsKey(MPK_IAP_TOKENS_COUNT))
@@ -704,7 +704,7 @@ public class cMasterPrefs : MonoBehaviour
                 else
                 {
                     PlayerPrefs.DeleteKey(MPK_IAP_TOKENS_COUNT);
-                    IapTokenCount = INT_NOT_INITIALIZED;
+                    _iapSpinTokensCount = INT_NOT_INITIALIZED;
                 }
 
                 if (dict.ContainsKey(MPK_IAP_TOKENS_PRICE))
@@ -714,7 +714,7 @@ public class cMasterPrefs : MonoBehaviour
                 else
                 {
                     PlayerPrefs.DeleteKey(MPK_IAP_TOKENS_PRICE);
-                    IapTokenPrice = INT_NOT_INITIALIZED;
+                    _iapSpinTokensPrice = INT_NOT_INITIALIZED;
                 }
 
                 if (dict.ContainsKey(MPK_IAP_POTIONS_COUNT))
@@ -724,7 +724,7 @@ public class cMasterPrefs : MonoBehaviour
                 else
                 {
                     PlayerPrefs.DeleteKey(MPK_IAP_POTIONS_COUNT);
-                    IapPotionsCount = INT_NOT_INITIALIZED;
+                    _iapPotionsCount = INT_NOT_INITIALIZED;
                 }
 
                 if (dict.ContainsKey(MPK_IAP_POTIONS_PRICE))
@@ -734,7 +734,7 @@ public class cMasterPrefs : MonoBehaviour
                 else
                 {
                     PlayerPrefs.DeleteKey(MPK_IAP_POTIONS_PRICE);
-                    IapPotionsPrice = INT_NOT_INITIALIZED;
+                    _iapPotionsPrice = INT_NOT_INITIALIZED;
                 }
 
                 if (dict.ContainsKey(MPK_IAP_GOLDBARS_PRICE))
@@ -744,7 +744,7 @@ public class cMasterPrefs : MonoBehaviour
                 else
                 {
                     PlayerPrefs.DeleteKey(MPK_IAP_GOLDBARS_PRICE);
-                    IapGoldbarsPrice = INT_NOT_INITIALIZED;
+                    _iapGoldBarsPrice = INT_NOT_INITIALIZED;
                 }
 
                 if (dict.ContainsKey(MPK_IAP_GOLDBARS_COUNT))
@@ -754,7 +754,7 @@ public class cMasterPrefs : MonoBehaviour
                 else
                 {
                     PlayerPrefs.DeleteKey(MPK_IAP_GOLDBARS_COUNT);
-                    IapGoldbarsCount = INT_NOT_INITIALIZED;
+                    _iapGoldBarsCount = INT_NOT_INITIALIZED;
                 }
                 if (dict.ContainsKey(MPK_EVENTS_SERVER_KEYS))
                 {
@@ -862,13 +862,13 @@ public class cMasterPrefs : MonoBehaviour
             { MPK_IAP_TOKENS_COUNT, IapTokenCount},
             { MPK_IAP_TOKENS_PRICE, IapTokenPrice},
             { MPK_IAP_POTIONS_COUNT, IapPotionsCount},
-            { MPK_IAP_POTIONS_PRICE, _iapPotionsPrice},
+            { MPK_IAP_POTIONS_PRICE, IapPotionsPrice},
             { MPK_IAP_GOLDBARS_COUNT, IapGoldbarsCount},
-            { MPK_IAP_GOLDBARS_PRICE, _iapGoldBarsPrice},
-			{MPK_STARTERPACK_FIRST_TIMESTAMP, _starterPackFirstTimeStampValue},
-            { MPK_EVENTS_SERVER_KEYS,_eventsServerDates},
-			{MPK_SALE_SERVER_CHECK,_saleServerCheckValue},
-			{MPK_VIDEO_FOR_POTION_TIMESTAMP,_videoForPotionTimeStampValue},
+            { MPK_IAP_GOLDBARS_PRICE, IapGoldbarsPrice},
+			{MPK_STARTERPACK_FIRST_TIMESTAMP, StarterPackFirstTimeStamp},
+            { MPK_EVENTS_SERVER_KEYS,EventsServerDates},
+			{MPK_SALE_SERVER_CHECK,SaleServerCheck},
+			{MPK_VIDEO_FOR_POTION_TIMESTAMP,VideoForPotionTimeStamp},
         });
 
         return retString;
@@ -1037,6 +1037,8 @@ public class cMasterPrefs : MonoBehaviour
             }
             else
             {
+                // the cached count went below zero: read the last saved counts again
+                SetPrizesDictForTable(tableId, null);
                 string log = "tableId=" + tableId + ",prizeId=" + prizeId + ",color=" + color + ",count=" + count;
                 SendErrorLog(gConstants.ErrorCodes.ErrorPrizeNegativeComsume, log, true);
             }

@@ -97,7 +97,7 @@ public class AnalyticsCrashTests
 		cCrashController.HandleSubmitClick("Crash");
 		string mail = Application.openedURLs.Last();
 		Assert.StartsWith("mailto:support%40studio.example?subject=Farm%20Dozer:%20Coin%20Carnival%20%7C%20Google%20%7C%20Crash", mail);
-		Assert.Contains("Stack%20Trace:%20Exception:%20boom,%20at%20Frame()", mail);
+		Assert.Contains("Stack%20Trace%3A%20Exception%3A%20boom%2C%20at%20Frame()", mail);
 		Assert.Contains("Version:%2013.3.0%0A", mail);
 		Assert.Contains("Level%3A%201%0A", mail);
 		Assert.DoesNotMatch("_[A-Za-z]+_", mail);

@@ -152,6 +152,15 @@ public class SavesAndEconomyTests
 		Assert.Equal(2, cUpgradesData.GetUpgradeLevel(UpgradeType.Karma, 3));
 		Assert.Equal(1, cPrizeData.GetCountForPrizeWithColor(gConstants.jungleTableId, 5, (int)PrizeColors.Red));
 		Assert.Equal(23, second.OceanTableItems.Count);
+
+		// the next run builds its state before it reads the starter pack time and the event dates: the saved ones go
+		second.StarterPackFirstTimeStamp = 1700000000;
+		second.EventsServerDates = "2026-12-01";
+		second.WriteToDisk();
+		Launch(Environment.GetEnvironmentVariable("UNITY_DATA_PATH"));
+		Dictionary<string, object> state = JSONPlatformHelper.Deserialize<Dictionary<string, object>>(cMasterPrefs.Instance.GetStateJsonForServer());
+		Assert.Equal(1700000000L, Convert.ToInt64(state["MPK_STARTERPACK_FIRST_TIMESTAMP"]));
+		Assert.Equal("2026-12-01", state["MPK_EVENTS_SERVER_KEYS"]);
 	}
 
 	[Fact]
