@@ -203,7 +203,7 @@ public class cMasterPrefs : MonoBehaviour
     private string _appReviewed = STRING_NOT_INITIALIZED;
     private string _paidUserEventSent = STRING_NOT_INITIALIZED;
 
-    private string _errorReportingUrl = "STRING_NOT_INITIALIZED";
+    private string _errorReportingUrl = STRING_NOT_INITIALIZED;
 
     private string _userLikedUsOnFb = STRING_NOT_INITIALIZED;
     private string _oldUserDeviceToken = STRING_NOT_INITIALIZED;
@@ -490,7 +490,7 @@ public class cMasterPrefs : MonoBehaviour
         int totalPrizesOceanTable = TotalPrizesOceanTable;
         int tutorialInfo = TutorialInfo;
         int currentQuestCard = CurrentQuestCard;
-        int currentQuestCardState2 = currentQuestCardState;
+        int questCardState = currentQuestCardState;
         int prizeDropperCoins = PrizeDropperCoins;
 
         bool afxSoundOn = AfxSoundOn;
@@ -805,7 +805,7 @@ public class cMasterPrefs : MonoBehaviour
 
     public string GetStateJsonForServer()
     {
-        string retString = JsonConvert.SerializeObject(new Dictionary<string, object> {
+        return JsonConvert.SerializeObject(new Dictionary<string, object> {
             { MPK_USER_FB_ID , UserFbId },
             { MPK_XP_COUNT , XP },
             { MPK_LEVEL_COUNT , Level },
@@ -870,8 +870,6 @@ public class cMasterPrefs : MonoBehaviour
 			{MPK_SALE_SERVER_CHECK,SaleServerCheck},
 			{MPK_VIDEO_FOR_POTION_TIMESTAMP,VideoForPotionTimeStamp},
         });
-
-        return retString;
     }
 
     #region TABLE ITEMS METHODS
@@ -1089,15 +1087,15 @@ public class cMasterPrefs : MonoBehaviour
         }
     }
 
-    private void SetPrizesDictForTable(int tableId, Dictionary<int, mPrizeSet> serializedDict)
+    private void SetPrizesDictForTable(int tableId, Dictionary<int, mPrizeSet> deserializedDict)
     {
         if (tableId == gConstants.oceanTableId)
         {
-            _oceanTablePrizes = serializedDict;
+            _oceanTablePrizes = deserializedDict;
         }
         else if (tableId == gConstants.jungleTableId)
         {
-            _jungleTablePrizes = serializedDict;
+            _jungleTablePrizes = deserializedDict;
         }
         else
         {
@@ -1136,8 +1134,8 @@ public class cMasterPrefs : MonoBehaviour
         if (dict == null)
         {
             string prefsKey = GetUpgradesKey(upgradeType_);
-            string serializedPrizes = PlayPrefs.GetString(prefsKey, string.Empty);
-            if (string.IsNullOrEmpty(serializedPrizes))
+            string serializedUpgrades = PlayPrefs.GetString(prefsKey, string.Empty);
+            if (string.IsNullOrEmpty(serializedUpgrades))
             {
                 //Something went wrong, either it is a fresh installation or reinstallation so take default ones.
                 dict = cMasterPrefsConverter.GetConvertedUpgrades(upgradeType_);
@@ -1146,7 +1144,7 @@ public class cMasterPrefs : MonoBehaviour
             }
             else
             {
-                dict = JsonConvert.DeserializeObject<Dictionary<int, mUpgradeState>>(serializedPrizes);
+                dict = JsonConvert.DeserializeObject<Dictionary<int, mUpgradeState>>(serializedUpgrades);
                 SetUpgradesDict(upgradeType_, dict);
             }
         }
@@ -1219,8 +1217,8 @@ public class cMasterPrefs : MonoBehaviour
     public void SaveUpgrades(UpgradeType upgradeType_)
     {
         Dictionary<int, mUpgradeState> dict = GetUpgradesDict(upgradeType_);
-        string serializedPrizes = JsonConvert.SerializeObject(dict);
-        if (string.IsNullOrEmpty(serializedPrizes))
+        string serializedUpgrades = JsonConvert.SerializeObject(dict);
+        if (string.IsNullOrEmpty(serializedUpgrades))
         {
             string log = "user's fbId=" + Instance.UserFbId;
             SendErrorLog(gConstants.ErrorCodes.ErrorUpgradesJsonNullOnSave, log, true);
@@ -1228,7 +1226,7 @@ public class cMasterPrefs : MonoBehaviour
         }
 
         string prefsKey = GetUpgradesKey(upgradeType_);
-        PlayPrefs.SetString(prefsKey, serializedPrizes);
+        PlayPrefs.SetString(prefsKey, serializedUpgrades);
     }
 
     #endregion
@@ -1298,8 +1296,7 @@ public class cMasterPrefs : MonoBehaviour
 
     private int InitCardState(int tierId)
     {
-        int res = InitializeCardStates(tierId);
-        return res;
+        return InitializeCardStates(tierId);
 
     }
     /// <summary>
@@ -1327,7 +1324,7 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (flags[i])
             {
-                currentState = currentState | (1 << (i & 31));
+                currentState = currentState | (1 << i);
             }
         }
         return currentState;
@@ -2273,7 +2270,7 @@ public class cMasterPrefs : MonoBehaviour
                 _tableId = PlayPrefs.GetInt(MPK_TABLE_ID, INT_NOT_SAVED);
                 if (_tableId == INT_NOT_SAVED)
                 {
-                    _tableId = 1;
+                    _tableId = gConstants.jungleTableId;
                     PlayPrefs.SetInt(MPK_TABLE_ID, _tableId);
                 }
             }
@@ -2626,8 +2623,8 @@ public class cMasterPrefs : MonoBehaviour
 
     private void SaveTablesSelectedKarmaFills()
     {
-        string serializedTypes = JsonConvert.SerializeObject(_tablesSelectedkarmaFills);
-        PlayPrefs.SetString(MPK_TABLES_SELECTED_KARMA_FILLS, serializedTypes);
+        string serializedFills = JsonConvert.SerializeObject(_tablesSelectedkarmaFills);
+        PlayPrefs.SetString(MPK_TABLES_SELECTED_KARMA_FILLS, serializedFills);
     }
 
     /// <summary>
@@ -3000,8 +2997,7 @@ public class cMasterPrefs : MonoBehaviour
 
     private int[] DeserialiseToIntArray(string jsonTypes)
     {
-        object[] customArray = JsonConvert.DeserializeObject<object[]>(jsonTypes);
-        object[] data = customArray;
+        object[] data = JsonConvert.DeserializeObject<object[]>(jsonTypes);
         int[] intArray = new int[data.Length];
         for (int i = 0; i < data.Length; ++i)
         {
@@ -3012,8 +3008,7 @@ public class cMasterPrefs : MonoBehaviour
 
     private float[] DeserialiseToFloatArray(string jsonTypes)
     {
-        object[] customArray = JsonConvert.DeserializeObject<object[]>(jsonTypes);
-        object[] data = customArray;
+        object[] data = JsonConvert.DeserializeObject<object[]>(jsonTypes);
         float[] floatArray = new float[data.Length];
         for (int i = 0; i < data.Length; ++i)
         {
