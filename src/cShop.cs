@@ -309,9 +309,9 @@ public static class cShop
 			NGUITools.SetActive(refs.coinsTabs[i].saleBanner, refs.coinsTabs[i].isSaleEnabled);
 			refs.coinsTabs[i].priceLbl.text = "$" + finalPrice.ToString("F2");
 			//50 Coins per dollar
-			int goalData = 50 * (int)Mathf.Ceil(finalPrice);
-			float anyway = ((float)refs.coinsTabs[i].Qunatity - goalData) / ((float)goalData) * 100;
-			refs.coinsTabs[i].percentageExtraLabel.text = ((int)anyway).ToString() + "% Extra";
+			int baseQuantity = 50 * (int)Mathf.Ceil(finalPrice);
+			float percentageExtra = ((float)refs.coinsTabs[i].Qunatity - baseQuantity) / baseQuantity * 100;
+			refs.coinsTabs[i].percentageExtraLabel.text = ((int)percentageExtra).ToString() + "% Extra";
 		}
 
 		//Bucks tab update UI
@@ -329,9 +329,9 @@ public static class cShop
 
 			refs.bucksTabs[i].priceLbl.text = "$" + finalPrice.ToString("F2");
 
-			int goalData = 5 * (int)Mathf.Ceil(finalPrice);
-			float anyway = ((float)refs.bucksTabs[i].Qunatity - goalData) / ((float)goalData) * 100;
-			refs.bucksTabs[i].percentageExtraLabel.text = ((int)anyway).ToString() + "% Extra";
+			int baseQuantity = 5 * (int)Mathf.Ceil(finalPrice);
+			float percentageExtra = ((float)refs.bucksTabs[i].Qunatity - baseQuantity) / baseQuantity * 100;
+			refs.bucksTabs[i].percentageExtraLabel.text = ((int)percentageExtra).ToString() + "% Extra";
 		}
 
 		//Tokens tab update UI
@@ -349,9 +349,9 @@ public static class cShop
 
 			refs.TokensTabs[i].priceLbl.text = "$" + finalPrice.ToString("F2");
 
-			int goalData = 3 * (int)Mathf.Ceil(finalPrice);
-			float anyway = ((float)refs.TokensTabs[i].Qunatity - goalData) / ((float)goalData) * 100;
-			refs.TokensTabs[i].percentageExtraLabel.text = ((int)anyway).ToString() + "% Extra";
+			int baseQuantity = 3 * (int)Mathf.Ceil(finalPrice);
+			float percentageExtra = ((float)refs.TokensTabs[i].Qunatity - baseQuantity) / baseQuantity * 100;
+			refs.TokensTabs[i].percentageExtraLabel.text = ((int)percentageExtra).ToString() + "% Extra";
 		}
 
 		//Potions tab update UI
@@ -369,9 +369,9 @@ public static class cShop
 
 			refs.potionsTabs[i].priceLbl.text = "$" + finalPrice.ToString("F2");
 
-			int goalData = 1 * (int)Mathf.Ceil(finalPrice);
-			float anyway = ((float)refs.potionsTabs[i].Qunatity - goalData) / ((float)goalData) * 100;
-			refs.potionsTabs[i].percentageExtraLabel.text = ((int)anyway).ToString() + "% Extra";
+			int baseQuantity = 1 * (int)Mathf.Ceil(finalPrice);
+			float percentageExtra = ((float)refs.potionsTabs[i].Qunatity - baseQuantity) / baseQuantity * 100;
+			refs.potionsTabs[i].percentageExtraLabel.text = ((int)percentageExtra).ToString() + "% Extra";
 		}
 
 		//goldbar tab update UI
@@ -389,9 +389,9 @@ public static class cShop
 
 			refs.goldBarsTabs[i].priceLbl.text = "$" + finalPrice.ToString("F2");
 
-			int goalData = 30 * (int)Mathf.Ceil(finalPrice);
-			float anyway = ((float)refs.goldBarsTabs[i].Qunatity - goalData) / ((float)goalData) * 100;
-			refs.goldBarsTabs[i].percentageExtraLabel.text = ((int)anyway).ToString() + "% Extra";
+			int baseQuantity = 30 * (int)Mathf.Ceil(finalPrice);
+			float percentageExtra = ((float)refs.goldBarsTabs[i].Qunatity - baseQuantity) / baseQuantity * 100;
+			refs.goldBarsTabs[i].percentageExtraLabel.text = ((int)percentageExtra).ToString() + "% Extra";
 		}
 	}
 
@@ -401,9 +401,9 @@ public static class cShop
 		string halfCirclePath = string.Empty;
 		switch (cMasterPrefs.Instance.TableId)
 		{
-			case 0:
+			case gConstants.oceanTableId:
 				return;
-			case 1:
+			case gConstants.jungleTableId:
 				titlePath = "j_main_title_all_four_tabs_bg";
 				halfCirclePath = "back_button_jungle";
 				break;
@@ -1246,7 +1246,7 @@ public static class cShop
 	{
 		int lastIdx = -1;
 		int counter = 0;
-		int[] localData = new int[]
+		int[] currentAmounts = new int[]
 		{
 				cMasterPrefs.Instance.InstantKarmaCount,
 				cMasterPrefs.Instance.Dollars,
@@ -1266,9 +1266,9 @@ public static class cShop
 
 		for (int c = 0; c < 2; c++)
 		{
-			for (int i = 0; i < localData.Length; i++)
+			for (int i = 0; i < currentAmounts.Length; i++)
 			{
-				if (localData[i] <= itemsCheckValueLst[c, i] &&
+				if (currentAmounts[i] <= itemsCheckValueLst[c, i] &&
 					lastIdx != i)
 				{
 					counter++;
