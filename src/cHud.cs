@@ -322,8 +322,8 @@ public static class cHud
 
 	public static void GlowCoinCounter()
 	{
-		TweenAlpha twtor = counter_Glow.GetComponent<TweenAlpha>();
-		twtor.enabled = true;
+		TweenAlpha tAlpha = counter_Glow.GetComponent<TweenAlpha>();
+		tAlpha.enabled = true;
 	}
 
 
@@ -514,23 +514,23 @@ public static class cHud
 
 		if (cTable.IsOceanTable())
 		{
-			if (cTableCurrentKarmas.GetKarmaTypeForTable(0) != 1)
+			if (cTableCurrentKarmas.GetKarmaTypeForTable(gConstants.oceanTableId) != 1)
 				karmaList.Add(1);
 
-			if (cTableCurrentKarmas.GetKarmaTypeForTable(0) != 4)
+			if (cTableCurrentKarmas.GetKarmaTypeForTable(gConstants.oceanTableId) != 4)
 				karmaList.Add(4);
 
-			if (cTableCurrentKarmas.GetKarmaTypeForTable(0) != 2)
+			if (cTableCurrentKarmas.GetKarmaTypeForTable(gConstants.oceanTableId) != 2)
 				karmaList.Add(2);
 
-			if (cTableCurrentKarmas.GetKarmaTypeForTable(0) != 3)
+			if (cTableCurrentKarmas.GetKarmaTypeForTable(gConstants.oceanTableId) != 3)
 				karmaList.Add(3);
 
-			if (cTableCurrentKarmas.GetKarmaTypeForTable(0) != 5 && cQuestData.IsQuestCardRevealed(4))
+			if (cTableCurrentKarmas.GetKarmaTypeForTable(gConstants.oceanTableId) != 5 && cQuestData.IsQuestCardRevealed(4))
 				karmaList.Add(5);
 			
 			int nextKarmaType = karmaList[UnityEngine.Random.Range(0, karmaList.Count)];
-			int newNextKarma = cTableCurrentKarmas.GetKarmaTypeForTable(0);
+			int newNextKarma = cTableCurrentKarmas.GetKarmaTypeForTable(gConstants.oceanTableId);
 
 			if (nextKarmaType == 1)
 				newNextKarma = 1;
@@ -543,23 +543,23 @@ public static class cHud
 			else
 				newNextKarma = 5;
 			
-			cTableCurrentKarmas.SetKarmaTypeForTable(0, newNextKarma);
+			cTableCurrentKarmas.SetKarmaTypeForTable(gConstants.oceanTableId, newNextKarma);
 
 		}
 		else if (cTable.IsJungleTable())
 		{
 			karmaList.Add(6);
 
-            if (cTableCurrentKarmas.GetKarmaTypeForTable(1) != 9 && cQuestData.IsQuestCardRevealed(31))
+            if (cTableCurrentKarmas.GetKarmaTypeForTable(gConstants.jungleTableId) != 9 && cQuestData.IsQuestCardRevealed(31))
                 karmaList.Add(9);
 
-            if (cTableCurrentKarmas.GetKarmaTypeForTable(1) != 8 && cQuestData.IsQuestCardRevealed(21))
+            if (cTableCurrentKarmas.GetKarmaTypeForTable(gConstants.jungleTableId) != 8 && cQuestData.IsQuestCardRevealed(21))
                 karmaList.Add(8);
 
-            if (cTableCurrentKarmas.GetKarmaTypeForTable(1) != 7 && cQuestData.IsQuestCardRevealed(11))
+            if (cTableCurrentKarmas.GetKarmaTypeForTable(gConstants.jungleTableId) != 7 && cQuestData.IsQuestCardRevealed(11))
                 karmaList.Add(7);
 
-            if (cTableCurrentKarmas.GetKarmaTypeForTable(1) != 10 && cQuestData.IsQuestCardRevealed(71))
+            if (cTableCurrentKarmas.GetKarmaTypeForTable(gConstants.jungleTableId) != 10 && cQuestData.IsQuestCardRevealed(71))
                 karmaList.Add(10);
 
             int nextKarmaType = karmaList[UnityEngine.Random.Range(0, karmaList.Count)];
@@ -576,7 +576,7 @@ public static class cHud
             else
                 newNextKarma = 10;
 
-            cTableCurrentKarmas.SetKarmaTypeForTable(1, newNextKarma);
+            cTableCurrentKarmas.SetKarmaTypeForTable(gConstants.jungleTableId, newNextKarma);
         }
 
         karmaShine1 = false;
@@ -792,7 +792,7 @@ public static class cHud
     {
         int prizeCollectPercentage = gEconomy.levels[cMasterPrefs.Instance.Level].PrizeDropRate;
         cMasterPrefs.Instance.PrizeDropperCoins = amount * prizeCollectPercentage / 100;
-        float newPercentage = (float)1f / prizeCollectPercentage * cMasterPrefs.Instance.PrizeDropperCoins;
+        float newPercentage = 1f / prizeCollectPercentage * cMasterPrefs.Instance.PrizeDropperCoins;
         refs.prizeDropperFill.fillAmount = newPercentage;
     }
 
@@ -807,7 +807,7 @@ public static class cHud
             cPlayerPrefs.IsDefaultUser = false;
         }
 
-        float newPercentage = (float)1f / prizeCollectPercentage * cMasterPrefs.Instance.PrizeDropperCoins;
+        float newPercentage = 1f / prizeCollectPercentage * cMasterPrefs.Instance.PrizeDropperCoins;
 		refs.prizeDropperFill.fillAmount = newPercentage;
         NGUITools.SetActive(refs.prizeBarGlow, newPercentage >= 0.8f);
 		
