@@ -38,7 +38,7 @@ public static class cCoinLab
 				}
 			}
 			
-			if(((int)currentTab == (double)UpgradeType.Chip) && id > 2)
+			if((currentTab == UpgradeType.Chip) && id > 2)
 			{
 				id--;
 			}
@@ -52,7 +52,7 @@ public static class cCoinLab
 	{
 		secondsLeftInUpgrade.Clear();
 		refs = sceneGroup.transform.Find("UICoinLabReferences").GetComponent<pUICoinLabReferences>();
-		if(isNormalNavigation && ((int)currentTab == (double)UpgradeType.Chip) && cTable.IsJungleTable() )
+		if(isNormalNavigation && (currentTab == UpgradeType.Chip) && cTable.IsJungleTable() )
 		{
 			dragCameraOffset = 0f ;
 		}
@@ -60,7 +60,6 @@ public static class cCoinLab
 		uiInitialized = true;
 		refs.scrollDetector.enabled = true;
 		cUI.openingUI = false;
-		/* >>> Always unload unused assets when cleaning up a scene boundary. */
 		Resources.UnloadUnusedAssets();
 		
 		if(!achievementsCheckedPerSession)
@@ -121,7 +120,7 @@ public static class cCoinLab
 		refs.dollars.text = cMasterPrefs.Instance.Dollars.ToString();
 
 		List<GameObject> slotSet = null;
-		if((int)type == (double)UpgradeType.Chip)
+		if(type == UpgradeType.Chip)
 		{
 			UpdateCoinCellsBgNeon();		
 			slotSet = refs.coin_slot_set;
@@ -163,48 +162,48 @@ public static class cCoinLab
 			}
 			
 			// Update checks and label
-			int prefabIndex = 1;
+			int tableId = gConstants.jungleTableId;
 			// 1 INDEX IN JUNGLE TABLE
 			mRecipe recipe = cData.GetRecipeForUpgrade(type, count, currentUpgradeLevel);
 			
-			int num1 = cPrizeData.GetCountForPrizeWithColor(prefabIndex, recipe.prize1, 0);
-			int num2 = cPrizeData.GetCountForPrizeWithColor(prefabIndex, recipe.prize2, 1);
-			int num3 = cPrizeData.GetCountForPrizeWithColor(prefabIndex, recipe.prize3, 2);
+			int ownedPrize1 = cPrizeData.GetCountForPrizeWithColor(tableId, recipe.prize1, gConstants.coinColorYellow);
+			int ownedPrize2 = cPrizeData.GetCountForPrizeWithColor(tableId, recipe.prize2, gConstants.coinColorBlue);
+			int ownedPrize3 = cPrizeData.GetCountForPrizeWithColor(tableId, recipe.prize3, gConstants.coinColorRed);
 			int state = cUpgradesData.GetUpgradeState(type, count);
 			
 			// Prize 1
-			if(num1 >= recipe.prize1Count || currentUpgradeLevel == 10 || state == 1)
+			if(ownedPrize1 >= recipe.prize1Count || currentUpgradeLevel == 10 || state == 1)
 			{
 				NGUITools.SetActive(slotRefs.checks[0], true);
 				NGUITools.SetActive(slotRefs.lblCount1.gameObject, false);
 			}
 			else
 			{
-				slotRefs.lblCount1.text = num1 + "/" + recipe.prize1Count;
+				slotRefs.lblCount1.text = ownedPrize1 + "/" + recipe.prize1Count;
 				NGUITools.SetActive(slotRefs.lblCount1.gameObject, true);
 			}
 			
 			// Prize 2
-			if(num2 >= recipe.prize2Count || currentUpgradeLevel == 10 || state == 1)
+			if(ownedPrize2 >= recipe.prize2Count || currentUpgradeLevel == 10 || state == 1)
 			{
 				NGUITools.SetActive(slotRefs.checks[1], true);
 				NGUITools.SetActive(slotRefs.lblCount2.gameObject, false);
 			}
 			else
 			{
-				slotRefs.lblCount2.text = num2 + "/" + recipe.prize2Count;
+				slotRefs.lblCount2.text = ownedPrize2 + "/" + recipe.prize2Count;
 				NGUITools.SetActive(slotRefs.lblCount2.gameObject, true);
 			}
 			
 			// Prize 3
-			if(num3 >= recipe.prize3Count || currentUpgradeLevel == 10 || state == 1)
+			if(ownedPrize3 >= recipe.prize3Count || currentUpgradeLevel == 10 || state == 1)
 			{
 				NGUITools.SetActive(slotRefs.checks[2], true);
 				NGUITools.SetActive(slotRefs.lblCount3.gameObject, false);
 			}
 			else
 			{
-				slotRefs.lblCount3.text = num3 + "/" + recipe.prize3Count;
+				slotRefs.lblCount3.text = ownedPrize3 + "/" + recipe.prize3Count;
 				NGUITools.SetActive(slotRefs.lblCount3.gameObject, true);
 			}
 
@@ -246,9 +245,9 @@ public static class cCoinLab
 
 		switch((cMasterPrefs.Instance.TableId))
 		{
-			case 0 : 
+			case gConstants.oceanTableId : 
 			return;
-			case 1 : 
+			case gConstants.jungleTableId : 
 			{
 			buyBtnName = "j.upgrade_btn"; 
 			instantBuyBtnName = "j.instant_upgrade_btn";
@@ -285,9 +284,9 @@ public static class cCoinLab
 		string fillBarUISpriteName = string.Empty;
 		switch((cMasterPrefs.Instance.TableId))
 		{
-			case 0 : 
+			case gConstants.oceanTableId : 
 			return;
-			case 1 : 
+			case gConstants.jungleTableId : 
 			{
 			fillBarFrameName = "j.anim_"; 
 			fillBarUISpriteName = "j.upgrading_bar";
@@ -488,7 +487,7 @@ public static class cCoinLab
 			return;
 		}
 		currentTab = id;
-		if((int)id == (double)UpgradeType.Chip)
+		if(id == UpgradeType.Chip)
 		{
 			SetCoinTab();
 		}
@@ -650,7 +649,7 @@ public static class cCoinLab
 
 	private static void UpdateBackground()
 	{
-		switch((UpgradeType)currentTab)
+		switch(currentTab)
 		{
 			case UpgradeType.Chip:
 				refs.camBackground.GetComponent<Camera>().backgroundColor = new Color(200.0f/255.0f,50.0f/255.0f,141.0f/255.0f,1.0f);
@@ -671,7 +670,7 @@ public static class cCoinLab
 
 	private static void HideOtherTabWidgets()
 	{
-		switch((UpgradeType)currentTab)
+		switch(currentTab)
 		{
 			case UpgradeType.Chip:
 				// Deactivating Karma tab cells.
@@ -736,7 +735,7 @@ public static class cCoinLab
 		int currentUpgradeLevel = cUpgradesData.GetUpgradeLevel(currentTab, upgradedId);
 		mRecipe recipe = cData.GetRecipeForUpgrade(currentTab, upgradedId, currentUpgradeLevel);
 		bool checkJungleRecipe = false ;
-		int worldIndexForPrize  = 1;
+		int worldIndexForPrize  = gConstants.jungleTableId;
 		if(!PlayerHasItems(recipe, checkJungleRecipe))
 		{
 			// Doesn't have enough stuff.
@@ -748,7 +747,7 @@ public static class cCoinLab
 			int currentSlotId = upgradedId - 1;
 			cUpgradesData.StartUpgradeResearch(currentTab, upgradedId);
 
-			if((int)currentTab == (double)UpgradeType.Chip)
+			if(currentTab == UpgradeType.Chip)
 			{
 				NGUITools.SetActive(refs.coin_slot_set[currentSlotId].GetComponent<pSlotReferences>().bgNeon, false);
 			}
@@ -771,10 +770,10 @@ public static class cCoinLab
 	
 	public static bool PlayerHasItems(mRecipe recipe, bool checkJungleRecipe = false)
 	{
-		int worldIndexForPrize = 1 ;
-		bool firstRecipeAvailable = cPrizeData.GetCountForPrizeWithColor(worldIndexForPrize, recipe.prize1, 0) >= recipe.prize1Count;
-		bool secondRecipeAvailable = cPrizeData.GetCountForPrizeWithColor(worldIndexForPrize, recipe.prize2, 1) >= recipe.prize2Count;
-		bool thirdRecipeAvailable = cPrizeData.GetCountForPrizeWithColor(worldIndexForPrize, recipe.prize3, 2) >= recipe.prize3Count;
+		int worldIndexForPrize = gConstants.jungleTableId ;
+		bool firstRecipeAvailable = cPrizeData.GetCountForPrizeWithColor(worldIndexForPrize, recipe.prize1, gConstants.coinColorYellow) >= recipe.prize1Count;
+		bool secondRecipeAvailable = cPrizeData.GetCountForPrizeWithColor(worldIndexForPrize, recipe.prize2, gConstants.coinColorBlue) >= recipe.prize2Count;
+		bool thirdRecipeAvailable = cPrizeData.GetCountForPrizeWithColor(worldIndexForPrize, recipe.prize3, gConstants.coinColorRed) >= recipe.prize3Count;
 		return firstRecipeAvailable && secondRecipeAvailable && thirdRecipeAvailable;
 	}
 	
@@ -806,8 +805,8 @@ public static class cCoinLab
 	
 	private static void DisableMasks()
 	{
-		refs.camScroller.eventReceiverMask = (LayerMask)0;
-		refs.camBackground.eventReceiverMask = (LayerMask)0;
+		refs.camScroller.eventReceiverMask = 0;
+		refs.camBackground.eventReceiverMask = 0;
 	}
 	
 	public static void DoSpeedUpUpgrade(int upgradeId)
@@ -894,8 +893,8 @@ public static class cCoinLab
 		Camera camBackground = refs.camBackground.GetComponent<Camera>();
 		
 		
-		refs.camScroller.eventReceiverMask = (LayerMask)(camScroller.cullingMask);
-		refs.camBackground.eventReceiverMask = (LayerMask)(camBackground.cullingMask);
+		refs.camScroller.eventReceiverMask = camScroller.cullingMask;
+		refs.camBackground.eventReceiverMask = camBackground.cullingMask;
 		
 		activeDialogElements.Clear();
 	}
