@@ -136,10 +136,10 @@ public static class cData
     	
         if (gSimulation.limiterMode == 2)
         {
-            float secondsSinceLastAccess = Time.time;
-            float waitTimeMultiplier = secondsSinceLastAccess - gSimulation.limiterWaitingStartStamp;
+            float currentStamp = Time.time;
+            float waitedTime = currentStamp - gSimulation.limiterWaitingStartStamp;
             
-            if (waitTimeMultiplier > gSimulation.limiterWaitTime)
+            if (waitedTime > gSimulation.limiterWaitTime)
             {
                 gSimulation.limiterMode = 3;
             }
@@ -211,9 +211,9 @@ public static class cData
         int level = cUpgradesData.GetUpgradeLevel(UpgradeType.Chip, 1);
         string key = "1_" + level;
                 
-        float fillFarmTableFillPercentage = gEconomy.upgradesChip[key].value1;
+        float goldBarPercentage = gEconomy.upgradesChip[key].value1;
         
-        return fillFarmTableFillPercentage;
+        return goldBarPercentage;
     }
 
     public static int GetDollarsForPremiumCoin()
@@ -222,11 +222,10 @@ public static class cData
         string key = "9_" + level;
                 
         float rate = gEconomy.upgradesChip[key].value1;
-        float cond = (float)rate;
         float value = UnityEngine.Random.value;
         int earnedBucks = 0;
 
-        if (value < cond) {
+        if (value < rate) {
             earnedBucks = 2;
         } else {
             earnedBucks = 1;
