@@ -10,10 +10,10 @@ public static class cMasterPrefsConverter
         List<mTableItem> oldTableItems = null;
         switch( tableId)
         {
-        case 0:
+        case gConstants.oceanTableId:
             oldTableItems = gPlayer.data.tableItems;
             break;
-        case 1:
+        case gConstants.jungleTableId:
             oldTableItems = gPlayer.dataExt.tableItems_Jungle;
             break;
         default:
@@ -64,9 +64,9 @@ public static class cMasterPrefsConverter
     private static void ConvertPrize( int prizeId , mPrizeStored[,] prize2D , int tableId, Dictionary<int, mPrizeSet> tablePrizesDict  )
     {
         mPrizeSet prize = new mPrizeSet();
-        prize.yellowCount =prize2D[tableId, 0].totalCount;
-        prize.blueCount = prize2D[tableId, 1].totalCount;
-        prize.redCount = prize2D[tableId, 2].totalCount;
+        prize.yellowCount =prize2D[tableId, gConstants.coinColorYellow].totalCount;
+        prize.blueCount = prize2D[tableId, gConstants.coinColorBlue].totalCount;
+        prize.redCount = prize2D[tableId, gConstants.coinColorRed].totalCount;
         tablePrizesDict.Add(prizeId, prize);
     }
     
@@ -96,7 +96,7 @@ public static class cMasterPrefsConverter
             mUpgradeSlot oldUpdgradeInfo = gPlayer.data.coinUpgrades[index];
             mUpgradeState newUpgradeStatus = new mUpgradeState();
             newUpgradeStatus.SetResearchTime( oldUpdgradeInfo.researchStartTime );
-            newUpgradeStatus.slotState = (int) oldUpdgradeInfo.slotState;
+            newUpgradeStatus.slotState = oldUpdgradeInfo.slotState;
             int coinId = index +1;
             newUpgradeStatus.upgradelevel = GetOldCoinLevelById(coinId);
             coinUpgrades.Add( coinId , newUpgradeStatus);
@@ -161,7 +161,7 @@ public static class cMasterPrefsConverter
     {
         mUpgradeState newUpgradeStatus = new mUpgradeState();
         newUpgradeStatus.SetResearchTime( oldInfo.researchStartTime);
-        newUpgradeStatus.slotState = (int) oldInfo.slotState;
+        newUpgradeStatus.slotState = oldInfo.slotState;
         newUpgradeStatus.upgradelevel = GetOldKarmaLevelById(karmaId);
         karmaUpgrades.Add( karmaId, newUpgradeStatus);
     }
@@ -200,7 +200,7 @@ public static class cMasterPrefsConverter
             mUpgradeSlot oldInfo = gPlayer.data.specialUpgrades[index];
             mUpgradeState newUpgradeStatus = new mUpgradeState();
             newUpgradeStatus.SetResearchTime( oldInfo.researchStartTime);
-            newUpgradeStatus.slotState = (int) oldInfo.slotState;
+            newUpgradeStatus.slotState = oldInfo.slotState;
             newUpgradeStatus.upgradelevel = GetOldSpecialLevelById(specialId);
             specialUpgrades.Add( specialId, newUpgradeStatus);
         }
