@@ -18,9 +18,8 @@ public class MSAnalyticsWebHelper : MonoBehaviour
 		StartCoroutine( StartWWWRequest(url, type ) );		
 	}
 	
-	IEnumerator StartWWWRequest( string url, RequestType requestType ) 
+	IEnumerator StartWWWRequest( string url, RequestType type ) 
 	{
-		RequestType type = requestType;
         WWW www = new WWW(url);
 		yield return www;
 		
@@ -36,9 +35,8 @@ public class MSAnalyticsWebHelper : MonoBehaviour
 		StartCoroutine( StartWWWReportRequest(url, type, amount, isPending ) );		
 	}
 	
-	IEnumerator StartWWWReportRequest( string url, RequestType requestType, float amount, bool isPending ) 
+	IEnumerator StartWWWReportRequest( string url, RequestType type, float amount, bool isPending ) 
 	{
-		RequestType type = requestType;
         WWW www = new WWW(url);
 		yield return www;
 		

@@ -26,11 +26,7 @@ public class cFBStateManager : MonoBehaviour
 
     public static bool IsUserLoggedIn()
     {
-        bool isSessionValid = false;
-
-        isSessionValid = FacebookAndroid.isSessionValid();
-
-        return isSessionValid;
+        return FacebookAndroid.isSessionValid();
     }
     public static void Initialize()
     {
@@ -87,7 +83,6 @@ public class cFBStateManager : MonoBehaviour
             DldUsersDP();
 
             //need to make sure nothing is saved locally when a new user logs in
-            string curUserFb = cMasterPrefs.Instance.UserFbId;
             if ((string.IsNullOrEmpty(cMasterPrefs.Instance.UserFbId)) || (cMasterPrefs.Instance.UserFbId.Equals(fbId)))
             {
                 cMasterPrefs.Instance.UserFbId = fbId;

@@ -168,9 +168,7 @@ public class cGameServiceGoogle : MonoBehaviour
     }
     public bool IsSignedIn()
     {
-        bool authenticated = false;
-        authenticated = Social.localUser.authenticated;
-        return authenticated;
+        return Social.localUser.authenticated;
     }
    
 }

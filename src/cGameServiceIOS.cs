@@ -94,8 +94,7 @@ public class cGameServiceIOS: MonoBehaviour
     }
     public bool IsSignedIn()
     {
-        bool signedIn = false;
-        return signedIn;
+        return false;
     }
 
     public void ResetAchievements()
