@@ -30,7 +30,7 @@ public static class cPool
 	{
 		IsJunglesAllCardsRevealed = false;
 
-		InitializeNeededPool(1);
+		InitializeNeededPool(gConstants.jungleTableId);
 	}
 
 	public static void InitializeNotNeededPools()
@@ -58,7 +58,7 @@ public static class cPool
 		int questCardInProgress = cQuestData.GetCurrentQuestCardInProgressId (tableId);
 		bool isCardsRevealed = (questCardInProgress == -1);
 
-		UpdateVariable(tableId, isCardsRevealed);
+		SetAllCardsRevealed(tableId, isCardsRevealed);
 		
 		if(!isCardsRevealed)
 		{
@@ -83,7 +83,7 @@ public static class cPool
 		}
 	}
 
-	private static void UpdateVariable(int tableId, bool allRevealed)
+	private static void SetAllCardsRevealed(int tableId, bool allRevealed)
 	{
 		if(tableId == (int)TableID.oceans)
 		IsOceansAllCardsRevealed = allRevealed;
@@ -99,7 +99,7 @@ public static class cPool
 		mPoolPrize tempPrize;
 
 		tempPrize = new mPoolPrize();
-		tempPrize.color = 0;
+		tempPrize.color = gConstants.coinColorYellow;
 		tempPrize.id = 2;
 		notNeededPoolOcean.Add(tempPrize);
 		tempPrize.id = 3;
@@ -113,7 +113,7 @@ public static class cPool
 		tempPrize.id = 7;
 		notNeededPoolOcean.Add(tempPrize);
 
-		tempPrize.color = 1;
+		tempPrize.color = gConstants.coinColorBlue;
 		tempPrize.id = 1;
 		notNeededPoolOcean.Add(tempPrize);
 		tempPrize.id = 3;
@@ -123,7 +123,7 @@ public static class cPool
 		tempPrize.id = 8;
 		notNeededPoolOcean.Add(tempPrize);
 
-		tempPrize.color = 2;
+		tempPrize.color = gConstants.coinColorRed;
 		tempPrize.id = 1;
 		notNeededPoolOcean.Add(tempPrize);
 		tempPrize.id = 2;
@@ -143,7 +143,7 @@ public static class cPool
 		mPoolPrize tempPrize;
 		
 		tempPrize = new mPoolPrize();
-		tempPrize.color = 0;
+		tempPrize.color = gConstants.coinColorYellow;
 		tempPrize.id = 2;
 		notNeededPoolJungle.Add(tempPrize);
 		tempPrize.id = 3;
@@ -153,7 +153,7 @@ public static class cPool
 		tempPrize.id = 5;
 		notNeededPoolJungle.Add(tempPrize);
 		
-		tempPrize.color = 1;
+		tempPrize.color = gConstants.coinColorBlue;
 		tempPrize.id = 1;
 		notNeededPoolJungle.Add(tempPrize);
 		tempPrize.id = 5;
@@ -161,7 +161,7 @@ public static class cPool
 		tempPrize.id = 8;
 		notNeededPoolJungle.Add(tempPrize);
 		
-		tempPrize.color = 2;
+		tempPrize.color = gConstants.coinColorRed;
 		tempPrize.id = 1;
 		notNeededPoolJungle.Add(tempPrize);
 		tempPrize.id = 2;
@@ -185,7 +185,7 @@ public static class cPool
 		mPoolPrize tempPrize;
 		tempPrize = new mPoolPrize();
 		
-		tempPrize.color = 0;
+		tempPrize.color = gConstants.coinColorYellow;
 		tempPrize.id = 1;
 		allQuestPoolOcean.Add(tempPrize);
 		tempPrize.id = 10;
@@ -196,7 +196,7 @@ public static class cPool
 		allQuestPoolOcean.Add(tempPrize);
 		
 		
-		tempPrize.color = 1;
+		tempPrize.color = gConstants.coinColorBlue;
 		tempPrize.id = 2;
 		allQuestPoolOcean.Add(tempPrize);
 		tempPrize.id = 9;
@@ -210,7 +210,7 @@ public static class cPool
 		tempPrize.id = 7;
 		allQuestPoolOcean.Add(tempPrize);
 		
-		tempPrize.color = 2;
+		tempPrize.color = gConstants.coinColorRed;
 		tempPrize.id = 10;
 		allQuestPoolOcean.Add(tempPrize);
 		tempPrize.id = 3;
@@ -230,7 +230,7 @@ public static class cPool
 		mPoolPrize tempPrize;
 		tempPrize = new mPoolPrize();
 		
-		tempPrize.color = 0;
+		tempPrize.color = gConstants.coinColorYellow;
 		tempPrize.id = 1;
 		allQuestPoolJungle.Add(tempPrize);
 		tempPrize.id = 6;
@@ -244,7 +244,7 @@ public static class cPool
 		tempPrize.id = 8;
 		allQuestPoolJungle.Add(tempPrize);
 		
-		tempPrize.color = 1;
+		tempPrize.color = gConstants.coinColorBlue;
 		tempPrize.id = 2;
 		allQuestPoolJungle.Add(tempPrize);
 		tempPrize.id = 9;
@@ -258,7 +258,7 @@ public static class cPool
 		tempPrize.id = 6;
 		allQuestPoolJungle.Add(tempPrize);
 		
-		tempPrize.color = 2;
+		tempPrize.color = gConstants.coinColorRed;
 		tempPrize.id = 10;
 		allQuestPoolJungle.Add(tempPrize);
 		tempPrize.id = 9;

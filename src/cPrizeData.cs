@@ -98,9 +98,9 @@ public static class cPrizeData
     {
         try
         {
-            if( tableId == 0)
+            if( tableId == gConstants.oceanTableId)
             {
-                int questId = cQuestData.GetCurrentQuestCardInProgressId(0);
+                int questId = cQuestData.GetCurrentQuestCardInProgressId(gConstants.oceanTableId);
                 
                 if ( questId == -1) return false;
                 return IsPrizeRequiredForQuest( questId , prizeId , PrizeColor);
@@ -108,7 +108,7 @@ public static class cPrizeData
             else
             {
                 // use only jungle tables currentCard
-                int questId = cQuestData.GetCurrentQuestCardInProgressId(1);
+                int questId = cQuestData.GetCurrentQuestCardInProgressId(gConstants.jungleTableId);
                 
                 if ( questId == -1) return false;
                 

@@ -17,7 +17,7 @@ public static class cTableCurrentKarmas
     // this can be invalid, so before checking it should be checked for store purchase etc.
     private static int GetValidatedKarmaTypeForTable(int tableId, int karmaType)
     {
-        if( tableId == 0)
+        if( tableId == gConstants.oceanTableId)
         {
             if( karmaType < 1 || karmaType > 5)
             {
@@ -25,7 +25,7 @@ public static class cTableCurrentKarmas
             }
         }
 
-        if(tableId == 1)
+        if(tableId == gConstants.jungleTableId)
         {
             if( karmaType < 6 || karmaType  > 10)
             {
