@@ -19,8 +19,8 @@ public class ShieldPropRotate : UnityEngine.MonoBehaviour
     {
         if (this.transform.eulerAngles.y != this.rotTarget && (UnityEngine.Time.time - this.startTime) > this.startDelay)
         {
-            var quaternion = UnityEngine.Quaternion.Euler(this.transform.eulerAngles.x, this.rotTarget, this.transform.eulerAngles.z);
-            this.transform.rotation = UnityEngine.Quaternion.Slerp(this.transform.rotation, quaternion, UnityEngine.Time.deltaTime*this.rotSpeed);
+            var targetRotation = UnityEngine.Quaternion.Euler(this.transform.eulerAngles.x, this.rotTarget, this.transform.eulerAngles.z);
+            this.transform.rotation = UnityEngine.Quaternion.Slerp(this.transform.rotation, targetRotation, UnityEngine.Time.deltaTime*this.rotSpeed);
         }
     }
 

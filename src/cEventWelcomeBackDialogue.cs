@@ -12,9 +12,9 @@ public class cEventWelcomeBackDialogue : MonoBehaviour {
 
     void OnEnable()
     {
-        backgroundTexture.mainTexture = Textures[(int)cEventsManager.GetCurrentEventType()];
-        OkBtn.transform.localPosition = OkBtnPos[(int)cEventsManager.GetCurrentEventType()];
-        spinTokenCount.gameObject.transform.localPosition = labelPos[(int)cEventsManager.GetCurrentEventType()];
+        backgroundTexture.mainTexture = Textures[cEventsManager.GetCurrentEventType()];
+        OkBtn.transform.localPosition = OkBtnPos[cEventsManager.GetCurrentEventType()];
+        spinTokenCount.gameObject.transform.localPosition = labelPos[cEventsManager.GetCurrentEventType()];
         spinTokenCount.text = "X" + gSimulation.dailySpinTokenAwardCount;
     }
 }

@@ -7,7 +7,7 @@ public static class cSpawner
 	static pInactiveReferences refs;
 	public static bool zombieWarningShown = false;
 
-	// the special coins' tags (the prefabs are engine data: these names are assumed)
+	// the special coins' tags
 	static string[] specialCoinTags = new string[] { "bonusCoin", "xpCoin", "magnetCoin", "karmaCoin", "blitzCoin",
 		"cometCoin", "portalCoin", "prizeCoin", "premiumCoin", "jokerCoin" };
 
