@@ -73,11 +73,11 @@ public static class cPlayerEditor
 	private static string GetPrizeText(mPrizeStored[,] prize)
 	{
 		int tableId = cMasterPrefs.Instance.TableId;
-		mPrizeStored a = prize[tableId, 0];
-		mPrizeStored a2 = prize[tableId, 1];
-		mPrizeStored a3 = prize[tableId, 2];
+		mPrizeStored yellow = prize[tableId, gConstants.coinColorYellow];
+		mPrizeStored blue = prize[tableId, gConstants.coinColorBlue];
+		mPrizeStored red = prize[tableId, gConstants.coinColorRed];
 		
-		return a.totalCount + "," + a2.totalCount + "," + a3.totalCount + 
-			"/" + a.consumedCount + "," + a2.consumedCount + "," + a3.consumedCount;
+		return yellow.totalCount + "," + blue.totalCount + "," + red.totalCount + 
+			"/" + yellow.consumedCount + "," + blue.consumedCount + "," + red.consumedCount;
 	}
 }

@@ -325,14 +325,14 @@ public static class cQuestData
         
     }
     
-    private static int GetIntWithBitSet( int cardTier , int cellId)
+    private static int GetIntWithBitSet( int cardState , int cellId)
     {
-        return cardTier |= (1 << cellId);
+        return cardState | (1 << cellId);
     }
     
-    private static bool IsBitSet( int cardTier , int cellId)
+    private static bool IsBitSet( int cardState , int cellId)
     {
-        return (cardTier & (1 << cellId)) != 0 ;
+        return (cardState & (1 << cellId)) != 0 ;
     }
     
     public static  int GetNumberOfSetBits(int number)

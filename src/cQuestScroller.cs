@@ -50,7 +50,7 @@ public class cQuestScroller : MonoBehaviour
 	{
 		int world = cMasterPrefs.Instance.CurrentQuestCard;
 		
-		if(world > 70)
+		if(world > cQuestData.MAX_QUEST)
         {
 		    world = 6;  
 		}
@@ -82,8 +82,8 @@ public class cQuestScroller : MonoBehaviour
 		if (tabTitles == null || dragComp == null)
 			return;
 		
-		int temp = (int)currentSnap;
-		if(temp < 0 || temp >= tabTitles.Length)
+		int tabIndex = (int)currentSnap;
+		if(tabIndex < 0 || tabIndex >= tabTitles.Length)
 			return;
 		Vector3 finalPos = dragComp.gameObject.transform.position; 
         
@@ -119,7 +119,7 @@ public class cQuestScroller : MonoBehaviour
             break;
         }
 
-        var yValue = tabTitles[temp].transform.position.y + yPos;
+        var yValue = tabTitles[tabIndex].transform.position.y + yPos;
         var position = new Vector3(finalPos.x, yValue, finalPos.z);
 		var spring = SpringPosition.Begin(dragComp.gameObject, position, 10.0f);
 		spring.ignoreTimeScale = true;

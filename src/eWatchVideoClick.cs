@@ -22,8 +22,7 @@ public class eWatchVideoClick : MonoBehaviour
 
     void DisplayAdForPotion()
     {
-        DateTime tempTime = DateTime.Now;
-        double timestamp = cUtils.ConvertFromTimeToUnix(tempTime);
+        double timestamp = cUtils.ConvertFromTimeToUnix(DateTime.Now);
         double differenceFrmLastTimestamp = timestamp - cMasterPrefs.Instance.VideoForPotionTimeStamp;
         if (differenceFrmLastTimestamp < 172800d)
         {
