@@ -85,13 +85,13 @@ public class cGameStart : MonoBehaviour
 
 	static void KeepAwayStamp()
 	{
-		PlayPrefs.SetInt(awayStampKey, cUtils.ConvertFromTimeToUnix(System.DateTime.Now));
+		PlayerPrefs.SetInt(awayStampKey, cUtils.ConvertFromTimeToUnix(System.DateTime.Now));
 	}
 
 	// back from a pause or a quit: a coin for each offline regen time away, up to the most, and the welcome back
 	static void ComeBack()
 	{
-		int awayStamp = PlayPrefs.GetInt(awayStampKey, 0);
+		int awayStamp = PlayerPrefs.GetInt(awayStampKey, 0);
 		if (awayStamp == 0)
 			return;
 		PlayerPrefs.DeleteKey(awayStampKey);

@@ -280,20 +280,19 @@ public class cMasterPrefs : MonoBehaviour
 
     public void WriteToDisk()
     {
-        PlayPrefs.WriteToDisk();
         PlayerPrefs.Save();
     }
 
     public bool HaveOldPrefsConvertedToMaster()
     {
-        string oldPrefsConvertedVal = PlayPrefs.GetString(kOldPrefsConverted, STRING_NOT_SAVED);
+        string oldPrefsConvertedVal = PlayerPrefs.GetString(kOldPrefsConverted, STRING_NOT_SAVED);
         return (oldPrefsConvertedVal == kOldPrefsConverted);
     }
 
     public void ConvertOldPrefsToToMaster()
     {
         InitializeAllMasterPrefs();
-        PlayPrefs.SetString(kOldPrefsConverted, kOldPrefsConverted);
+        PlayerPrefs.SetString(kOldPrefsConverted, kOldPrefsConverted);
     }
 
     public void RepopulateAllMasterPrefs()
@@ -302,7 +301,7 @@ public class cMasterPrefs : MonoBehaviour
         DeleteMasterPrefsFromDisk();
         ClearMasterPrefsValues();
         InitializeAllMasterPrefs();
-        PlayPrefs.SetString(kOldPrefsConverted, kOldPrefsConverted);
+        PlayerPrefs.SetString(kOldPrefsConverted, kOldPrefsConverted);
     }
 
     private void DeleteMasterPrefsFromDisk()
@@ -880,7 +879,7 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_oceanTableItems == null)
             {
-                string serialized = PlayPrefs.GetString(MPK_OCEAN_TABLE_ITEMS, STRING_NOT_SAVED);
+                string serialized = PlayerPrefs.GetString(MPK_OCEAN_TABLE_ITEMS, STRING_NOT_SAVED);
                 if (serialized == STRING_NOT_SAVED)
                 {
                     _oceanTableItems = cMasterPrefsConverter.GetConvertedTableItems(gConstants.oceanTableId);
@@ -902,7 +901,7 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_jungleTableItems == null)
             {
-                string serialized = PlayPrefs.GetString(MPK_JUNGLE_TABLE_ITEMS, STRING_NOT_SAVED);
+                string serialized = PlayerPrefs.GetString(MPK_JUNGLE_TABLE_ITEMS, STRING_NOT_SAVED);
                 if (serialized == STRING_NOT_SAVED)
                 {
                     _jungleTableItems = cMasterPrefsConverter.GetConvertedTableItems(gConstants.jungleTableId);
@@ -938,14 +937,14 @@ public class cMasterPrefs : MonoBehaviour
     {
         _oceanTableItems = items;
         string serialized = JsonConvert.SerializeObject(_oceanTableItems);
-        PlayPrefs.SetString(MPK_OCEAN_TABLE_ITEMS, serialized);
+        PlayerPrefs.SetString(MPK_OCEAN_TABLE_ITEMS, serialized);
     }
 
     private void SaveJungleTableItems(List<mTableItemState> items)
     {
         _jungleTableItems = items;
         string serialized = JsonConvert.SerializeObject(_jungleTableItems);
-        PlayPrefs.SetString(MPK_JUNGLE_TABLE_ITEMS, serialized);
+        PlayerPrefs.SetString(MPK_JUNGLE_TABLE_ITEMS, serialized);
     }
 
     public void CopyTableItemsToPrefsData()
@@ -992,7 +991,7 @@ public class cMasterPrefs : MonoBehaviour
         if (dict == null)
         {
             string prefsKey = GetPrefsKeyForTablePrizes(tableId);
-            string serializedPrizes = PlayPrefs.GetString(prefsKey, STRING_NOT_SAVED);
+            string serializedPrizes = PlayerPrefs.GetString(prefsKey, STRING_NOT_SAVED);
             if (serializedPrizes == STRING_NOT_SAVED)
             {
                 //Something went wrong, either it is a fresh installation or reinstallation so take default ones.
@@ -1059,7 +1058,7 @@ public class cMasterPrefs : MonoBehaviour
         }
 
         string prefsKey = GetPrefsKeyForTablePrizes(tableId);
-        PlayPrefs.SetString(prefsKey, serializedPrizes);
+        PlayerPrefs.SetString(prefsKey, serializedPrizes);
     }
 
     private bool IsValidPrizeUpdate(mPrizeSet updatedPrize)
@@ -1134,7 +1133,7 @@ public class cMasterPrefs : MonoBehaviour
         if (dict == null)
         {
             string prefsKey = GetUpgradesKey(upgradeType_);
-            string serializedUpgrades = PlayPrefs.GetString(prefsKey, string.Empty);
+            string serializedUpgrades = PlayerPrefs.GetString(prefsKey, string.Empty);
             if (string.IsNullOrEmpty(serializedUpgrades))
             {
                 //Something went wrong, either it is a fresh installation or reinstallation so take default ones.
@@ -1226,7 +1225,7 @@ public class cMasterPrefs : MonoBehaviour
         }
 
         string prefsKey = GetUpgradesKey(upgradeType_);
-        PlayPrefs.SetString(prefsKey, serializedUpgrades);
+        PlayerPrefs.SetString(prefsKey, serializedUpgrades);
     }
 
     #endregion
@@ -1242,11 +1241,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_currentQuestCard == INT_NOT_INITIALIZED)
             {
-                _currentQuestCard = PlayPrefs.GetInt(MPK_CURRENT_QUEST_CARD, INT_NOT_SAVED);
+                _currentQuestCard = PlayerPrefs.GetInt(MPK_CURRENT_QUEST_CARD, INT_NOT_SAVED);
                 if (_currentQuestCard == INT_NOT_SAVED)
                 {
                     _currentQuestCard = 1;
-                    PlayPrefs.SetInt(MPK_CURRENT_QUEST_CARD, _currentQuestCard);
+                    PlayerPrefs.SetInt(MPK_CURRENT_QUEST_CARD, _currentQuestCard);
                 }
             }
             return _currentQuestCard;
@@ -1256,7 +1255,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value > 0 && value <= 71)
             {
                 _currentQuestCard = value;
-                PlayPrefs.SetInt(MPK_CURRENT_QUEST_CARD, _currentQuestCard);
+                PlayerPrefs.SetInt(MPK_CURRENT_QUEST_CARD, _currentQuestCard);
             }
         }
     }
@@ -1270,11 +1269,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_currentQuestCardState == INT_NOT_INITIALIZED)
             {
-                _currentQuestCardState = PlayPrefs.GetInt(MPK_CURRENT_QUEST_CARD_STATE, INT_NOT_SAVED);
+                _currentQuestCardState = PlayerPrefs.GetInt(MPK_CURRENT_QUEST_CARD_STATE, INT_NOT_SAVED);
                 if (_currentQuestCardState == INT_NOT_SAVED)
                 {
                     _currentQuestCardState = InitCardState(CurrentQuestCard);
-                    PlayPrefs.SetInt(MPK_CURRENT_QUEST_CARD_STATE, _currentQuestCardState);
+                    PlayerPrefs.SetInt(MPK_CURRENT_QUEST_CARD_STATE, _currentQuestCardState);
                 }
 
             }
@@ -1285,7 +1284,7 @@ public class cMasterPrefs : MonoBehaviour
             if (IsValidCardUpdation(value))
             {
                 _currentQuestCardState = value;
-                PlayPrefs.SetInt(MPK_CURRENT_QUEST_CARD_STATE, _currentQuestCardState);
+                PlayerPrefs.SetInt(MPK_CURRENT_QUEST_CARD_STATE, _currentQuestCardState);
             }
         }
     }
@@ -1353,7 +1352,7 @@ public class cMasterPrefs : MonoBehaviour
     {
         if (_achievements == null)
         {
-            string serializedAchievements = PlayPrefs.GetString(MPK_ACHIEVEMENTS, string.Empty);
+            string serializedAchievements = PlayerPrefs.GetString(MPK_ACHIEVEMENTS, string.Empty);
             if (string.IsNullOrEmpty(serializedAchievements))
             {
                 _achievements = cMasterPrefsConverter.InitializeAchievements();
@@ -1408,7 +1407,7 @@ public class cMasterPrefs : MonoBehaviour
             Debug.LogError("Fetal error while trying to save achievements.");
             return;
         }
-        PlayPrefs.SetString(MPK_ACHIEVEMENTS, serializedAchievements);
+        PlayerPrefs.SetString(MPK_ACHIEVEMENTS, serializedAchievements);
     }
 
     private bool IsAchievementIdValid(int achvId)
@@ -1445,7 +1444,7 @@ public class cMasterPrefs : MonoBehaviour
             {
                 cAnalyticsInterface.SoftCurrency(SoftCurrencyType.Bucks, value - this._dollars);
                 _dollars = value;
-                PlayPrefs.SetInt(MPK_DOLLARS_COUNT, _dollars);
+                PlayerPrefs.SetInt(MPK_DOLLARS_COUNT, _dollars);
             }
             else
             {
@@ -1469,7 +1468,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _coins = value;
-                PlayPrefs.SetInt(MPK_COINS_COUNT, _coins);
+                PlayerPrefs.SetInt(MPK_COINS_COUNT, _coins);
             }
             else
             {
@@ -1493,7 +1492,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _diamonds = value;
-                PlayPrefs.SetInt(MPK_DIAMONDS_COUNT, _diamonds);
+                PlayerPrefs.SetInt(MPK_DIAMONDS_COUNT, _diamonds);
             }
         }
     }
@@ -1514,7 +1513,7 @@ public class cMasterPrefs : MonoBehaviour
             {
                 cAnalyticsInterface.SoftCurrency(SoftCurrencyType.SpinTokens, value - this._spinTokens);
                 _spinTokens = value;
-                PlayPrefs.SetInt(MPK_SPIN_TOKEN_COUNT, _spinTokens);
+                PlayerPrefs.SetInt(MPK_SPIN_TOKEN_COUNT, _spinTokens);
             }
             else
             {
@@ -1529,11 +1528,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_goldBars == INT_NOT_INITIALIZED)
             {
-                _goldBars = PlayPrefs.GetInt(MPK_GOLD_BARS, INT_NOT_SAVED);
+                _goldBars = PlayerPrefs.GetInt(MPK_GOLD_BARS, INT_NOT_SAVED);
                 if (_goldBars == INT_NOT_SAVED)
                 {
                     _goldBars = 0;
-                    PlayPrefs.SetInt(MPK_GOLD_BARS, _goldBars);
+                    PlayerPrefs.SetInt(MPK_GOLD_BARS, _goldBars);
                 }
             }
             return _goldBars;
@@ -1544,7 +1543,7 @@ public class cMasterPrefs : MonoBehaviour
             {
                 cAnalyticsInterface.SoftCurrency(SoftCurrencyType.GoldBars, value - this._goldBars);
                 _goldBars = value;
-                PlayPrefs.SetInt(MPK_GOLD_BARS, _goldBars);
+                PlayerPrefs.SetInt(MPK_GOLD_BARS, _goldBars);
             }
             else
             {
@@ -1559,11 +1558,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_instantKarmaCount == INT_NOT_INITIALIZED)
             {
-                _instantKarmaCount = PlayPrefs.GetInt(MPK_INSTANT_KARMA_COUNT, INT_NOT_SAVED);
+                _instantKarmaCount = PlayerPrefs.GetInt(MPK_INSTANT_KARMA_COUNT, INT_NOT_SAVED);
                 if (_instantKarmaCount == INT_NOT_SAVED)
                 {
                     _instantKarmaCount = gPlayer.dataExt.instantKarmaCount;
-                    PlayPrefs.SetInt(MPK_INSTANT_KARMA_COUNT, _instantKarmaCount);
+                    PlayerPrefs.SetInt(MPK_INSTANT_KARMA_COUNT, _instantKarmaCount);
                 }
             }
             return _instantKarmaCount;
@@ -1574,7 +1573,7 @@ public class cMasterPrefs : MonoBehaviour
             {
                 cAnalyticsInterface.SoftCurrency(SoftCurrencyType.InstantKarma, value - this._instantKarmaCount);
                 _instantKarmaCount = value;
-                PlayPrefs.SetInt(MPK_INSTANT_KARMA_COUNT, _instantKarmaCount);
+                PlayerPrefs.SetInt(MPK_INSTANT_KARMA_COUNT, _instantKarmaCount);
             }
             else
             {
@@ -1589,11 +1588,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_instantKarmaUsedCount == INT_NOT_INITIALIZED)
             {
-                _instantKarmaUsedCount = PlayPrefs.GetInt(MPK_INSTANT_KARMA_USED_COUNT, INT_NOT_SAVED);
+                _instantKarmaUsedCount = PlayerPrefs.GetInt(MPK_INSTANT_KARMA_USED_COUNT, INT_NOT_SAVED);
                 if (_instantKarmaUsedCount == INT_NOT_SAVED)
                 {
                     _instantKarmaUsedCount = 0;
-                    PlayPrefs.SetInt(MPK_INSTANT_KARMA_USED_COUNT, _instantKarmaUsedCount);
+                    PlayerPrefs.SetInt(MPK_INSTANT_KARMA_USED_COUNT, _instantKarmaUsedCount);
                 }
             }
             return _instantKarmaUsedCount;
@@ -1603,7 +1602,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _instantKarmaUsedCount = value;
-                PlayPrefs.SetInt(MPK_INSTANT_KARMA_USED_COUNT, _instantKarmaUsedCount);
+                PlayerPrefs.SetInt(MPK_INSTANT_KARMA_USED_COUNT, _instantKarmaUsedCount);
             }
             else
             {
@@ -1618,11 +1617,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_slotWinUsedCount == INT_NOT_INITIALIZED)
             {
-                _slotWinUsedCount = PlayPrefs.GetInt(MPK_WIN_SLOT_USED_COUNT, INT_NOT_SAVED);
+                _slotWinUsedCount = PlayerPrefs.GetInt(MPK_WIN_SLOT_USED_COUNT, INT_NOT_SAVED);
                 if (_slotWinUsedCount == INT_NOT_SAVED)
                 {
                     _slotWinUsedCount = 0;
-                    PlayPrefs.SetInt(MPK_WIN_SLOT_USED_COUNT, _slotWinUsedCount);
+                    PlayerPrefs.SetInt(MPK_WIN_SLOT_USED_COUNT, _slotWinUsedCount);
                 }
             }
             return _slotWinUsedCount;
@@ -1632,7 +1631,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _slotWinUsedCount = value;
-                PlayPrefs.SetInt(MPK_WIN_SLOT_USED_COUNT, _slotWinUsedCount);
+                PlayerPrefs.SetInt(MPK_WIN_SLOT_USED_COUNT, _slotWinUsedCount);
             }
             else
             {
@@ -1647,11 +1646,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_spinWheelUsedCount == INT_NOT_INITIALIZED)
             {
-                _spinWheelUsedCount = PlayPrefs.GetInt(MPK_SPIN_WHEEL_USED_COUNT, INT_NOT_SAVED);
+                _spinWheelUsedCount = PlayerPrefs.GetInt(MPK_SPIN_WHEEL_USED_COUNT, INT_NOT_SAVED);
                 if (_spinWheelUsedCount == INT_NOT_SAVED)
                 {
                     _spinWheelUsedCount = 0;
-                    PlayPrefs.SetInt(MPK_SPIN_WHEEL_USED_COUNT, _spinWheelUsedCount);
+                    PlayerPrefs.SetInt(MPK_SPIN_WHEEL_USED_COUNT, _spinWheelUsedCount);
                 }
             }
             return _spinWheelUsedCount;
@@ -1661,7 +1660,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _spinWheelUsedCount = value;
-                PlayPrefs.SetInt(MPK_SPIN_WHEEL_USED_COUNT, _spinWheelUsedCount);
+                PlayerPrefs.SetInt(MPK_SPIN_WHEEL_USED_COUNT, _spinWheelUsedCount);
             }
             else
             {
@@ -1676,11 +1675,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_instantKarmaFreeTries == INT_NOT_INITIALIZED)
             {
-                _instantKarmaFreeTries = PlayPrefs.GetInt(MPK_INSTANT_KARMA_FREE_TRIES, INT_NOT_SAVED);
+                _instantKarmaFreeTries = PlayerPrefs.GetInt(MPK_INSTANT_KARMA_FREE_TRIES, INT_NOT_SAVED);
                 if (_instantKarmaFreeTries == INT_NOT_SAVED)
                 {
                     _instantKarmaFreeTries = 4;
-                    PlayPrefs.SetInt(MPK_INSTANT_KARMA_FREE_TRIES, _instantKarmaFreeTries);
+                    PlayerPrefs.SetInt(MPK_INSTANT_KARMA_FREE_TRIES, _instantKarmaFreeTries);
                 }
             }
             return _instantKarmaFreeTries;
@@ -1690,7 +1689,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _instantKarmaFreeTries = value;
-                PlayPrefs.SetInt(MPK_INSTANT_KARMA_FREE_TRIES, _instantKarmaFreeTries);
+                PlayerPrefs.SetInt(MPK_INSTANT_KARMA_FREE_TRIES, _instantKarmaFreeTries);
             }
             else
             {
@@ -1705,7 +1704,7 @@ public class cMasterPrefs : MonoBehaviour
 		{
 			if (_karmaFreeTryGumBalls == STRING_NOT_INITIALIZED)
 			{
-				_karmaFreeTryGumBalls = PlayPrefs.GetString(MPK_KARMA_FREE_TRY_GUM_BALLS, STRING_NOT_SAVED);
+				_karmaFreeTryGumBalls = PlayerPrefs.GetString(MPK_KARMA_FREE_TRY_GUM_BALLS, STRING_NOT_SAVED);
 				if (_karmaFreeTryGumBalls == STRING_NOT_SAVED)
 				{
 					_karmaFreeTryGumBalls = GetBoolString(false);
@@ -1716,7 +1715,7 @@ public class cMasterPrefs : MonoBehaviour
 		set
 		{
 			_karmaFreeTryGumBalls = GetBoolString(value);
-			PlayPrefs.SetString(MPK_KARMA_FREE_TRY_GUM_BALLS, _karmaFreeTryGumBalls);
+			PlayerPrefs.SetString(MPK_KARMA_FREE_TRY_GUM_BALLS, _karmaFreeTryGumBalls);
 		}
 	}
 
@@ -1726,7 +1725,7 @@ public class cMasterPrefs : MonoBehaviour
 		{
 			if (_karmaFreeTryCandyWalls == STRING_NOT_INITIALIZED)
 			{
-				_karmaFreeTryCandyWalls = PlayPrefs.GetString(MPK_KARMA_FREE_TRY_CANDY_WALLS, STRING_NOT_SAVED);
+				_karmaFreeTryCandyWalls = PlayerPrefs.GetString(MPK_KARMA_FREE_TRY_CANDY_WALLS, STRING_NOT_SAVED);
 				if (_karmaFreeTryCandyWalls == STRING_NOT_SAVED)
 				{
 					_karmaFreeTryCandyWalls = GetBoolString(false);
@@ -1737,7 +1736,7 @@ public class cMasterPrefs : MonoBehaviour
 		set
 		{
 			_karmaFreeTryCandyWalls = GetBoolString(value);
-			PlayPrefs.SetString(MPK_KARMA_FREE_TRY_CANDY_WALLS, _karmaFreeTryCandyWalls);
+			PlayerPrefs.SetString(MPK_KARMA_FREE_TRY_CANDY_WALLS, _karmaFreeTryCandyWalls);
 		}
 	}
 	public bool InstantKarmaFreeTryCocaWind
@@ -1746,7 +1745,7 @@ public class cMasterPrefs : MonoBehaviour
 		{
 			if (_karmaFreeTryCocaWind == STRING_NOT_INITIALIZED)
 			{
-				_karmaFreeTryCocaWind = PlayPrefs.GetString(MPK_KARMA_FREE_TRY_COCA_WIND, STRING_NOT_SAVED);
+				_karmaFreeTryCocaWind = PlayerPrefs.GetString(MPK_KARMA_FREE_TRY_COCA_WIND, STRING_NOT_SAVED);
 				if (_karmaFreeTryCocaWind == STRING_NOT_SAVED)
 				{
 					_karmaFreeTryCocaWind = GetBoolString(false);
@@ -1757,7 +1756,7 @@ public class cMasterPrefs : MonoBehaviour
 		set
 		{
 			_karmaFreeTryCocaWind = GetBoolString(value);
-			PlayPrefs.SetString(MPK_KARMA_FREE_TRY_COCA_WIND, _karmaFreeTryCocaWind);
+			PlayerPrefs.SetString(MPK_KARMA_FREE_TRY_COCA_WIND, _karmaFreeTryCocaWind);
 		}
 	}
 	public bool InstantKarmaFreeTryMegaDozer
@@ -1766,7 +1765,7 @@ public class cMasterPrefs : MonoBehaviour
 		{
 			if (_karmaFreeTryMegaDozer == STRING_NOT_INITIALIZED)
 			{
-				_karmaFreeTryMegaDozer = PlayPrefs.GetString(MPK_KARMA_FREE_TRY_MEGA_DOZER, STRING_NOT_SAVED);
+				_karmaFreeTryMegaDozer = PlayerPrefs.GetString(MPK_KARMA_FREE_TRY_MEGA_DOZER, STRING_NOT_SAVED);
 				if (_karmaFreeTryMegaDozer == STRING_NOT_SAVED)
 				{
 					_karmaFreeTryMegaDozer = GetBoolString(false);
@@ -1777,7 +1776,7 @@ public class cMasterPrefs : MonoBehaviour
 		set
 		{
 			_karmaFreeTryMegaDozer = GetBoolString(value);
-			PlayPrefs.SetString(MPK_KARMA_FREE_TRY_MEGA_DOZER, _karmaFreeTryMegaDozer);
+			PlayerPrefs.SetString(MPK_KARMA_FREE_TRY_MEGA_DOZER, _karmaFreeTryMegaDozer);
 		}
 	}
 
@@ -1795,7 +1794,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _level = value;
-            PlayPrefs.SetInt(MPK_LEVEL_COUNT, _level);
+            PlayerPrefs.SetInt(MPK_LEVEL_COUNT, _level);
         }
     }
 
@@ -1812,7 +1811,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _xp = value;
-            PlayPrefs.SetInt(MPK_XP_COUNT, _xp);
+            PlayerPrefs.SetInt(MPK_XP_COUNT, _xp);
         }
     }
 
@@ -1822,11 +1821,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_afxSoundOn == STRING_NOT_INITIALIZED)
             {
-                this._afxSoundOn = PlayPrefs.GetString(MPK_AFX_SOUND_ON, STRING_NOT_SAVED);
+                this._afxSoundOn = PlayerPrefs.GetString(MPK_AFX_SOUND_ON, STRING_NOT_SAVED);
                 if (_afxSoundOn == STRING_NOT_SAVED)
                 {
                     _afxSoundOn = GetBoolString(gPlayer.data.soundOn);
-                    PlayPrefs.SetString(MPK_AFX_SOUND_ON, _afxSoundOn);
+                    PlayerPrefs.SetString(MPK_AFX_SOUND_ON, _afxSoundOn);
                 }
             }
             return _afxSoundOn == kStringTrue;
@@ -1834,7 +1833,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _afxSoundOn = GetBoolString(value);
-            PlayPrefs.SetString(MPK_AFX_SOUND_ON, _afxSoundOn);
+            PlayerPrefs.SetString(MPK_AFX_SOUND_ON, _afxSoundOn);
         }
     }
 
@@ -1844,11 +1843,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_shuoldShowEventAwardBtn == STRING_NOT_INITIALIZED)
             {
-                this._shuoldShowEventAwardBtn = PlayPrefs.GetString(MPK_SHOULD_SHOW_EVENT_BTN, STRING_NOT_SAVED);
+                this._shuoldShowEventAwardBtn = PlayerPrefs.GetString(MPK_SHOULD_SHOW_EVENT_BTN, STRING_NOT_SAVED);
                 if (_shuoldShowEventAwardBtn == STRING_NOT_SAVED)
                 {
                     _shuoldShowEventAwardBtn = GetBoolString(false);
-                    PlayPrefs.SetString(MPK_SHOULD_SHOW_EVENT_BTN, _shuoldShowEventAwardBtn);
+                    PlayerPrefs.SetString(MPK_SHOULD_SHOW_EVENT_BTN, _shuoldShowEventAwardBtn);
                 }
             }
             return _shuoldShowEventAwardBtn == kStringTrue;
@@ -1856,7 +1855,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _shuoldShowEventAwardBtn = GetBoolString(value);
-            PlayPrefs.SetString(MPK_SHOULD_SHOW_EVENT_BTN, _shuoldShowEventAwardBtn);
+            PlayerPrefs.SetString(MPK_SHOULD_SHOW_EVENT_BTN, _shuoldShowEventAwardBtn);
         }
     }
 
@@ -1866,11 +1865,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_musicSoundOn == STRING_NOT_INITIALIZED)
             {
-                _musicSoundOn = PlayPrefs.GetString(MPK_MUSIC_SOUND_ON, STRING_NOT_SAVED);
+                _musicSoundOn = PlayerPrefs.GetString(MPK_MUSIC_SOUND_ON, STRING_NOT_SAVED);
                 if (_musicSoundOn == STRING_NOT_SAVED)
                 {
                     _musicSoundOn = gPlayer.dataExt.musicState;
-                    PlayPrefs.SetString(MPK_MUSIC_SOUND_ON, _musicSoundOn);
+                    PlayerPrefs.SetString(MPK_MUSIC_SOUND_ON, _musicSoundOn);
                 }
             }
             return _musicSoundOn == kStringTrue;
@@ -1878,7 +1877,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _musicSoundOn = GetBoolString(value);
-            PlayPrefs.SetString(MPK_MUSIC_SOUND_ON, _musicSoundOn);
+            PlayerPrefs.SetString(MPK_MUSIC_SOUND_ON, _musicSoundOn);
         }
     }
 
@@ -1891,11 +1890,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_notificationsOn == STRING_NOT_INITIALIZED)
             {
-                _notificationsOn = PlayPrefs.GetString(MPK_NOTIFICATIONS_ON, STRING_NOT_SAVED);
+                _notificationsOn = PlayerPrefs.GetString(MPK_NOTIFICATIONS_ON, STRING_NOT_SAVED);
                 if (_notificationsOn == STRING_NOT_SAVED)
                 {
                     _notificationsOn = GetBoolString(gPlayer.data.notificationsOn);
-                    PlayPrefs.SetString(MPK_NOTIFICATIONS_ON, _notificationsOn);
+                    PlayerPrefs.SetString(MPK_NOTIFICATIONS_ON, _notificationsOn);
                 }
             }
             return _notificationsOn == kStringTrue;
@@ -1903,7 +1902,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _notificationsOn = GetBoolString(value);
-            PlayPrefs.SetString(MPK_NOTIFICATIONS_ON, _notificationsOn);
+            PlayerPrefs.SetString(MPK_NOTIFICATIONS_ON, _notificationsOn);
         }
     }
 
@@ -1913,11 +1912,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_vibrationOn == STRING_NOT_INITIALIZED)
             {
-                _vibrationOn = PlayPrefs.GetString(MPK_VIBRATION_ON, STRING_NOT_SAVED);
+                _vibrationOn = PlayerPrefs.GetString(MPK_VIBRATION_ON, STRING_NOT_SAVED);
                 if (_vibrationOn == STRING_NOT_SAVED)
                 {
                     _vibrationOn = GetBoolString(true);
-                    PlayPrefs.SetString(MPK_VIBRATION_ON, _vibrationOn);
+                    PlayerPrefs.SetString(MPK_VIBRATION_ON, _vibrationOn);
                 }
             }
             return _vibrationOn == kStringTrue;
@@ -1925,7 +1924,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _vibrationOn = GetBoolString(value);
-            PlayPrefs.SetString(MPK_VIBRATION_ON, _vibrationOn);
+            PlayerPrefs.SetString(MPK_VIBRATION_ON, _vibrationOn);
         }
     }
 
@@ -1944,7 +1943,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _iapCoinsCount = value;
-                PlayPrefs.SetInt(MPK_IAP_COINS_COUNT, _iapCoinsCount);
+                PlayerPrefs.SetInt(MPK_IAP_COINS_COUNT, _iapCoinsCount);
             }
         }
     }
@@ -1964,7 +1963,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _iapCoinsPrice = value;
-                PlayPrefs.SetInt(MPK_IAP_COINS_PRICE, _iapCoinsPrice);
+                PlayerPrefs.SetInt(MPK_IAP_COINS_PRICE, _iapCoinsPrice);
             }
         }
     }
@@ -1984,7 +1983,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _iapBucksPrice = value;
-                PlayPrefs.SetInt(MPK_IAP_BUCKS_PRICE, _iapBucksPrice);
+                PlayerPrefs.SetInt(MPK_IAP_BUCKS_PRICE, _iapBucksPrice);
             }
         }
     }
@@ -2004,7 +2003,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _iapBucksCount = value;
-                PlayPrefs.SetInt(MPK_IAP_BUCKS_COUNT, _iapBucksCount);
+                PlayerPrefs.SetInt(MPK_IAP_BUCKS_COUNT, _iapBucksCount);
             }
         }
     }
@@ -2024,7 +2023,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _iapSpinTokensCount = value;
-                PlayPrefs.SetInt(MPK_IAP_TOKENS_COUNT, _iapSpinTokensCount);
+                PlayerPrefs.SetInt(MPK_IAP_TOKENS_COUNT, _iapSpinTokensCount);
             }
         }
     }
@@ -2044,7 +2043,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _iapSpinTokensPrice = value;
-                PlayPrefs.SetInt(MPK_IAP_TOKENS_PRICE, _iapSpinTokensPrice);
+                PlayerPrefs.SetInt(MPK_IAP_TOKENS_PRICE, _iapSpinTokensPrice);
             }
         }
     }
@@ -2064,7 +2063,7 @@ public class cMasterPrefs : MonoBehaviour
 			if (value >= 0)
 			{
 				_iapPotionsCount = value;
-				PlayPrefs.SetInt(MPK_IAP_POTIONS_COUNT, _iapPotionsCount);
+				PlayerPrefs.SetInt(MPK_IAP_POTIONS_COUNT, _iapPotionsCount);
 			}
 		}
 	}
@@ -2084,7 +2083,7 @@ public class cMasterPrefs : MonoBehaviour
 			if (value >= 0)
 			{
 				_iapPotionsPrice = value;
-				PlayPrefs.SetInt(MPK_IAP_POTIONS_PRICE, _iapPotionsPrice);
+				PlayerPrefs.SetInt(MPK_IAP_POTIONS_PRICE, _iapPotionsPrice);
 			}
 		}
 	}
@@ -2104,7 +2103,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _iapGoldBarsCount = value;
-                PlayPrefs.SetInt(MPK_IAP_GOLDBARS_COUNT, _iapGoldBarsCount);
+                PlayerPrefs.SetInt(MPK_IAP_GOLDBARS_COUNT, _iapGoldBarsCount);
             }
         }
     }
@@ -2124,14 +2123,14 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _iapGoldBarsPrice = value;
-                PlayPrefs.SetInt(MPK_IAP_GOLDBARS_PRICE, _iapGoldBarsPrice);
+                PlayerPrefs.SetInt(MPK_IAP_GOLDBARS_PRICE, _iapGoldBarsPrice);
             }
         }
     }
 
     private int GetMPlayerPrimitiveSavedValue(string prefKey)
     {
-        int val = PlayPrefs.GetInt(prefKey, INT_NOT_SAVED);
+        int val = PlayerPrefs.GetInt(prefKey, INT_NOT_SAVED);
         if (val == INT_NOT_SAVED)
         {
             switch (prefKey)
@@ -2158,7 +2157,7 @@ public class cMasterPrefs : MonoBehaviour
                     Debug.LogError("Error! Given key is not handled in GetMPlayerPrimitiveSavedValue() yet.");
                     break;
             }
-            PlayPrefs.SetInt(prefKey, val);
+            PlayerPrefs.SetInt(prefKey, val);
         }
         return val;
     }
@@ -2169,7 +2168,7 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_notificationInfo == null)
             {
-                string serialized = PlayPrefs.GetString(MPK_NOTIFICATION_DATA, kStringNotFound);
+                string serialized = PlayerPrefs.GetString(MPK_NOTIFICATION_DATA, kStringNotFound);
                 if (serialized == kStringNotFound)
                 {
                     _notificationInfo = cMasterPrefsConverter.GetConvertedNotification();
@@ -2192,7 +2191,7 @@ public class cMasterPrefs : MonoBehaviour
     private void SaveNotificationData()
     {
         string serialized = JsonConvert.SerializeObject(_notificationInfo);
-        PlayPrefs.SetString(MPK_NOTIFICATION_DATA, serialized);
+        PlayerPrefs.SetString(MPK_NOTIFICATION_DATA, serialized);
     }
 
     public float LoginDailogShownTime
@@ -2201,11 +2200,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_loginDailogShownTime == FLOAT_NOT_INITIALIZED)
             {
-                _loginDailogShownTime = PlayPrefs.GetFloat(MPK_LOGIN_DIALOG_SHOWN_TIME, FLOAT_NOT_SAVED);
+                _loginDailogShownTime = PlayerPrefs.GetFloat(MPK_LOGIN_DIALOG_SHOWN_TIME, FLOAT_NOT_SAVED);
                 if (_loginDailogShownTime == FLOAT_NOT_SAVED)
                 {
                     _loginDailogShownTime = gPlayer.dataExt.loginDailogShownTime;
-                    PlayPrefs.SetFloat(MPK_LOGIN_DIALOG_SHOWN_TIME, _loginDailogShownTime);
+                    PlayerPrefs.SetFloat(MPK_LOGIN_DIALOG_SHOWN_TIME, _loginDailogShownTime);
                 }
             }
             return _loginDailogShownTime;
@@ -2213,7 +2212,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _loginDailogShownTime = value;
-            PlayPrefs.SetFloat(MPK_LOGIN_DIALOG_SHOWN_TIME, _loginDailogShownTime);
+            PlayerPrefs.SetFloat(MPK_LOGIN_DIALOG_SHOWN_TIME, _loginDailogShownTime);
         }
     }
 
@@ -2223,11 +2222,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_loginDailogCanceled == INT_NOT_INITIALIZED)
             {
-                _loginDailogCanceled = PlayPrefs.GetInt(MPK_LOGIN_DIALOG_CANCELED, INT_NOT_SAVED);
+                _loginDailogCanceled = PlayerPrefs.GetInt(MPK_LOGIN_DIALOG_CANCELED, INT_NOT_SAVED);
                 if (_loginDailogCanceled == INT_NOT_SAVED)
                 {
                     _loginDailogCanceled = gPlayer.dataExt.loginDailogCanceled;
-                    PlayPrefs.SetInt(MPK_LOGIN_DIALOG_CANCELED, _loginDailogCanceled);
+                    PlayerPrefs.SetInt(MPK_LOGIN_DIALOG_CANCELED, _loginDailogCanceled);
                 }
             }
             return _loginDailogCanceled;
@@ -2235,7 +2234,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _loginDailogCanceled = value;
-            PlayPrefs.SetInt(MPK_LOGIN_DIALOG_CANCELED, _loginDailogCanceled);
+            PlayerPrefs.SetInt(MPK_LOGIN_DIALOG_CANCELED, _loginDailogCanceled);
         }
     }
 
@@ -2245,11 +2244,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_coinScore == INT_NOT_INITIALIZED)
             {
-                _coinScore = PlayPrefs.GetInt(MPK_COIN_SCORE, INT_NOT_SAVED);
+                _coinScore = PlayerPrefs.GetInt(MPK_COIN_SCORE, INT_NOT_SAVED);
                 if (_coinScore == INT_NOT_SAVED)
                 {
                     _coinScore = gPlayer.dataExt.coinScore;
-                    PlayPrefs.SetInt(MPK_COIN_SCORE, _coinScore);
+                    PlayerPrefs.SetInt(MPK_COIN_SCORE, _coinScore);
                 }
             }
             return _coinScore;
@@ -2257,7 +2256,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _coinScore = value;
-            PlayPrefs.SetInt(MPK_COIN_SCORE, _coinScore);
+            PlayerPrefs.SetInt(MPK_COIN_SCORE, _coinScore);
         }
     }
 
@@ -2267,11 +2266,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_tableId == INT_NOT_INITIALIZED)
             {
-                _tableId = PlayPrefs.GetInt(MPK_TABLE_ID, INT_NOT_SAVED);
+                _tableId = PlayerPrefs.GetInt(MPK_TABLE_ID, INT_NOT_SAVED);
                 if (_tableId == INT_NOT_SAVED)
                 {
                     _tableId = gConstants.jungleTableId;
-                    PlayPrefs.SetInt(MPK_TABLE_ID, _tableId);
+                    PlayerPrefs.SetInt(MPK_TABLE_ID, _tableId);
                 }
             }
             return _tableId;
@@ -2279,7 +2278,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _tableId = value;
-            PlayPrefs.SetInt(MPK_TABLE_ID, _tableId);
+            PlayerPrefs.SetInt(MPK_TABLE_ID, _tableId);
         }
     }
 
@@ -2289,11 +2288,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_prizeDropperCoins == INT_NOT_INITIALIZED)
             {
-                _prizeDropperCoins = PlayPrefs.GetInt(MPK_PRIZE_DROPPER_COINS, INT_NOT_SAVED);
+                _prizeDropperCoins = PlayerPrefs.GetInt(MPK_PRIZE_DROPPER_COINS, INT_NOT_SAVED);
                 if (_prizeDropperCoins == INT_NOT_SAVED)
                 {
                     _prizeDropperCoins = gPlayer.dataExt.prizeDropperCoins;
-                    PlayPrefs.SetInt(MPK_PRIZE_DROPPER_COINS, _prizeDropperCoins);
+                    PlayerPrefs.SetInt(MPK_PRIZE_DROPPER_COINS, _prizeDropperCoins);
                 }
             }
             return _prizeDropperCoins;
@@ -2301,7 +2300,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _prizeDropperCoins = value;
-            PlayPrefs.SetInt(MPK_PRIZE_DROPPER_COINS, _prizeDropperCoins);
+            PlayerPrefs.SetInt(MPK_PRIZE_DROPPER_COINS, _prizeDropperCoins);
         }
     }
 
@@ -2311,11 +2310,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_totalPrizesOceanTable == INT_NOT_INITIALIZED)
             {
-                _totalPrizesOceanTable = PlayPrefs.GetInt(MPK_TOTAL_PRIZES_OCEAN_TABLE, INT_NOT_SAVED);
+                _totalPrizesOceanTable = PlayerPrefs.GetInt(MPK_TOTAL_PRIZES_OCEAN_TABLE, INT_NOT_SAVED);
                 if (_totalPrizesOceanTable == INT_NOT_SAVED)
                 {
                     _totalPrizesOceanTable = gPlayer.dataExt.totalPrizesForOceanTable;
-                    PlayPrefs.SetInt(MPK_TOTAL_PRIZES_OCEAN_TABLE, _totalPrizesOceanTable);
+                    PlayerPrefs.SetInt(MPK_TOTAL_PRIZES_OCEAN_TABLE, _totalPrizesOceanTable);
                 }
             }
             return _totalPrizesOceanTable;
@@ -2323,7 +2322,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _totalPrizesOceanTable = value;
-            PlayPrefs.SetInt(MPK_TOTAL_PRIZES_OCEAN_TABLE, _totalPrizesOceanTable);
+            PlayerPrefs.SetInt(MPK_TOTAL_PRIZES_OCEAN_TABLE, _totalPrizesOceanTable);
         }
     }
 
@@ -2336,11 +2335,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_userFbId == STRING_NOT_INITIALIZED)
             {
-                _userFbId = PlayPrefs.GetString(MPK_USER_FB_ID, STRING_NOT_SAVED);
+                _userFbId = PlayerPrefs.GetString(MPK_USER_FB_ID, STRING_NOT_SAVED);
                 if (_userFbId == STRING_NOT_SAVED)
                 {
                     _userFbId = string.Empty;
-                    PlayPrefs.SetString(MPK_USER_FB_ID, _userFbId);
+                    PlayerPrefs.SetString(MPK_USER_FB_ID, _userFbId);
                 }
             }
             return _userFbId;
@@ -2348,7 +2347,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _userFbId = value;
-            PlayPrefs.SetString(MPK_USER_FB_ID, _userFbId);
+            PlayerPrefs.SetString(MPK_USER_FB_ID, _userFbId);
         }
     }
 
@@ -2358,11 +2357,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_errorReportingUrl == STRING_NOT_INITIALIZED)
             {
-                _errorReportingUrl = PlayPrefs.GetString(MPK_ERROR_REPORTING_URL, STRING_NOT_SAVED);
+                _errorReportingUrl = PlayerPrefs.GetString(MPK_ERROR_REPORTING_URL, STRING_NOT_SAVED);
                 if (_errorReportingUrl == STRING_NOT_SAVED)
                 {
                     _errorReportingUrl = gConstants.SEND_BAD_PREFS_URL;
-                    PlayPrefs.SetString(MPK_ERROR_REPORTING_URL, _errorReportingUrl);
+                    PlayerPrefs.SetString(MPK_ERROR_REPORTING_URL, _errorReportingUrl);
                 }
             }
             return _errorReportingUrl;
@@ -2370,7 +2369,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _errorReportingUrl = value;
-            PlayPrefs.SetString(MPK_ERROR_REPORTING_URL, _errorReportingUrl);
+            PlayerPrefs.SetString(MPK_ERROR_REPORTING_URL, _errorReportingUrl);
         }
     }
 
@@ -2380,11 +2379,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_appReviewed == STRING_NOT_INITIALIZED)
             {
-                _appReviewed = PlayPrefs.GetString(MPK_APP_REVIEWED, STRING_NOT_SAVED);
+                _appReviewed = PlayerPrefs.GetString(MPK_APP_REVIEWED, STRING_NOT_SAVED);
                 if (_appReviewed == STRING_NOT_SAVED)
                 {
                     _appReviewed = gPlayer.dataExt.appReviewed;
-                    PlayPrefs.SetString(MPK_APP_REVIEWED, _appReviewed);
+                    PlayerPrefs.SetString(MPK_APP_REVIEWED, _appReviewed);
                 }
             }
             return _appReviewed;
@@ -2394,7 +2393,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value != _appReviewed)
             {
                 _appReviewed = value;
-                PlayPrefs.SetString(MPK_APP_REVIEWED, _appReviewed);
+                PlayerPrefs.SetString(MPK_APP_REVIEWED, _appReviewed);
             }
         }
     }
@@ -2418,13 +2417,13 @@ public class cMasterPrefs : MonoBehaviour
     {
         get
         {
-            _sessionNumber = PlayPrefs.GetInt(MPK_SESSION_NUMBER, 0);
+            _sessionNumber = PlayerPrefs.GetInt(MPK_SESSION_NUMBER, 0);
             return _sessionNumber;
         }
         set
         {
             _sessionNumber = value;
-            PlayPrefs.SetInt(MPK_SESSION_NUMBER, _sessionNumber);
+            PlayerPrefs.SetInt(MPK_SESSION_NUMBER, _sessionNumber);
         }
     }
 
@@ -2434,14 +2433,14 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_rateUsSessionNumber == INT_NOT_INITIALIZED)
             {
-                _rateUsSessionNumber = PlayPrefs.GetInt(MPK_RATE_US_SESSION, INT_NOT_SAVED);
+                _rateUsSessionNumber = PlayerPrefs.GetInt(MPK_RATE_US_SESSION, INT_NOT_SAVED);
             }
             return _rateUsSessionNumber;
         }
         set
         {
             _rateUsSessionNumber = value;
-            PlayPrefs.SetInt(MPK_RATE_US_SESSION, _rateUsSessionNumber);
+            PlayerPrefs.SetInt(MPK_RATE_US_SESSION, _rateUsSessionNumber);
         }
     }
 
@@ -2451,11 +2450,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_firstSession == STRING_NOT_INITIALIZED)
             {
-                _firstSession = PlayPrefs.GetString(MPK_IS_FIRST_SESSION, STRING_NOT_SAVED);
+                _firstSession = PlayerPrefs.GetString(MPK_IS_FIRST_SESSION, STRING_NOT_SAVED);
                 if (_firstSession == STRING_NOT_SAVED)
                 {
                     _firstSession = GetBoolString(true);
-                    PlayPrefs.SetString(MPK_IS_FIRST_SESSION, _firstSession);
+                    PlayerPrefs.SetString(MPK_IS_FIRST_SESSION, _firstSession);
                 }
             }
             return _firstSession == kStringTrue;
@@ -2463,7 +2462,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _firstSession = GetBoolString(value);
-            PlayPrefs.SetString(MPK_IS_FIRST_SESSION, _firstSession);
+            PlayerPrefs.SetString(MPK_IS_FIRST_SESSION, _firstSession);
         }
     }
 
@@ -2473,11 +2472,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_claimedRateUsReward == STRING_NOT_INITIALIZED)
             {
-                _claimedRateUsReward = PlayPrefs.GetString(MPK_HAS_CLAIMED_RATEUS_REWARD, STRING_NOT_SAVED);
+                _claimedRateUsReward = PlayerPrefs.GetString(MPK_HAS_CLAIMED_RATEUS_REWARD, STRING_NOT_SAVED);
                 if (_claimedRateUsReward == STRING_NOT_SAVED)
                 {
                     _claimedRateUsReward = GetBoolString(false);
-                    PlayPrefs.SetString(MPK_HAS_CLAIMED_RATEUS_REWARD, _claimedRateUsReward);
+                    PlayerPrefs.SetString(MPK_HAS_CLAIMED_RATEUS_REWARD, _claimedRateUsReward);
                 }
             }
             return _claimedRateUsReward == kStringTrue;
@@ -2485,7 +2484,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _claimedRateUsReward = GetBoolString(value);
-            PlayPrefs.SetString(MPK_HAS_CLAIMED_RATEUS_REWARD, _claimedRateUsReward);
+            PlayerPrefs.SetString(MPK_HAS_CLAIMED_RATEUS_REWARD, _claimedRateUsReward);
         }
     }
 
@@ -2495,11 +2494,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_claimedFeedbackReward == STRING_NOT_INITIALIZED)
             {
-                _claimedFeedbackReward = PlayPrefs.GetString(MPK_HAS_CLAIMED_FEEDBACK_REWARD, STRING_NOT_SAVED);
+                _claimedFeedbackReward = PlayerPrefs.GetString(MPK_HAS_CLAIMED_FEEDBACK_REWARD, STRING_NOT_SAVED);
                 if (_claimedFeedbackReward == STRING_NOT_SAVED)
                 {
                     _claimedFeedbackReward = GetBoolString(false);
-                    PlayPrefs.SetString(MPK_HAS_CLAIMED_FEEDBACK_REWARD, _claimedFeedbackReward);
+                    PlayerPrefs.SetString(MPK_HAS_CLAIMED_FEEDBACK_REWARD, _claimedFeedbackReward);
                 }
             }
             return _claimedFeedbackReward == kStringTrue;
@@ -2507,7 +2506,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _claimedFeedbackReward = GetBoolString(value);
-            PlayPrefs.SetString(MPK_HAS_CLAIMED_FEEDBACK_REWARD, _claimedFeedbackReward);
+            PlayerPrefs.SetString(MPK_HAS_CLAIMED_FEEDBACK_REWARD, _claimedFeedbackReward);
         }
     }
 
@@ -2517,11 +2516,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_fairyClickedFirstTime == STRING_NOT_INITIALIZED)
             {
-                _fairyClickedFirstTime = PlayPrefs.GetString(MPK_IS_FAIRY_CLICKED_FIRST_TIME, STRING_NOT_SAVED);
+                _fairyClickedFirstTime = PlayerPrefs.GetString(MPK_IS_FAIRY_CLICKED_FIRST_TIME, STRING_NOT_SAVED);
                 if (_fairyClickedFirstTime == STRING_NOT_SAVED)
                 {
                     _fairyClickedFirstTime = GetBoolString(true);
-                    PlayPrefs.SetString(MPK_IS_FAIRY_CLICKED_FIRST_TIME, _fairyClickedFirstTime);
+                    PlayerPrefs.SetString(MPK_IS_FAIRY_CLICKED_FIRST_TIME, _fairyClickedFirstTime);
                 }
             }
             return _fairyClickedFirstTime == kStringTrue;
@@ -2529,7 +2528,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _fairyClickedFirstTime = GetBoolString(value);
-            PlayPrefs.SetString(MPK_IS_FAIRY_CLICKED_FIRST_TIME, _fairyClickedFirstTime);
+            PlayerPrefs.SetString(MPK_IS_FAIRY_CLICKED_FIRST_TIME, _fairyClickedFirstTime);
         }
     }
 
@@ -2539,11 +2538,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_paidUserEventSent == STRING_NOT_INITIALIZED)
             {
-                _paidUserEventSent = PlayPrefs.GetString(MPK_PAID_USER_EVENT_SENT, STRING_NOT_SAVED);
+                _paidUserEventSent = PlayerPrefs.GetString(MPK_PAID_USER_EVENT_SENT, STRING_NOT_SAVED);
                 if (_paidUserEventSent == STRING_NOT_SAVED)
                 {
                     _paidUserEventSent = GetBoolString(gPlayer.dataExt.paidUserEventSent);
-                    PlayPrefs.SetString(MPK_PAID_USER_EVENT_SENT, _paidUserEventSent);
+                    PlayerPrefs.SetString(MPK_PAID_USER_EVENT_SENT, _paidUserEventSent);
                 }
             }
             return _paidUserEventSent == kStringTrue;
@@ -2551,7 +2550,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _paidUserEventSent = GetBoolString(value);
-            PlayPrefs.SetString(MPK_PAID_USER_EVENT_SENT, _paidUserEventSent);
+            PlayerPrefs.SetString(MPK_PAID_USER_EVENT_SENT, _paidUserEventSent);
         }
     }
 
@@ -2561,7 +2560,7 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_tablesSelectedkarmaTypes == null)
             {
-                string serializedString = PlayPrefs.GetString(MPK_TABLES_SELECTED_KARMA_TYPES, string.Empty);
+                string serializedString = PlayerPrefs.GetString(MPK_TABLES_SELECTED_KARMA_TYPES, string.Empty);
                 if (string.IsNullOrEmpty(serializedString))
                 {
                     _tablesSelectedkarmaTypes = new int[2];
@@ -2586,7 +2585,7 @@ public class cMasterPrefs : MonoBehaviour
     private void SaveTablesSelectedKarmaTypes()
     {
         string serializedTypes = JsonConvert.SerializeObject(_tablesSelectedkarmaTypes);
-        PlayPrefs.SetString(MPK_TABLES_SELECTED_KARMA_TYPES, serializedTypes);
+        PlayerPrefs.SetString(MPK_TABLES_SELECTED_KARMA_TYPES, serializedTypes);
     }
 
     /// <summary>
@@ -2599,7 +2598,7 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_tablesSelectedkarmaFills == null)
             {
-                string serializedString = PlayPrefs.GetString(MPK_TABLES_SELECTED_KARMA_FILLS, string.Empty);
+                string serializedString = PlayerPrefs.GetString(MPK_TABLES_SELECTED_KARMA_FILLS, string.Empty);
                 if (string.IsNullOrEmpty(serializedString))
                 {
                     _tablesSelectedkarmaFills = new float[2];
@@ -2624,7 +2623,7 @@ public class cMasterPrefs : MonoBehaviour
     private void SaveTablesSelectedKarmaFills()
     {
         string serializedFills = JsonConvert.SerializeObject(_tablesSelectedkarmaFills);
-        PlayPrefs.SetString(MPK_TABLES_SELECTED_KARMA_FILLS, serializedFills);
+        PlayerPrefs.SetString(MPK_TABLES_SELECTED_KARMA_FILLS, serializedFills);
     }
 
     /// <summary>
@@ -2636,11 +2635,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_userLikedUsOnFb == STRING_NOT_INITIALIZED)
             {
-                _userLikedUsOnFb = PlayPrefs.GetString(MPK_USER_LIKED_US_FB, STRING_NOT_SAVED);
+                _userLikedUsOnFb = PlayerPrefs.GetString(MPK_USER_LIKED_US_FB, STRING_NOT_SAVED);
                 if (_userLikedUsOnFb == STRING_NOT_SAVED)
                 {
                     _userLikedUsOnFb = GetBoolString(false);
-                    PlayPrefs.SetString(MPK_USER_LIKED_US_FB, _userLikedUsOnFb);
+                    PlayerPrefs.SetString(MPK_USER_LIKED_US_FB, _userLikedUsOnFb);
                 }
             }
             return _userLikedUsOnFb == kStringTrue;
@@ -2648,7 +2647,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _userLikedUsOnFb = GetBoolString(value);
-            PlayPrefs.SetString(MPK_USER_LIKED_US_FB, _userLikedUsOnFb);
+            PlayerPrefs.SetString(MPK_USER_LIKED_US_FB, _userLikedUsOnFb);
         }
     }
 
@@ -2658,14 +2657,14 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_oldUserDeviceToken == STRING_NOT_INITIALIZED)
             {
-                _oldUserDeviceToken = PlayPrefs.GetString(MPK_OLD_USER_DEVICE_TOKEN, kDeviceTokenDefault);
+                _oldUserDeviceToken = PlayerPrefs.GetString(MPK_OLD_USER_DEVICE_TOKEN, kDeviceTokenDefault);
             }
             return _oldUserDeviceToken;
         }
         set
         {
             _oldUserDeviceToken = value;
-            PlayPrefs.SetString(MPK_OLD_USER_DEVICE_TOKEN, _oldUserDeviceToken);
+            PlayerPrefs.SetString(MPK_OLD_USER_DEVICE_TOKEN, _oldUserDeviceToken);
         }
     }
 
@@ -2679,7 +2678,7 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_nextPrizes == null)
             {
-                string serialized = PlayPrefs.GetString(MPK_NEXT_PRIZES, STRING_NOT_SAVED);
+                string serialized = PlayerPrefs.GetString(MPK_NEXT_PRIZES, STRING_NOT_SAVED);
                 if (serialized == STRING_NOT_SAVED)
                 {
                     _nextPrizes = new Dictionary<int, mNextPrize>();
@@ -2717,7 +2716,7 @@ public class cMasterPrefs : MonoBehaviour
     private void SaveNextPrizes()
     {
         string serialized = JsonConvert.SerializeObject(_nextPrizes);
-        PlayPrefs.SetString(MPK_NEXT_PRIZES, serialized);
+        PlayerPrefs.SetString(MPK_NEXT_PRIZES, serialized);
     }
 
     #endregion
@@ -2730,11 +2729,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_tutorialInfo == INT_NOT_INITIALIZED)
             {
-                _tutorialInfo = PlayPrefs.GetInt(MPK_TUTORIAL_INFO, INT_NOT_SAVED);
+                _tutorialInfo = PlayerPrefs.GetInt(MPK_TUTORIAL_INFO, INT_NOT_SAVED);
                 if (_tutorialInfo == INT_NOT_SAVED)
                 {
                     _tutorialInfo = 0;
-                    PlayPrefs.SetInt(MPK_TUTORIAL_INFO, _tutorialInfo);
+                    PlayerPrefs.SetInt(MPK_TUTORIAL_INFO, _tutorialInfo);
                 }
             }
             return _tutorialInfo;
@@ -2744,7 +2743,7 @@ public class cMasterPrefs : MonoBehaviour
             if (_tutorialInfo != value)
             {
                 _tutorialInfo = value;
-                PlayPrefs.SetInt(MPK_TUTORIAL_INFO, _tutorialInfo);
+                PlayerPrefs.SetInt(MPK_TUTORIAL_INFO, _tutorialInfo);
             }
             else
             {
@@ -2783,10 +2782,10 @@ public class cMasterPrefs : MonoBehaviour
             if (_oceanHudPrizeVisible == STRING_NOT_INITIALIZED)
             {
                 string defaultVal = GetBoolString(false);
-                _oceanHudPrizeVisible = PlayPrefs.GetString(MPK_OCEAN_HUD_PRIZE_VISIBLE, defaultVal);
+                _oceanHudPrizeVisible = PlayerPrefs.GetString(MPK_OCEAN_HUD_PRIZE_VISIBLE, defaultVal);
                 if (_oceanHudPrizeVisible == defaultVal)
                 {
-                    PlayPrefs.SetString(MPK_OCEAN_HUD_PRIZE_VISIBLE, _oceanHudPrizeVisible);
+                    PlayerPrefs.SetString(MPK_OCEAN_HUD_PRIZE_VISIBLE, _oceanHudPrizeVisible);
                 }
             }
             return _oceanHudPrizeVisible == kStringTrue;
@@ -2794,7 +2793,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _oceanHudPrizeVisible = GetBoolString(value);
-            PlayPrefs.SetString(MPK_OCEAN_HUD_PRIZE_VISIBLE, _oceanHudPrizeVisible);
+            PlayerPrefs.SetString(MPK_OCEAN_HUD_PRIZE_VISIBLE, _oceanHudPrizeVisible);
         }
     }
 
@@ -2805,10 +2804,10 @@ public class cMasterPrefs : MonoBehaviour
             if (_jungleHudPrizeVisible == STRING_NOT_INITIALIZED)
             {
                 string defaultVal = GetBoolString(false);
-                _jungleHudPrizeVisible = PlayPrefs.GetString(MPK_JUNGLE_HUD_PRIZE_VISIBLE, defaultVal);
+                _jungleHudPrizeVisible = PlayerPrefs.GetString(MPK_JUNGLE_HUD_PRIZE_VISIBLE, defaultVal);
                 if (_jungleHudPrizeVisible == defaultVal)
                 {
-                    PlayPrefs.SetString(MPK_JUNGLE_HUD_PRIZE_VISIBLE, _jungleHudPrizeVisible);
+                    PlayerPrefs.SetString(MPK_JUNGLE_HUD_PRIZE_VISIBLE, _jungleHudPrizeVisible);
                 }
             }
             return _jungleHudPrizeVisible == kStringTrue;
@@ -2816,7 +2815,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _jungleHudPrizeVisible = GetBoolString(value);
-            PlayPrefs.SetString(MPK_JUNGLE_HUD_PRIZE_VISIBLE, _jungleHudPrizeVisible);
+            PlayerPrefs.SetString(MPK_JUNGLE_HUD_PRIZE_VISIBLE, _jungleHudPrizeVisible);
         }
     }
 
@@ -2834,11 +2833,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_lastTimePlayedTimeStamp == INT_NOT_INITIALIZED)
             {
-                _lastTimePlayedTimeStamp = PlayPrefs.GetInt(MPK_LAST_TIME_PLAYED_TIME_STAMP, INT_NOT_SAVED);
+                _lastTimePlayedTimeStamp = PlayerPrefs.GetInt(MPK_LAST_TIME_PLAYED_TIME_STAMP, INT_NOT_SAVED);
                 if (_lastTimePlayedTimeStamp == INT_NOT_SAVED)
                 {
                     _lastTimePlayedTimeStamp = cUtils.ConvertFromTimeToUnix(System.DateTime.Now);
-                    PlayPrefs.SetInt(MPK_LAST_TIME_PLAYED_TIME_STAMP, _lastTimePlayedTimeStamp);
+                    PlayerPrefs.SetInt(MPK_LAST_TIME_PLAYED_TIME_STAMP, _lastTimePlayedTimeStamp);
                 }
             }
             return cUtils.ConvertFromUnixToTime(_lastTimePlayedTimeStamp);
@@ -2846,7 +2845,7 @@ public class cMasterPrefs : MonoBehaviour
         set
         {
             _lastTimePlayedTimeStamp = cUtils.ConvertFromTimeToUnix(value);
-            PlayPrefs.SetInt(MPK_LAST_TIME_PLAYED_TIME_STAMP, _lastTimePlayedTimeStamp);
+            PlayerPrefs.SetInt(MPK_LAST_TIME_PLAYED_TIME_STAMP, _lastTimePlayedTimeStamp);
         }
     }
 
@@ -2856,11 +2855,11 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_consectivePlayDays == INT_NOT_INITIALIZED)
             {
-                _consectivePlayDays = PlayPrefs.GetInt(MPK_CONSECTIVE_PLAY_DAYS, INT_NOT_SAVED);
+                _consectivePlayDays = PlayerPrefs.GetInt(MPK_CONSECTIVE_PLAY_DAYS, INT_NOT_SAVED);
                 if (_consectivePlayDays == INT_NOT_SAVED)
                 {
                     _consectivePlayDays = 0;
-                    PlayPrefs.SetInt(MPK_CONSECTIVE_PLAY_DAYS, _consectivePlayDays);
+                    PlayerPrefs.SetInt(MPK_CONSECTIVE_PLAY_DAYS, _consectivePlayDays);
                 }
             }
             return _consectivePlayDays;
@@ -2872,7 +2871,7 @@ public class cMasterPrefs : MonoBehaviour
                 value = 1;
             }
             _consectivePlayDays = value;
-            PlayPrefs.SetInt(MPK_CONSECTIVE_PLAY_DAYS, _consectivePlayDays);
+            PlayerPrefs.SetInt(MPK_CONSECTIVE_PLAY_DAYS, _consectivePlayDays);
         }
     }
 
@@ -2909,7 +2908,7 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_nonAwardedIAPS == null)
             {
-                string serialized = PlayPrefs.GetString(MPK_NON_AWARDED_IAPS, STRING_NOT_SAVED);
+                string serialized = PlayerPrefs.GetString(MPK_NON_AWARDED_IAPS, STRING_NOT_SAVED);
                 if (serialized == STRING_NOT_SAVED)
                 {
                     _nonAwardedIAPS = new List<MSIAPDetail>();
@@ -2969,7 +2968,7 @@ public class cMasterPrefs : MonoBehaviour
     public void SaveNonAwardedIAPS()
     {
         string serialized = JsonConvert.SerializeObject(_nonAwardedIAPS);
-        PlayPrefs.SetString(MPK_NON_AWARDED_IAPS, serialized);
+        PlayerPrefs.SetString(MPK_NON_AWARDED_IAPS, serialized);
     }
 
     public IList<int> AdNetworkProritiesSaved
@@ -2978,7 +2977,7 @@ public class cMasterPrefs : MonoBehaviour
         {
             if(_adNetworkProritiesSaved == null)
             {
-                string serialized = PlayPrefs.GetString(MPK_ADNETWORK_PRIORITIES_SAVED, STRING_NOT_SAVED);
+                string serialized = PlayerPrefs.GetString(MPK_ADNETWORK_PRIORITIES_SAVED, STRING_NOT_SAVED);
                 if(serialized != STRING_NOT_SAVED)
                 {
                     _adNetworkProritiesSaved = JsonConvert.DeserializeObject<IList<int>>(serialized);
@@ -2991,7 +2990,7 @@ public class cMasterPrefs : MonoBehaviour
         {
             _adNetworkProritiesSaved = value;
             string serialized = JsonConvert.SerializeObject(_adNetworkProritiesSaved);
-            PlayPrefs.SetString(MPK_ADNETWORK_PRIORITIES_SAVED, serialized);
+            PlayerPrefs.SetString(MPK_ADNETWORK_PRIORITIES_SAVED, serialized);
         }
     }
 
@@ -3024,14 +3023,14 @@ public class cMasterPrefs : MonoBehaviour
 		{
 			if (_appLovinGameID == STRING_NOT_INITIALIZED)
 			{
-				_appLovinGameID = PlayPrefs.GetString (MPK_APP_LOVIN_GAME_ID, "YOUR_APPLOVIN_SDK_KEY");
+				_appLovinGameID = PlayerPrefs.GetString (MPK_APP_LOVIN_GAME_ID, "YOUR_APPLOVIN_SDK_KEY");
 			}
 			return _appLovinGameID;
 		}
 		set
 		{
 			_appLovinGameID = value;
-			PlayPrefs.SetString (MPK_APP_LOVIN_GAME_ID, _appLovinGameID);
+			PlayerPrefs.SetString (MPK_APP_LOVIN_GAME_ID, _appLovinGameID);
 		}
 	}
 
@@ -3041,14 +3040,14 @@ public class cMasterPrefs : MonoBehaviour
 		{
 				if (_adMobGameID == STRING_NOT_INITIALIZED)
 			{
-					_adMobGameID = PlayPrefs.GetString (MPK_ADMOB_GAME_ID, "YOUR_ADMOB_AD_UNIT_ID");
+					_adMobGameID = PlayerPrefs.GetString (MPK_ADMOB_GAME_ID, "YOUR_ADMOB_AD_UNIT_ID");
 			}
 				return _adMobGameID;
 		}
 		set
 		{
 				_adMobGameID = value;
-				PlayPrefs.SetString (MPK_ADMOB_GAME_ID, _adMobGameID);
+				PlayerPrefs.SetString (MPK_ADMOB_GAME_ID, _adMobGameID);
 		}
 	}
 
@@ -3058,14 +3057,14 @@ public class cMasterPrefs : MonoBehaviour
 		{
 			if (_unityGameID == STRING_NOT_INITIALIZED)
 			{
-				_unityGameID =  PlayPrefs.GetString (MPK_UNITY_GAME_ID, "YOUR_UNITY_ADS_GAME_ID");
+				_unityGameID =  PlayerPrefs.GetString (MPK_UNITY_GAME_ID, "YOUR_UNITY_ADS_GAME_ID");
 			}
 			return _unityGameID;
 		}
 		set
 		{
 			_unityGameID = value;
-			PlayPrefs.SetString (MPK_UNITY_GAME_ID, _unityGameID);
+			PlayerPrefs.SetString (MPK_UNITY_GAME_ID, _unityGameID);
 		}
 	}
 	public string SuperSonicGameID
@@ -3074,14 +3073,14 @@ public class cMasterPrefs : MonoBehaviour
 		{
 				if (_superSonicGameID == STRING_NOT_INITIALIZED)
 			{
-					_superSonicGameID = PlayPrefs.GetString (MPK_SUPER_SONIC_GAME_ID, "");
+					_superSonicGameID = PlayerPrefs.GetString (MPK_SUPER_SONIC_GAME_ID, "");
 			}
 				return _superSonicGameID;
 		}
 		set
 		{
 				_superSonicGameID = value;
-				PlayPrefs.SetString (MPK_SUPER_SONIC_GAME_ID, _superSonicGameID);
+				PlayerPrefs.SetString (MPK_SUPER_SONIC_GAME_ID, _superSonicGameID);
 		}
 	}
 	public string AdColonyGameID
@@ -3090,14 +3089,14 @@ public class cMasterPrefs : MonoBehaviour
 		{
 				if (_adColonyGameID == STRING_NOT_INITIALIZED)
 			{
-					_adColonyGameID = PlayPrefs.GetString (MPK_ADCOLONY_GAME_ID, "YOUR_ADCOLONY_APP_ID");
+					_adColonyGameID = PlayerPrefs.GetString (MPK_ADCOLONY_GAME_ID, "YOUR_ADCOLONY_APP_ID");
 			}
 				return _adColonyGameID;
 		}
 		set
 		{
 				_adColonyGameID = value;
-				PlayPrefs.SetString (MPK_ADCOLONY_GAME_ID, _adColonyGameID);
+				PlayerPrefs.SetString (MPK_ADCOLONY_GAME_ID, _adColonyGameID);
 		}
 	}
 	public string AdColonyRewardedZoneID
@@ -3106,14 +3105,14 @@ public class cMasterPrefs : MonoBehaviour
 		{
 				if (_adColonyRewardedZoneID == STRING_NOT_INITIALIZED)
 			{
-					_adColonyRewardedZoneID = PlayPrefs.GetString (MPK_ADCOLONY_REWARDED_ZONE_ID, "YOUR_ADCOLONY_REWARDED_ZONE_ID");
+					_adColonyRewardedZoneID = PlayerPrefs.GetString (MPK_ADCOLONY_REWARDED_ZONE_ID, "YOUR_ADCOLONY_REWARDED_ZONE_ID");
 			}
 				return _adColonyRewardedZoneID;
 		}
 		set
 		{
 				_adColonyRewardedZoneID = value;
-				PlayPrefs.SetString (MPK_ADCOLONY_REWARDED_ZONE_ID, _adColonyRewardedZoneID);
+				PlayerPrefs.SetString (MPK_ADCOLONY_REWARDED_ZONE_ID, _adColonyRewardedZoneID);
 		}
 	}
 	public string AdColonyNonRewardedZoneID
@@ -3122,14 +3121,14 @@ public class cMasterPrefs : MonoBehaviour
 		{
 				if (_adColonyNonRewardedZoneID == STRING_NOT_INITIALIZED)
 			{
-					_adColonyNonRewardedZoneID = PlayPrefs.GetString (MPK_ADCOLONY_NON_REWARDED_ZONE_ID, "YOUR_ADCOLONY_NON_REWARDED_ZONE_ID");
+					_adColonyNonRewardedZoneID = PlayerPrefs.GetString (MPK_ADCOLONY_NON_REWARDED_ZONE_ID, "YOUR_ADCOLONY_NON_REWARDED_ZONE_ID");
 			}
 				return _adColonyNonRewardedZoneID;
 		}
 		set
 		{
 				_adColonyNonRewardedZoneID = value;
-				PlayPrefs.SetString (MPK_ADCOLONY_NON_REWARDED_ZONE_ID, _adColonyNonRewardedZoneID);
+				PlayerPrefs.SetString (MPK_ADCOLONY_NON_REWARDED_ZONE_ID, _adColonyNonRewardedZoneID);
 		}
 	}
 	public string ChartBoostGameID
@@ -3138,14 +3137,14 @@ public class cMasterPrefs : MonoBehaviour
 		{
 				if (_chartBoostGameID == STRING_NOT_INITIALIZED)
 			{
-					_chartBoostGameID = PlayPrefs.GetString (MPK_CHART_BOOST_GAME_ID, "YOUR_CHARTBOOST_APP_ID");
+					_chartBoostGameID = PlayerPrefs.GetString (MPK_CHART_BOOST_GAME_ID, "YOUR_CHARTBOOST_APP_ID");
 			}
 				return _chartBoostGameID;
 		}
 		set
 		{
 				_chartBoostGameID = value;
-				PlayPrefs.SetString (MPK_CHART_BOOST_GAME_ID, _chartBoostGameID);
+				PlayerPrefs.SetString (MPK_CHART_BOOST_GAME_ID, _chartBoostGameID);
 		}
 	}
 	public string ChartBoostSceretID
@@ -3154,14 +3153,14 @@ public class cMasterPrefs : MonoBehaviour
 		{
 				if (_chartBoostSecretID == STRING_NOT_INITIALIZED)
 			{
-					_chartBoostSecretID = PlayPrefs.GetString (MPK_CHART_BOOST_SCERET_ID, "YOUR_CHARTBOOST_APP_SIGNATURE");
+					_chartBoostSecretID = PlayerPrefs.GetString (MPK_CHART_BOOST_SCERET_ID, "YOUR_CHARTBOOST_APP_SIGNATURE");
 			}
 				return _chartBoostSecretID;
 		}
 		set
 		{
 				_chartBoostSecretID = value;
-				PlayPrefs.SetString (MPK_CHART_BOOST_SCERET_ID, _chartBoostSecretID);
+				PlayerPrefs.SetString (MPK_CHART_BOOST_SCERET_ID, _chartBoostSecretID);
 		}
 	}
 
@@ -3172,11 +3171,11 @@ public class cMasterPrefs : MonoBehaviour
 	{
 		if (_eventsServerDates == STRING_NOT_INITIALIZED)
 			{
-				_eventsServerDates = PlayPrefs.GetString (MPK_EVENTS_SERVER_KEYS, STRING_NOT_SAVED);
+				_eventsServerDates = PlayerPrefs.GetString (MPK_EVENTS_SERVER_KEYS, STRING_NOT_SAVED);
 			if (_eventsServerDates == STRING_NOT_SAVED)
 			{
 				_eventsServerDates = string.Empty;
-				PlayPrefs.SetString (MPK_EVENTS_SERVER_KEYS, _eventsServerDates);
+				PlayerPrefs.SetString (MPK_EVENTS_SERVER_KEYS, _eventsServerDates);
 			}
 			}
 				return _eventsServerDates;
@@ -3184,7 +3183,7 @@ public class cMasterPrefs : MonoBehaviour
 	set
 	{
 			_eventsServerDates = value;
-			PlayPrefs.SetString (MPK_EVENTS_SERVER_KEYS, _eventsServerDates);
+			PlayerPrefs.SetString (MPK_EVENTS_SERVER_KEYS, _eventsServerDates);
 	}
 	}
 
@@ -3194,11 +3193,11 @@ public class cMasterPrefs : MonoBehaviour
 		{
 			if (_starterPackFirstTimeStampValue == INT_NOT_INITIALIZED)
 			{
-				_starterPackFirstTimeStampValue = PlayPrefs.GetInt (MPK_STARTERPACK_FIRST_TIMESTAMP, INT_NOT_SAVED);
+				_starterPackFirstTimeStampValue = PlayerPrefs.GetInt (MPK_STARTERPACK_FIRST_TIMESTAMP, INT_NOT_SAVED);
 				if (_starterPackFirstTimeStampValue == INT_NOT_SAVED)
 				{
 					_starterPackFirstTimeStampValue = cUtils.ConvertFromTimeToUnix(System.DateTime.Now);
-					PlayPrefs.SetInt (MPK_STARTERPACK_FIRST_TIMESTAMP, _starterPackFirstTimeStampValue);
+					PlayerPrefs.SetInt (MPK_STARTERPACK_FIRST_TIMESTAMP, _starterPackFirstTimeStampValue);
 				}
 			}
 			return _starterPackFirstTimeStampValue;
@@ -3206,7 +3205,7 @@ public class cMasterPrefs : MonoBehaviour
 		set
 		{
 			_starterPackFirstTimeStampValue = value;
-			PlayPrefs.SetInt (MPK_STARTERPACK_FIRST_TIMESTAMP, _starterPackFirstTimeStampValue);
+			PlayerPrefs.SetInt (MPK_STARTERPACK_FIRST_TIMESTAMP, _starterPackFirstTimeStampValue);
 		}
 	}
 
@@ -3216,11 +3215,11 @@ public class cMasterPrefs : MonoBehaviour
 		{
 			if (_showStarterPack == STRING_NOT_INITIALIZED)
 			{
-				_showStarterPack = PlayPrefs.GetString (MPK_SHOW_STARTER_PACK, STRING_NOT_SAVED);
+				_showStarterPack = PlayerPrefs.GetString (MPK_SHOW_STARTER_PACK, STRING_NOT_SAVED);
 				if (_showStarterPack == STRING_NOT_SAVED)
 				{
 					_showStarterPack = GetBoolString (false);
-					PlayPrefs.SetString (MPK_SHOW_STARTER_PACK, _showStarterPack);
+					PlayerPrefs.SetString (MPK_SHOW_STARTER_PACK, _showStarterPack);
 				}
 			}
 			return _showStarterPack == kStringTrue;
@@ -3228,7 +3227,7 @@ public class cMasterPrefs : MonoBehaviour
 		set
 		{
 			_showStarterPack = GetBoolString(value);
-			PlayPrefs.SetString (MPK_SHOW_STARTER_PACK, _showStarterPack);
+			PlayerPrefs.SetString (MPK_SHOW_STARTER_PACK, _showStarterPack);
 		}
 	}
 	public int SaleServerCheck
@@ -3237,11 +3236,11 @@ public class cMasterPrefs : MonoBehaviour
 		{
 			if (_saleServerCheckValue == INT_NOT_INITIALIZED)
 			{
-				_saleServerCheckValue = PlayPrefs.GetInt (MPK_SALE_SERVER_CHECK, INT_NOT_SAVED);
+				_saleServerCheckValue = PlayerPrefs.GetInt (MPK_SALE_SERVER_CHECK, INT_NOT_SAVED);
 				if (_saleServerCheckValue == INT_NOT_SAVED)
 				{
 					_saleServerCheckValue = 0;
-					PlayPrefs.SetInt (MPK_SALE_SERVER_CHECK, _saleServerCheckValue);
+					PlayerPrefs.SetInt (MPK_SALE_SERVER_CHECK, _saleServerCheckValue);
 				}
 			}
 			return _saleServerCheckValue;
@@ -3249,7 +3248,7 @@ public class cMasterPrefs : MonoBehaviour
 		set
 		{
 			_saleServerCheckValue = value;
-			PlayPrefs.SetInt (MPK_SALE_SERVER_CHECK, _saleServerCheckValue);
+			PlayerPrefs.SetInt (MPK_SALE_SERVER_CHECK, _saleServerCheckValue);
 		}
 	}
 	public int VideoForPotionTimeStamp
@@ -3258,11 +3257,11 @@ public class cMasterPrefs : MonoBehaviour
 		{
 			if (_videoForPotionTimeStampValue == INT_NOT_INITIALIZED)
 			{
-				_videoForPotionTimeStampValue = PlayPrefs.GetInt (MPK_VIDEO_FOR_POTION_TIMESTAMP, INT_NOT_SAVED);
+				_videoForPotionTimeStampValue = PlayerPrefs.GetInt (MPK_VIDEO_FOR_POTION_TIMESTAMP, INT_NOT_SAVED);
 				if (_videoForPotionTimeStampValue == INT_NOT_SAVED)
 				{
 					_videoForPotionTimeStampValue = cUtils.ConvertFromTimeToUnix(System.DateTime.Now) - 172800;
-					PlayPrefs.SetInt (MPK_VIDEO_FOR_POTION_TIMESTAMP, _videoForPotionTimeStampValue);
+					PlayerPrefs.SetInt (MPK_VIDEO_FOR_POTION_TIMESTAMP, _videoForPotionTimeStampValue);
 				}
 			}
 			return _videoForPotionTimeStampValue;
@@ -3270,7 +3269,7 @@ public class cMasterPrefs : MonoBehaviour
 		set
 		{
 			_videoForPotionTimeStampValue = value;
-			PlayPrefs.SetInt (MPK_VIDEO_FOR_POTION_TIMESTAMP, _videoForPotionTimeStampValue);
+			PlayerPrefs.SetInt (MPK_VIDEO_FOR_POTION_TIMESTAMP, _videoForPotionTimeStampValue);
 		}
 	}
     public string FallBackUrl
@@ -3279,14 +3278,14 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_fallbackUrl == STRING_NOT_INITIALIZED)
             {
-                _fallbackUrl = PlayPrefs.GetString(MPK_FALLBACK_URL, string.Empty);
+                _fallbackUrl = PlayerPrefs.GetString(MPK_FALLBACK_URL, string.Empty);
             }
             return _fallbackUrl;
         }
         set
         {
             _fallbackUrl = value;
-            PlayPrefs.SetString(MPK_FALLBACK_URL, _fallbackUrl);
+            PlayerPrefs.SetString(MPK_FALLBACK_URL, _fallbackUrl);
         }
     }
 
@@ -3296,7 +3295,7 @@ public class cMasterPrefs : MonoBehaviour
         {
             if (_totalIAPCount == INT_NOT_INITIALIZED)
             {
-                _totalIAPCount = PlayPrefs.GetInt(MPK_TOTAL_IAP_COUNT, 0);
+                _totalIAPCount = PlayerPrefs.GetInt(MPK_TOTAL_IAP_COUNT, 0);
             }
             return _totalIAPCount;
         }
@@ -3305,7 +3304,7 @@ public class cMasterPrefs : MonoBehaviour
             if (value >= 0)
             {
                 _totalIAPCount = value;
-                PlayPrefs.SetInt(MPK_TOTAL_IAP_COUNT, _totalIAPCount);
+                PlayerPrefs.SetInt(MPK_TOTAL_IAP_COUNT, _totalIAPCount);
             }
         }
     }
